@@ -1,0 +1,6 @@
+namespace Alnotra.Ui;
+
+public class _Imports
+{
+    protected void Execute() { }
+}

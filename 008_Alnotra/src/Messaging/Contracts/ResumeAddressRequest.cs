@@ -1,0 +1,8 @@
+namespace Alnotra.Messaging.Contracts;
+
+/// <summary>
+/// Request to re-enable a previously suppressed address. The
+/// reason is captured on a NotificationSenderSuppression.ResumeAddress
+/// AdminAction audit row (DR-091).
+/// </summary>
+public sealed record ResumeAddressRequest(long SuppressedAddressId, string Reason);
