@@ -73,6 +73,7 @@ public enum BillingPaymentMethod : byte
     Neft = 5,
     Cheque = 6,
     Cash = 7,
+    BankTransfer = 8,
 }
 
 /// <summary>
@@ -95,6 +96,7 @@ public enum CaseChannel : byte
     Phone = 5,
     Email = 6,
     WalkIn = 7,
+    Portal = 8,
 }
 
 public enum CaseEventType : byte
@@ -113,6 +115,8 @@ public enum CaseLevel : byte
 {
     ToAlnotra = 1,
     ToTenant = 2,
+    Tier3 = 3,
+    Case = 4,
 }
 
 public enum CasePriority : byte
@@ -133,6 +137,7 @@ public enum CaseRaisedBy : byte
     Anonymous = 3,
     Staff = 4,
     Partner = 5,
+    Admin = 6,
 }
 
 /// <summary>
@@ -147,10 +152,28 @@ public enum CaseStatus : byte
     Resolved = 5,
     Closed = 6,
     Reopened = 7,
+    Triaged = 8,
+    Assigned = 9,
+    InProgress = 10,
+    Replied = 11,
     DemoScheduled = 20,
     InTrial = 21,
     Won = 22,
     Lost = 23,
+    Lead = 24,
+    Contacted = 25,
+    Qualified = 26,
+    Demo = 27,
+    TrialOpen = 28,
+    OaWon = 29,
+    OaLost = 30,
+    Dead = 31,
+    Created = 32,
+    DocsPending = 33,
+    Submitted = 34,
+    Disbursed = 35,
+    Rejected = 36,
+    Cancelled = 37,
 }
 
 public enum CaseType : byte
@@ -159,6 +182,7 @@ public enum CaseType : byte
     SupportTicket = 2,
     Grievance = 3,
     Feedback = 4,
+    Onboarding = 5,
 }
 
 public enum Channel : byte
@@ -184,6 +208,9 @@ public enum CommissionType : byte
     PercentFirstYear = 1,
     PercentRecurring = 2,
     FlatPerActivation = 3,
+    RevenueShare = 4,
+    Upfront = 5,
+    Flat = 6,
 }
 
 public enum ComponentStatus : byte
@@ -211,6 +238,7 @@ public enum CouponDiscountType : byte
 {
     Percent = 1,
     Flat = 2,
+    FlatAmount = 3,
 }
 
 public enum CreditNoteReason : byte
@@ -220,6 +248,7 @@ public enum CreditNoteReason : byte
     Correction = 3,
     Goodwill = 4,
     BadDebt = 5,
+    Other = 6,
 }
 
 public enum CreditNoteSettlement : byte
@@ -228,6 +257,7 @@ public enum CreditNoteSettlement : byte
     WalletCredit = 2,
     AdjustNextInvoice = 3,
     None = 4,
+    Unspecified = 5,
 }
 
 public enum CreditNoteStatus : byte
@@ -270,6 +300,10 @@ public enum DunningAction : byte
     FinalNotice = 3,
     Cancel = 4,
     Review = 5,
+    Reminder = 6,
+    Final = 7,
+    Email = 8,
+    EscalateForReview = 9,
 }
 
 public enum FeatureType : byte
@@ -277,6 +311,8 @@ public enum FeatureType : byte
     Switch = 1,
     Limit = 2,
     Metered = 3,
+    Boolean = 4,
+    Level = 5,
 }
 
 public enum FileVisibility : byte
@@ -294,6 +330,8 @@ public enum FlagMode : byte
     OnForAll = 1,
     SelectedTenants = 2,
     Percentage = 3,
+    On = 4,
+    Targeted = 5,
 }
 
 public enum HolidayKind : byte
@@ -301,6 +339,7 @@ public enum HolidayKind : byte
     National = 1,
     State = 2,
     Optional = 3,
+    Company = 4,
 }
 
 public enum IncidentImpact : byte
@@ -309,6 +348,7 @@ public enum IncidentImpact : byte
     Minor = 2,
     Major = 3,
     Critical = 4,
+    Outage = 5,
 }
 
 public enum IncidentStatus : byte
@@ -352,6 +392,8 @@ public enum InvoiceStatus : byte
     Void = 5,
     CreditNoted = 6,
     WrittenOff = 7,
+    Sent = 8,
+    Partial = 9,
 }
 
 public enum InvoiceType : byte
@@ -478,6 +520,11 @@ public enum PartnerStatus : byte
     Submitted = 9,
     ChangesNeeded = 10,
     Approved = 11,
+    PendingApproval = 12,
+    PreOnboarded = 13,
+    PendingHqCheck = 14,
+    ActionRequired = 15,
+    Complete = 16,
 }
 
 public enum PartnerTier : byte
@@ -485,6 +532,7 @@ public enum PartnerTier : byte
     Silver = 1,
     Gold = 2,
     Platinum = 3,
+    Basic = 4,
 }
 
 /// <summary>
@@ -526,6 +574,7 @@ public enum ProductSettingDataType : byte
     Phone = 7,
     Url = 8,
     Json = 9,
+    Password = 10,
 }
 
 /// <summary>
@@ -543,6 +592,7 @@ public enum ReleaseAudience : byte
 {
     All = 1,
     SelectedPlans = 2,
+    Partner = 3,
 }
 
 public enum RetentionAction : byte
@@ -576,6 +626,8 @@ public enum SignupSource : byte
     Partner = 3,
     LeadConversion = 4,
     Migration = 5,
+    Marketing = 6,
+    BusinessVault = 7,
 }
 
 /// <summary>
@@ -596,6 +648,8 @@ public enum SubscriptionChangeType : byte
     VersionMigrated = 20,
     QuantityChanged = 21,
     ProductMigrated = 22,
+    NewSubscription = 23,
+    SeatsChanged = 24,
 }
 
 public enum SubscriptionStatus : byte
@@ -621,6 +675,7 @@ public enum TeamScope : byte
 {
     Alnotra = 1,
     Tenant = 2,
+    Partner = 3,
 }
 
 public enum TemplateApprovalStatus : byte
@@ -645,6 +700,9 @@ public enum TenantStatus : byte
     Suspended = 4,
     Cancelled = 5,
     Archived = 6,
+    Overdue = 7,
+    Closed = 8,
+    DataMigration = 9,
 }
 
 public enum UserStatus : byte

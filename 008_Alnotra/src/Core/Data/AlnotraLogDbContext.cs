@@ -1,8 +1,6 @@
 namespace Alnotra.Core.Data;
 
 using Alnotra.Ops.Contracts.Data.Attributes;
-using Alnotra.Ops.Contracts.Data.Logs.Audit;
-using Alnotra.Ops.Contracts.Data.Logs.System;
 
 /// <summary>
 /// This has the same empty shape as the core context and differs only in its attribute arguments.
