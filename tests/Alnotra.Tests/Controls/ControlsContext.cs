@@ -31,3 +31,11 @@ public abstract class ControlsContext : BunitContext, IAsyncLifetime
         public override TimeZoneInfo LocalTimeZone => TimeZoneInfo.Utc;
     }
 }
+
+/// <summary>A line for the grid and the draft tests; all empty means blank.</summary>
+public sealed class TestLine
+{
+    public string? Name { get; set; }
+    public decimal? Qty { get; set; }
+    public bool Blank => Name is null && Qty is null;
+}
