@@ -49,10 +49,8 @@ export function attachNumber(element, allowNegative, decimals) {
         const next = v.slice(0, start) + e.data + v.slice(end);
         if (!element.__ocNumber.test(next)) e.preventDefault();
     });
-    element.addEventListener('focus', () => {
-        // After the component's own focus handler has swapped in the raw digits.
-        requestAnimationFrame(() => { if (document.activeElement === element) element.select(); });
-    });
+    // Where the component swaps in the raw digits on focus, it selects again after that render.
+    element.addEventListener('focus', () => element.select());
 }
 
 // ---------------------------------------------------------------------------- OcPhoneBox
