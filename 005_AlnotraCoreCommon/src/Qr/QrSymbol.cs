@@ -4,9 +4,8 @@ namespace Alnotra.Core.Common.Qr;
 /// A finished symbol: a fixed square grid of dark/light modules, with the
 /// fixed parts already drawn — finder patterns, separators, alignment
 /// patterns, timing, the dark module — and the error-corrected data already
-/// placed and masked. Only the 15-bit format/version information is not
-/// here: it carries the correction level and mask choice, so it is part of
-/// the specific encoding of a string rather than of a shared layout.
+/// placed and masked, with the 15-bit format information (and, from version 7,
+/// the version information) that carries the correction level and mask choice.
 /// </summary>
 public sealed class QrSymbol
 {
