@@ -54,7 +54,7 @@ public class InputTests : ControlsContext
     }
 
     [Fact]
-    public void Phone_box_cleans_digits_joins_the_code_and_checks_on_leave()
+    public async Task Phone_box_cleans_digits_joins_the_code_and_checks_on_leave()
     {
         string? phone = null;
         var cut = Render<OcPhoneBox>(ps => ps
@@ -65,7 +65,7 @@ public class InputTests : ControlsContext
         Module.VerifyInvoke("attachDigits");
         Assert.False(cut.Instance.IsValid);
         Assert.Null(Alert());
-        Assert.False(cut.InvokeAsync(cut.Instance.Validate).Result);
+        Assert.False(await cut.InvokeAsync(cut.Instance.Validate));
         Assert.Equal("Enter the mobile number.", Alert());
 
         cut.Find("input").Input("+91 90000 00000");
