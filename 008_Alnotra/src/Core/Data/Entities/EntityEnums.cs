@@ -16,10 +16,13 @@ public enum AddOnKind : byte
 }
 
 /// <summary>
-/// Where an alert is delivered.
+/// Where an alert goes: an email address, an SMS number or a webhook URL.
 /// </summary>
 public enum AlertSinkKind : byte
 {
+    Email = 1,
+    Sms = 2,
+    Webhook = 3,
 }
 
 /// <summary>
@@ -180,11 +183,12 @@ public enum ImpersonationMode : byte
 }
 
 /// <summary>
-/// Who opened an incident.
+/// Who opened an incident: staff, or a probe that saw the fault.
 /// </summary>
 public enum IncidentSource : byte
 {
     Staff = 1,
+    Probe = 2,
 }
 
 /// <summary>
@@ -202,11 +206,13 @@ public enum LinkedWorkspaceStatus : byte
 }
 
 /// <summary>
-/// Where a daily workspace metric came from.
+/// Where a daily workspace metric came from: a product's own reading, or a workspace level
+/// derived from them (ProductId 0).
 /// </summary>
 public enum MetricSource : byte
 {
     Product = 1,
+    Derived = 2,
 }
 
 /// <summary>
