@@ -137,7 +137,6 @@ public enum CaseRaisedBy : byte
     Anonymous = 3,
     Staff = 4,
     Partner = 5,
-    Admin = 6,
 }
 
 /// <summary>
@@ -208,9 +207,6 @@ public enum CommissionType : byte
     PercentFirstYear = 1,
     PercentRecurring = 2,
     FlatPerActivation = 3,
-    RevenueShare = 4,
-    Upfront = 5,
-    Flat = 6,
 }
 
 public enum ComponentStatus : byte
@@ -300,10 +296,7 @@ public enum DunningAction : byte
     FinalNotice = 3,
     Cancel = 4,
     Review = 5,
-    Reminder = 6,
-    Final = 7,
-    Email = 8,
-    EscalateForReview = 9,
+    Email = 6,
 }
 
 public enum FeatureType : byte
@@ -330,8 +323,6 @@ public enum FlagMode : byte
     OnForAll = 1,
     SelectedTenants = 2,
     Percentage = 3,
-    On = 4,
-    Targeted = 5,
 }
 
 public enum HolidayKind : byte
@@ -392,8 +383,6 @@ public enum InvoiceStatus : byte
     Void = 5,
     CreditNoted = 6,
     WrittenOff = 7,
-    Sent = 8,
-    Partial = 9,
 }
 
 public enum InvoiceType : byte
@@ -648,8 +637,6 @@ public enum SubscriptionChangeType : byte
     VersionMigrated = 20,
     QuantityChanged = 21,
     ProductMigrated = 22,
-    NewSubscription = 23,
-    SeatsChanged = 24,
 }
 
 public enum SubscriptionStatus : byte
