@@ -27,7 +27,7 @@ public partial class Demos : PartnerPage
     {
         // The button stays disabled until a product is chosen, so product is set here; the card
         // closes only when the call succeeds, keeping entries for a retry.
-        if (await ActAsync(() => Api.CreateDemoAsync(new NewDemo(PartnerDemoKind.Showroom, product!, name))
+        if (await ActAsync(() => Api.CreateDemoAsync(new NewDemo(PartnerDemoKind.Showroom, product!, name, null, null, null, null))
             , "Demo made.")) making = false;
     }
 

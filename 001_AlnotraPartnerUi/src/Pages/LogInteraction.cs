@@ -78,18 +78,18 @@ public class LogInteraction : PartnerPage
         // copies the photo ids because the list is cleared after a successful save.
         InteractionInput input = new(
             Id: Guid.NewGuid(),
-            LeadId: this.LeadId,
+            LeadCaseId: this.LeadId,
             OrganisationId: this.OrganisationId,
             Kind: this.kind,
             OccurredAtUtc: DateTime.UtcNow,
             Outcome: this.outcome,
             Notes: this.notes,
-            NextActionOn: this.nextOn,
-            NextActionText: this.nextText,
+            NextStepOn: this.nextOn,
+            NextStepText: this.nextText,
             Latitude: this.fix?.Latitude,
             Longitude: this.fix?.Longitude,
             AccuracyMetres: this.fix?.AccuracyMetres,
-            PhotoIds: this.photos.ToList());
+            PhotoFileIds: this.photos.ToList());
 
         bool sentNow = false;
         // The reset below runs only when ActAsync reports success. sentNow stays false unless

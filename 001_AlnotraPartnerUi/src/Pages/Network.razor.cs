@@ -47,7 +47,7 @@ public partial class Network : PartnerPage
             level == PartnerLevel.Territory ? areaId : null,
             level == PartnerLevel.Local && cityId > 0 ? [cityId] : null);
         if (await ActAsync(() => Api.AddPartnerAsync(req),
-                $"{firm} invited. Alnotra activates them after their KYC.", outcome: true))
+                $"{firm} invited. Alnotra activates them after their KYC."))
         {
             adding = false;
             // The level, ISD code and area picks are kept for the next invite.

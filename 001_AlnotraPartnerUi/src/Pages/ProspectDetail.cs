@@ -46,7 +46,7 @@ public class ProspectDetail : PartnerPage
         row = all.FirstOrDefault(p => p.LeadId == LeadId);
         // The history is requested only for a lead found in the partner's list, so a foreign id
         // never reaches TimelineAsync.
-        timeline = row == null ? new List<InteractionRow>() : await Api.TimelineAsync(LeadId);
+        timeline = row == null ? new List<InteractionRow>() : await Api.TimelineAsync(LeadId, null);
     }
 
     async Task DemoAsync()
@@ -54,7 +54,7 @@ public class ProspectDetail : PartnerPage
         // The panel closes only when the call succeeds. On failure the card stays open with its
         // inputs. Product is never null here, because the footer button stays disabled until one
         // is chosen.
-        if (await ActAsync(() => Api.CreateDemoAsync(new NewDemo(PartnerDemoKind.Tenant, product, row?.Business, LeadId)), "Demo made. Open it from Demos."))
+        if (await ActAsync(() => Api.CreateDemoAsync(new NewDemo(PartnerDemoKind.Prospect, product, row?.Business, LeadId, null, null, null)), "Demo made. Open it from Demos."))
         {
             panel = 0;
         }
@@ -130,7 +130,7 @@ public class ProspectDetail : PartnerPage
                 actions.OpenComponent<OxButton>(4);
                 actions.AddComponentParameter(1, "Icon", "message");
                 actions.AddComponentParameter(2, "Text", "WhatsApp");
-                actions.AddComponentParameter(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => Device.WhatsAppAsync(phone)));
+                actions.AddComponentParameter(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => Device.WhatsAppAsync(phone, "")));
                 actions.CloseComponent();
             }
         }));

@@ -50,7 +50,7 @@ public sealed class DeckVault
         try
         {
             if (DeviceId is null) await RegisterAsync();
-            sync = await api.MyDecksAsync(DeviceId!.Value, ct);
+            sync = await api.DecksAsync(DeviceId!.Value);
         }
         catch (OpsApiException refusal)
         {
@@ -58,7 +58,7 @@ public sealed class DeckVault
             // reasons about it are not pages on the device. Once there has been an
             // identity, an unknown device is the server saying to come back, and the
             // folder is what the dealer asked for.
-            if (refusal.StatusCode == 404 && DeviceId == null)
+            if (refusal.Status == 404 && DeviceId == null)
             {
                 Refusal = refusal.Message;
                 return Array.Empty<VaultDeck>();

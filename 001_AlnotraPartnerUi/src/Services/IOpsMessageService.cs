@@ -1,5 +1,3 @@
-using Alnotra.Ops.Contracts.Common;
-
 namespace Alnotra.Partner.Ui.Services;
 
 public sealed record NewDemo(
