@@ -109,7 +109,7 @@ public class Decks : PartnerPage
                 page.OpenElement(18, "p");
                 page.AddAttribute(19, "class", "small muted");
                 page.OpenComponent<OxSpinner>(20);
-                page.AddComponentParameter(21, "Size", ControlSize.Sm);
+                page.AddComponentParameter(21, "Size", ControlSize.Small);
                 page.CloseComponent();
                 page.AddContent(22, " ");
                 page.AddContent(23, progress);
@@ -176,7 +176,7 @@ public class Decks : PartnerPage
                     body.AddComponentParameter(55, "Text", "Present");
                     body.AddComponentParameter(56, "Icon", "tv");
                     body.AddComponentParameter(57, "Variant", ButtonVariant.Primary);
-                    body.AddComponentParameter(58, "Size", ButtonSize.Sm);
+                    body.AddComponentParameter(58, "Size", ButtonSize.Small);
                     // Stays disabled until the deck is downloaded, although the link target is
                     // still set.
                     body.AddComponentParameter(59, "Disabled", !deck.Downloaded);

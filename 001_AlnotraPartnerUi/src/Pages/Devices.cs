@@ -105,7 +105,7 @@ public class Devices : PartnerPage
                             __builder3.OpenComponent<OxButton>(42);
                             __builder3.AddComponentParameter(43, "Text", (object?)"Remove");
                             __builder3.AddComponentParameter(44, "Size", (object?)ButtonSize.Small);
-                            __builder3.AddComponentParameter(45, "Variant", (object?)ButtonVariant.Ghost);
+                            __builder3.AddComponentParameter(45, "Variant", (object?)ButtonVariant.Quiet);
                             __builder3.AddComponentParameter(46, "Disabled", this.Working);
                             // The foreach variable is fresh on each pass, so each button revokes
                             // the device of its own row.

@@ -147,7 +147,7 @@ public class Onboarding : PartnerPage
 
         __builder3.OpenComponent<OxMessage>(17);
         // Only ActionRequired is shown as a warning. Every other status is informational.
-        __builder3.AddComponentParameter(18, "Severity", state.Status == PartnerStatus.ActionRequired ? Severity.Warning : Severity.Info);
+        __builder3.AddComponentParameter(18, "Severity", state.Status == PartnerStatus.ChangesNeeded ? Severity.Warning : Severity.Info);
         __builder3.AddComponentParameter(19, "Title", StatusText(state.Status));
         __builder3.AddComponentParameter(20, "Text", state.NextStep);
         __builder3.AddAttribute(21, "ChildContent", (RenderFragment)(__builder4 =>
@@ -236,7 +236,7 @@ public class Onboarding : PartnerPage
             __builder4.OpenComponent<OxButton>(80);
             __builder4.AddComponentParameter(81, "Text", "Save details");
             __builder4.AddComponentParameter(82, "Icon", "save");
-            __builder4.AddComponentParameter(83, "Variant", ButtonVariant.Accent);
+            __builder4.AddComponentParameter(83, "Variant", ButtonVariant.Primary);
             __builder4.AddComponentParameter(84, "Disabled", Working);
             __builder4.AddComponentParameter(85, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveDetailsAsync));
             __builder4.CloseComponent();
@@ -291,7 +291,7 @@ public class Onboarding : PartnerPage
                 __builder4.CloseElement();
 
                 // Nothing is settled yet: photograph it, or pick a file.
-                if (d.Status is not PartnerDocumentStatus.Verified && state.Status != PartnerStatus.PendingHqCheck)
+                if (d.Status is not PartnerDocumentStatus.Verified && state.Status != PartnerStatus.Submitted)
                 {
                     __builder4.OpenElement(110, "div");
                     __builder4.AddAttribute(111, "class", "pa-row-actions");
@@ -385,7 +385,7 @@ public class Onboarding : PartnerPage
         __builder3.OpenComponent<OxButton>(172);
         __builder3.AddComponentParameter(173, "Text", "Send to Alnotra for checks");
         __builder3.AddComponentParameter(174, "Icon", "send");
-        __builder3.AddComponentParameter(175, "Variant", ButtonVariant.Accent);
+        __builder3.AddComponentParameter(175, "Variant", ButtonVariant.Primary);
         // Whether the page can be submitted is decided by the server's CanSubmit. The page does
         // not work it out from the sections' own flags.
         __builder3.AddComponentParameter(176, "Disabled", !state.CanSubmit || Working);
@@ -400,10 +400,10 @@ public class Onboarding : PartnerPage
     private static string StatusText(PartnerStatus s) => s switch
     {
         PartnerStatus.Invited => "You have been invited",
-        PartnerStatus.PreOnboarded => "Onboarding started",
-        PartnerStatus.PendingHqCheck => "With Alnotra for checks",
-        PartnerStatus.ActionRequired => "Alnotra needs some changes",
-        PartnerStatus.Complete => "Checks passed",
+        PartnerStatus.Onboarding => "Onboarding started",
+        PartnerStatus.Submitted => "With Alnotra for checks",
+        PartnerStatus.ChangesNeeded => "Alnotra needs some changes",
+        PartnerStatus.Approved => "Checks passed",
         _ => s.ToString(),
     };
 }

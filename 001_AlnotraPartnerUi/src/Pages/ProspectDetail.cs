@@ -72,7 +72,7 @@ public class ProspectDetail : PartnerPage
     async Task LostAsync()
     {
         // The reason is optional. The footer button is enabled without one.
-        if (await ActAsync(() => Api.StageAsync(LeadId, CaseStatus.OaLost, lostNote), "Marked lost."))
+        if (await ActAsync(() => Api.StageAsync(LeadId, CaseStatus.Lost, lostNote), "Marked lost."))
         {
             panel = 0;
         }
@@ -171,7 +171,7 @@ public class ProspectDetail : PartnerPage
                 // All actions, including logging a visit or call, are hidden from partners who
                 // cannot sell and from prospects already won or lost. The history below still
                 // shows for them.
-                if (Me.CanSell && row.Stage is not (CaseStatus.OaWon or CaseStatus.OaLost))
+                if (Me.CanSell && row.Stage is not (CaseStatus.Won or CaseStatus.Lost))
                 {
                     hold.OpenElement(0, "div");
                     hold.AddAttribute(1, "class", "pa-bar");
@@ -241,7 +241,7 @@ public class ProspectDetail : PartnerPage
                         {
                             foot.OpenComponent<OxButton>(0);
                             foot.AddComponentParameter(1, "Text", panel == 1 ? "Make the demo" : "Start the trial");
-                            foot.AddComponentParameter(2, "Variant", ButtonVariant.Accent);
+                            foot.AddComponentParameter(2, "Variant", ButtonVariant.Primary);
                             // The button stays off until a product is chosen and while another
                             // action is running, so it cannot be sent twice.
                             foot.AddComponentParameter(3, "Disabled", product == null || Working);
@@ -299,7 +299,7 @@ public class ProspectDetail : PartnerPage
                         {
                             foot.OpenComponent<OxButton>(0);
                             foot.AddComponentParameter(1, "Text", "Give");
-                            foot.AddComponentParameter(2, "Variant", ButtonVariant.Accent);
+                            foot.AddComponentParameter(2, "Variant", ButtonVariant.Primary);
                             // Guid.Empty stands for "nothing chosen" in the salesperson select.
                             foot.AddComponentParameter(3, "Disabled", assignTo == Guid.Empty || Working);
                             foot.AddComponentParameter(4, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, AssignAsync));

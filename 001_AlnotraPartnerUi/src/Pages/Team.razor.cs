@@ -210,7 +210,7 @@ public class Team : PartnerPage
                             list.OpenComponent<OxButton>(99);
                             list.AddComponentParameter(100, "Text", "Switch off");
                             list.AddComponentParameter(101, "Size", ButtonSize.Small);
-                            list.AddComponentParameter(102, "Variant", ButtonVariant.Ghost);
+                            list.AddComponentParameter(102, "Variant", ButtonVariant.Quiet);
                             list.AddComponentParameter(103, "Disabled", Working);
                             list.AddComponentParameter(104, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this,
                                 () => ActAsync(() => Api.SwitchOffAsync(s.ProfileId, null), "Switched off. Their decks are wiped at the next sync.")));
@@ -307,7 +307,7 @@ public class Team : PartnerPage
                             section.AddComponentParameter(155, "Icon", "pin");
                             section.AddComponentParameter(156, "Tooltip", "On the map");
                             section.AddComponentParameter(157, "Size", ButtonSize.Small);
-                            section.AddComponentParameter(158, "Variant", ButtonVariant.Ghost);
+                            section.AddComponentParameter(158, "Variant", ButtonVariant.Quiet);
                             section.AddComponentParameter(159, "Href", MapLink(d));
                             // The map opens in a new tab so the team page stays open.
                             section.AddComponentParameter(160, "Target", "_blank");

@@ -53,7 +53,7 @@ public sealed class PartnerRig : IDisposable
     /// <summary>Starts the partner side the way the shell does, so the session holds the partner.</summary>
     public async Task<PartnerRig> StartAsync()
     {
-        var side = Get<IEnumerable<Alnotra.Ops.Ui.Shell.OpsSideInfo>>().Single();
+        var side = Get<IEnumerable<Alnotra.Ops.Ui.Components.OpsSideInfo>>().Single();
         Principal = await side.StartAsync(Ctx.Services, CancellationToken.None);
         return this;
     }
@@ -150,4 +150,19 @@ public sealed class TestDevice : IPartnerDevice
         return Task.CompletedTask;
     }
     public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "alnotra-partner-test-" + Guid.NewGuid().ToString("N"));
+}
+
+/// <summary>The app platform: pages opened outside the app and the clipboard are kept.</summary>
+public sealed class TestPlatform : IAppPlatform
+{
+    public List<string> Opened { get; } = [];
+    public List<string> Copied { get; } = [];
+    public string Platform => "Android";
+    public string Version => "1.0";
+    public Task OpenExternalAsync(string url) { Opened.Add(url); return Task.CompletedTask; }
+    public Task OpenCheckoutAsync(string? url, string? postHtml = null) => Task.CompletedTask;
+    public Task<string?> SaveFileAsync(OpsFile file) => Task.FromResult<string?>(null);
+    public Task CopyAsync(string text) { Copied.Add(text); return Task.CompletedTask; }
+    public Task<bool> UnlockAsync(string reason) => Task.FromResult(true);
+    public Task<bool> CanLockAsync() => Task.FromResult(false);
 }
