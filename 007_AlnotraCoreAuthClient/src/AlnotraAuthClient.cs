@@ -5,6 +5,71 @@ using System.Text.Json;
 
 namespace Alnotra.Core.Auth.Client;
 
+/// <summary>
+/// Token client for Alnotra sign-in: renews a sign-in through the refresh-token grant at
+/// <c>connect/token</c>.
+/// </summary>
+/// <remarks>
+/// The credential steps and the ticket redemption live in <see cref="AlnotraNativeSignInClient"/>;
+/// the token answer is read the same way for both.
+/// </remarks>
+public sealed class AlnotraAuthClient
+{
+    /// <summary>Grant type of the renewal.</summary>
+    public const string RefreshGrantType = "refresh_token";
+
+    private readonly HttpClient _http;
+    private readonly AlnotraAuthClientOptions _options;
+    private readonly TimeProvider _time;
+
+    /// <summary>Creates the token client.</summary>
+    /// <param name="http">HTTP client used for the requests.</param>
+    /// <param name="options">Authority and OAuth client settings.</param>
+    /// <param name="time">
+    /// Clock for the token expiry. Defaults to <see cref="TimeProvider.System"/>.
+    /// </param>
+    public AlnotraAuthClient(HttpClient http, AlnotraAuthClientOptions options, TimeProvider? time = null)
+    {
+        ArgumentNullException.ThrowIfNull(http);
+        ArgumentNullException.ThrowIfNull(options);
+        // ClientId goes into the token form, so a blank value is rejected here instead of on the
+        // first renewal.
+        if (string.IsNullOrWhiteSpace(options.ClientId))
+        {
+            throw new ArgumentException("ClientId is required.", nameof(options));
+        }
+        _http = http;
+        _options = options;
+        _time = time ?? TimeProvider.System;
+    }
+
+    /// <summary>
+    /// Appends a missing trailing slash, so connect/token joins as a segment of the authority.
+    /// </summary>
+    private string Authority => _options.Authority.EndsWith('/') ? _options.Authority : _options.Authority + "/";
+
+    /// <summary>
+    /// Spends a refresh token for new tokens (form-encoded). A refused refresh token is an
+    /// <see cref="AlnotraSignInException"/> whose <see cref="AlnotraSignInException.Error"/>
+    /// defaults to <c>invalid_grant</c>, so <see cref="AlnotraSignInException.MustSignInAgain"/>
+    /// holds.
+    /// </summary>
+    public async Task<AlnotraTokens> RefreshAsync(string refreshToken, CancellationToken ct = default)
+    {
+        // A blank refresh token throws before any request is made.
+        ArgumentException.ThrowIfNullOrWhiteSpace(refreshToken);
+        using var content = new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["grant_type"] = RefreshGrantType,
+            ["client_id"] = _options.ClientId,
+            ["refresh_token"] = refreshToken,
+        });
+        var tokens = await AlnotraNativeSignInClient.TokenAsync(_http, new Uri(Authority + "connect/token"), content, _time, ct).ConfigureAwait(false);
+        // An answer without a new refresh token leaves the one just spent in use.
+        return tokens.RefreshToken is null ? tokens with { RefreshToken = refreshToken } : tokens;
+    }
+}
+
 public sealed record AlnotraPendingSignIn(
     string State,
     string Nonce,

@@ -318,7 +318,17 @@ public sealed class AlnotraNativeSignInClient
         });
         // The token grant lives at connect/token, outside the native/v1 prefix. It takes a
         // form-encoded body, not JSON.
-        using var response = await _http.PostAsync(new Uri(Authority + "connect/token"), content, ct).ConfigureAwait(false);
+        return await TokenAsync(_http, new Uri(Authority + "connect/token"), content, _time, ct).ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// Posts a token form and reads the tokens it gives, for the ticket grant here and the
+    /// refresh grant of <see cref="AlnotraAuthClient"/>. A refusal is an
+    /// <see cref="AlnotraSignInException"/> whose error defaults to <c>invalid_grant</c>.
+    /// </summary>
+    internal static async Task<AlnotraTokens> TokenAsync(HttpClient http, Uri endpoint, HttpContent content, TimeProvider time, CancellationToken ct)
+    {
+        using var response = await http.PostAsync(endpoint, content, ct).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
         {
             var status = (int)response.StatusCode;
@@ -348,7 +358,7 @@ public sealed class AlnotraNativeSignInClient
         // A missing, zero or negative expires_in falls back to 3600 seconds. With the clock at
         // 10:00:00 UTC, expires_in 900 gives 10:15:00, and a missing value gives 11:00:00. The
         // injected clock lets tests pin this.
-        var expires = _time.GetUtcNow().UtcDateTime.AddSeconds(body.ExpiresIn is > 0 ? body.ExpiresIn.Value : 3600);
+        var expires = time.GetUtcNow().UtcDateTime.AddSeconds(body.ExpiresIn is > 0 ? body.ExpiresIn.Value : 3600);
         return new AlnotraTokens(body.AccessToken, body.RefreshToken, body.IdToken, expires, body.Scope);
     }
 
