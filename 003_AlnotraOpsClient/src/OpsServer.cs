@@ -110,4 +110,8 @@ public sealed record OpsEnvironment(string Name, string IdentityUrl, string Admi
 /// <summary>
 /// Which host a request is sent to (<see cref="OpsEnvironment.BaseFor"/>).
 /// </summary>
-public enum OpsSide { Admin, Console }
+/// <remarks>
+/// The shell names the staff side Canvas and the organisation side Organisation: the same
+/// sides as Admin and Console. Public asks for the public host, which is the Console host.
+/// </remarks>
+public enum OpsSide { Admin, Console, Public, Canvas = Admin, Organisation = Console }
