@@ -1,4 +1,3 @@
-using Alnotra.Core.Common.Constants;
 using Alnotra.Core.Common.Enums;
 
 namespace Alnotra.Partner.Ui.Services;

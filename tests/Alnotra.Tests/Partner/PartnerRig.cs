@@ -17,7 +17,7 @@ namespace Alnotra.Tests.Partner;
 /// The partner app as the program joins it (AddOpsClient, AddOpsUi, AddPartnerApp), with the
 /// Alnotra server answered by <see cref="FakeServer"/> and the phone by <see cref="TestDevice"/>.
 /// </summary>
-public sealed class PartnerRig : IDisposable
+public sealed class PartnerRig : IAsyncDisposable
 {
     public static readonly PartnerMe Owner = new(Guid.NewGuid(), "P-100", "Green Leaf Sales", PartnerLevel.State,
         Core.Common.Enums.PartnerStatus.Active, "owner", "Owner", "Asha Rao", StaffProfileStatus.Active, "GL-01",
@@ -78,10 +78,31 @@ public sealed class PartnerRig : IDisposable
         return B64("{\"alg\":\"none\"}") + "." + B64(payload) + ".sig";
     }
 
-    public void Dispose()
+    // The controls' script holder is only IAsyncDisposable, so the container goes asynchronously.
+    public async ValueTask DisposeAsync()
     {
-        Ctx.Dispose();
+        await Ctx.DisposeAsync();
         try { Directory.Delete(Device.DataFolder, true); } catch (DirectoryNotFoundException) { }
+    }
+}
+
+/// <summary>Pressing and typing the way a partner does: by the words on the screen.</summary>
+public static class Screen
+{
+    /// <summary>The first button (or the last) whose text, tooltip or label reads <paramref name="label"/>.</summary>
+    public static void Press<T>(this IRenderedComponent<T> cut, string label, bool last = false) where T : IComponent
+    {
+        var buttons = cut.FindAll("button").Where(b => b.TextContent.Trim() == label
+            || b.GetAttribute("data-tip") == label || b.GetAttribute("aria-label") == label);
+        (last ? buttons.Last() : buttons.First()).Click();
+    }
+
+    /// <summary>Types into the field under <paramref name="label"/>; a select takes the option's position.</summary>
+    public static void Fill<T>(this IRenderedComponent<T> cut, string label, string value) where T : IComponent
+    {
+        var l = cut.FindAll("label").Last(l => l.TextContent.TrimEnd('*').Trim() == label);
+        var box = l.GetAttribute("for") is { } id ? cut.Find("#" + id) : l.ParentElement!.QuerySelector("select")!;
+        box.Change(value);
     }
 }
 
