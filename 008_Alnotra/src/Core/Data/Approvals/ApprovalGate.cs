@@ -14,13 +14,13 @@ public sealed class ApprovalGate : IApprovalGate
     /// "approvals.decide"; write: true marks the call as mutating.
     /// </summary>
     public Task<Result> DecideAsync(Guid requestId, Guid decidedBy, bool approve, string? note, CancellationToken ct = default)
-        => _gw.CallAsync<Result>("approvals.decide", write: true, new object?[] { requestId, approve, note }, ct);
+        => _gw.CallAsync<Result>("approvals.decide", true, new object?[] { requestId, approve, note }, ct);
 
     /// <summary>
     /// A null status is forwarded unchanged.
     /// </summary>
     public Task<IReadOnlyList<ApprovalRow>> ListAsync(ApprovalStatus? status = null, int take = 200, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<ApprovalRow>>("approvals.list", write: false, new object?[] { status, take }, ct);
+        => _gw.CallAsync<IReadOnlyList<ApprovalRow>>("approvals.list", false, new object?[] { status, take }, ct);
 }
 
 public sealed record ApprovalCheck(bool Approved, Guid RequestId, string Message);

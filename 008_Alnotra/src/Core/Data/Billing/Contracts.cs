@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using Alnotra.Core.Data.Entities;
-using Alnotra.Core.Shared.Billing;
 
 namespace Alnotra.Core.Data.Billing
 {

@@ -1,9 +1,7 @@
-using Alnotra.Core.Common.Abstractions;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Common.Results;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
-using Microsoft.EntityFrameworkCore;
 
 namespace Alnotra.Core.Data.Billing;
 

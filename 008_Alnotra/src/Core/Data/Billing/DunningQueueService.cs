@@ -1,8 +1,6 @@
-using Alnotra.Core.Common.Auth;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
-using Microsoft.EntityFrameworkCore;
 
 namespace Alnotra.Core.Data.Billing;
 

@@ -1,6 +1,4 @@
 using System.Text;
-using Microsoft.EntityFrameworkCore;
-using Alnotra.Core.Common.Auth;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;

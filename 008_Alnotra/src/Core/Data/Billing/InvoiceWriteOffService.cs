@@ -1,12 +1,7 @@
-using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
-using Alnotra.Core.Common.Auth;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Common.Results;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
-using Alnotra.Core.Data.Notifications;
-using Microsoft.EntityFrameworkCore;
 
 namespace Alnotra.Core.Data.Billing;
 

@@ -1,6 +1,5 @@
 using System.Collections.Immutable;
 using Alnotra.Core.Data.Entities;
-using Alnotra.Core.Shared.Billing;
 
 namespace Alnotra.Core.Data.Billing
 {

@@ -1,6 +1,4 @@
 using System.Text.Json.Serialization;
-using Alnotra.Core.Data.Common;
-using Alnotra.Core.Data.Simple;
 
 namespace Alnotra.Core.Data.Billing
 {

@@ -15,14 +15,14 @@ namespace Alnotra.Core.Data.Cases;
 public sealed class EnquiryFormService(IOpsGateway gw)
 {
     public Task<IReadOnlyList<EnquiryForm>> ListAsync(CancellationToken ct = default)
-        => gw.CallAsync<IReadOnlyList<EnquiryForm>>("EnquiryFormService.ListAsync", writing: false, [], ct);
+        => gw.CallAsync<IReadOnlyList<EnquiryForm>>("EnquiryFormService.ListAsync", false, [], ct);
 
     /// <summary>Create (id null) or update.</summary>
     public Task<Result<EnquiryForm>> SaveAsync(int? id, string code, string name,
         CaseType type, string origins, string successMessage, int? teamId, bool isActive,
         CancellationToken ct = default, bool? requireCaptcha = null,
         bool? requireOtp = null)
-        => gw.CallAsync<Result<EnquiryForm>>("EnquiryFormService.SaveAsync", writing: true,
+        => gw.CallAsync<Result<EnquiryForm>>("EnquiryFormService.SaveAsync", true,
                     [id, code, name, type, origins, successMessage, teamId, isActive, requireCaptcha, requireOtp], ct);
 
     /// <summary>Starter fields an admin refines; simple lead capture that

@@ -12,7 +12,7 @@ public sealed class AnnouncementReachService
     public AnnouncementReachService(IOpsGateway gw) => _gw = gw;
 
     public Task RecordSeenAsync(Guid tenantId, IReadOnlyCollection<int> announcementIds, CancellationToken ct = default) =>
-        _gw.RunAsync("AnnouncementReachService.RecordSeenAsync", live: true, new object[] { tenantId, announcementIds }, ct);
+        _gw.RunAsync("AnnouncementReachService.RecordSeenAsync", true, new object[] { tenantId, announcementIds }, ct);
 
     /// <summary>Fixed vocabulary of the audience states an announcement can be addressed to.</summary>
     public static readonly IReadOnlyList<string> BillingStates = new[] { "trial", "active", "past_due", "dunning", "suspended", "cancelled" };

@@ -16,8 +16,8 @@ public sealed class AnnouncementService
     /// Each method forwards to the gateway under a fixed string name. Nothing is validated here.
     /// </summary>
     public Task<bool> DismissAsync(int announcementId, Guid userId, CancellationToken ct = default) =>
-        _gw.CallAsync<bool>("AnnouncementService.DismissAsync", live: true, new object[] { announcementId }, ct);
+        _gw.CallAsync<bool>("AnnouncementService.DismissAsync", true, new object[] { announcementId }, ct);
 
     public Task<IReadOnlyList<AnnouncementView>> ForTenantAsync(Guid tenantId, Guid? userId, string? role, CancellationToken ct = default) =>
-        _gw.CallAsync<IReadOnlyList<AnnouncementView>>("AnnouncementService.ForTenantAsync", live: false, new object[] { tenantId }, ct);
+        _gw.CallAsync<IReadOnlyList<AnnouncementView>>("AnnouncementService.ForTenantAsync", false, new object[] { tenantId }, ct);
 }

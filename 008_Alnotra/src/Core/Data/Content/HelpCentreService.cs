@@ -26,7 +26,7 @@ public sealed class HelpCentreService
         // carries. isWrite is true only for calls that save data.
         return _gw.CallAsync<Result<KbCategory>>(
             $"{nameof(HelpCentreService)}.{nameof(AddCategoryAsync)}",
-            isWrite: true,
+            true,
             args: new object?[] { productId, name, slug },
             ct: ct);
     }
@@ -35,7 +35,7 @@ public sealed class HelpCentreService
     {
         return _gw.CallAsync<IReadOnlyList<KbArticle>>(
             $"{nameof(HelpCentreService)}.{nameof(ArticlesAsync)}",
-            isWrite: false,
+            false,
             args: new object?[] { categoryId, language, publishedOnly },
             ct: ct);
     }
@@ -47,7 +47,7 @@ public sealed class HelpCentreService
     {
         return _gw.CallAsync<IReadOnlyList<KbCategoryView>>(
             $"{nameof(HelpCentreService)}.{nameof(CategoriesAsync)}",
-            isWrite: false,
+            false,
             args: new object?[] { language, publishedOnly },
             ct: ct);
     }
@@ -56,7 +56,7 @@ public sealed class HelpCentreService
     {
         return _gw.CallAsync<Result<KbArticle>>(
             $"{nameof(HelpCentreService)}.{nameof(SaveArticleAsync)}",
-            isWrite: true,
+            true,
             args: new object?[] { id, categoryId, language, slug, title, body, status },
             ct: ct);
     }

@@ -16,5 +16,5 @@ public sealed class OnboardingProgressService
 
     /// <summary>Put the guide away, or bring it back — in the owner's hands either way.</summary>
     public Task<Result> DismissAsync(Guid tenantId, bool dismissed, CancellationToken ct = default) =>
-        _gw.CallAsync<Result>("OnboardingProgressService.DismissAsync", live: true, new object[] { tenantId, dismissed }, ct);
+        _gw.CallAsync<Result>("OnboardingProgressService.DismissAsync", true, new object[] { tenantId, dismissed }, ct);
 }

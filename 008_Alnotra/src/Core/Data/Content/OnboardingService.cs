@@ -14,5 +14,5 @@ public sealed class OnboardingService
     /// The gateway's answer is read as a ChecklistView, so both sides must agree on that shape.
     /// </summary>
     public Task<ChecklistView> ProgressAsync(Guid tenantId, CancellationToken ct = default) =>
-        _gw.CallAsync<ChecklistView>("OnboardingService.ProgressAsync", live: false, new object[] { tenantId }, ct);
+        _gw.CallAsync<ChecklistView>("OnboardingService.ProgressAsync", false, new object[] { tenantId }, ct);
 }

@@ -20,10 +20,10 @@ public sealed class ReleaseNoteService
     /// drafts. Capped at <paramref name="take"/>.</summary>
     public Task<IReadOnlyList<ReleaseNoteView>> ListAsync(
         IReadOnlyCollection<short> productIds, bool publishedOnly, int take = 20, CancellationToken ct = default) =>
-        _gw.CallAsync<IReadOnlyList<ReleaseNoteView>>("ReleaseNoteService.ListAsync", live: false, new object[] { productIds, publishedOnly, take }, ct);
+        _gw.CallAsync<IReadOnlyList<ReleaseNoteView>>("ReleaseNoteService.ListAsync", false, new object[] { productIds, publishedOnly, take }, ct);
 
     /// <summary>Create when <paramref name="id"/> is null, otherwise update.</summary>
     public Task<Result<ReleaseNote>> SaveAsync(
         int? id, short productId, string version, string title, string body, bool publish, CancellationToken ct = default) =>
-        _gw.CallAsync<Result<ReleaseNote>>("ReleaseNoteService.SaveAsync", live: true, new object[] { id, productId, version, title, body, publish }, ct);
+        _gw.CallAsync<Result<ReleaseNote>>("ReleaseNoteService.SaveAsync", true, new object[] { id, productId, version, title, body, publish }, ct);
 }

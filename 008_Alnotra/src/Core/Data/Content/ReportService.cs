@@ -20,7 +20,7 @@ namespace Alnotra.Core.Data.Content
 
         /// <summary>The catalogue entries the caller may run.</summary>
         public Task<IReadOnlyList<ReportDefinition>> AllowedAsync(string role, CancellationToken ct = default)
-            => gw.CallAsync<IReadOnlyList<ReportDefinition>>("ReportService." + nameof(AllowedAsync), remotable: false, [], ct);
+            => gw.CallAsync<IReadOnlyList<ReportDefinition>>("ReportService." + nameof(AllowedAsync), false, [], ct);
 
         /// <summary>
         /// Types are matched exactly. If two spliced catalogues share a type, the earlier entry in
@@ -41,10 +41,10 @@ namespace Alnotra.Core.Data.Content
         };
 
         public Task<Result> DeleteAsync(int id, Guid ownerUserId, CancellationToken ct = default)
-            => gw.CallAsync<Result>("ReportService." + nameof(DeleteAsync), remotable: true, [id], ct);
+            => gw.CallAsync<Result>("ReportService." + nameof(DeleteAsync), true, [id], ct);
 
         public Task MarkRunAsync(int id, CancellationToken ct = default)
-            => gw.RunAsync("ReportService." + nameof(MarkRunAsync), remotable: true, [id], ct);
+            => gw.RunAsync("ReportService." + nameof(MarkRunAsync), true, [id], ct);
 
         /// <summary>A saved report's stored period expressed as a UTC window, for the daily delivery.
         /// The stored params are the parameter form's IST dates and the product, parsed leniently: a
@@ -87,11 +87,11 @@ namespace Alnotra.Core.Data.Content
 
         /// <summary>Products for the product filter, read through the gateway.</summary>
         public Task<IReadOnlyList<(short Id, string Name)>> ProductsAsync(CancellationToken ct = default)
-            => gw.CallAsync<IReadOnlyList<(short, string)>>("ReportService." + nameof(ProductsAsync), remotable: false, [], ct);
+            => gw.CallAsync<IReadOnlyList<(short, string)>>("ReportService." + nameof(ProductsAsync), false, [], ct);
 
         /// <summary>Run a report, a headline plus a table. Result carried end to end.</summary>
         public Task<Result<ReportTable>> RunAsync(string type, ReportParams p, CancellationToken ct = default)
-            => gw.CallAsync<Result<ReportTable>>("ReportService." + nameof(RunAsync), remotable: true, [type, p], ct);
+            => gw.CallAsync<Result<ReportTable>>("ReportService." + nameof(RunAsync), true, [type, p], ct);
 
         /// <summary>
         /// The schedule comes after the token, so a caller setting it either names it or passes ct
@@ -99,13 +99,13 @@ namespace Alnotra.Core.Data.Content
         /// </summary>
         public Task<Result<SavedReport>> SaveAsync(Guid ownerUserId, string name, string type, ReportParams p,
             string recipients, CancellationToken ct = default, string? schedule = null)
-            => gw.CallAsync<Result<SavedReport>>("ReportService." + nameof(SaveAsync), remotable: true, [name, type, p, recipients, schedule], ct);
+            => gw.CallAsync<Result<SavedReport>>("ReportService." + nameof(SaveAsync), true, [name, type, p, recipients, schedule], ct);
 
         public Task<IReadOnlyList<SavedReport>> SavedAsync(Guid ownerUserId, CancellationToken ct = default)
-            => gw.CallAsync<IReadOnlyList<SavedReport>>("ReportService." + nameof(SavedAsync), remotable: true, [], ct);
+            => gw.CallAsync<IReadOnlyList<SavedReport>>("ReportService." + nameof(SavedAsync), true, [], ct);
 
         public Task<Result<SavedReport>> SetActiveAsync(int id, Guid ownerUserId, bool active, CancellationToken ct = default)
-            => gw.CallAsync<Result<SavedReport>>("ReportService." + nameof(SetActiveAsync), remotable: true, [id, active], ct);
+            => gw.CallAsync<Result<SavedReport>>("ReportService." + nameof(SetActiveAsync), true, [id, active], ct);
 
         /// <summary>
         /// Order here is the catalogue order. Definition searches it front to back, so the spliced

@@ -72,12 +72,12 @@ public sealed class SiteSettingsService
     public Task<IReadOnlyDictionary<string, string>> ValuesAsync(int? siteId,
         CancellationToken ct = default) =>
         _gw.CallAsync<IReadOnlyDictionary<string, string>>(
-            "SiteSettingsService.ValuesAsync#siteId-ct", isWrite: false, new object?[] { siteId }, ct);
+            "SiteSettingsService.ValuesAsync#siteId-ct", false, new object?[] { siteId }, ct);
 
     /// <summary>The effective values without a site.</summary>
     public Task<IReadOnlyDictionary<string, string>> ValuesAsync(CancellationToken ct = default) =>
         _gw.CallAsync<IReadOnlyDictionary<string, string>>(
-            "SiteSettingsService.ValuesAsync#ct", isWrite: false, Array.Empty<object>(), ct);
+            "SiteSettingsService.ValuesAsync#ct", false, Array.Empty<object>(), ct);
 
     /// <summary>Parses a value entered as IST (yyyy-MM-ddTHH:mm, tolerating a space) to UTC; null when
     /// blank or unparseable. IST carries no DST, so the +05:30 offset is exact.</summary>

@@ -19,5 +19,5 @@ public sealed class TenantRetentionService
     /// change which call is made.
     /// </summary>
     public Task<IReadOnlyList<EffectiveRetention>> EffectiveAsync(Guid tenantId, CancellationToken ct = default) =>
-        _gw.CallAsync<IReadOnlyList<EffectiveRetention>>("TenantRetentionService.EffectiveAsync", live: false, new object[] { tenantId }, ct);
+        _gw.CallAsync<IReadOnlyList<EffectiveRetention>>("TenantRetentionService.EffectiveAsync", false, new object[] { tenantId }, ct);
 }

@@ -42,7 +42,7 @@ public sealed class LifecyclePolicyService
 
     /// <summary>Every product with any tenancy, alphabetical, with its effective policy — the default row first.</summary>
     public Task<IReadOnlyList<PolicyRow>> ListAsync(CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<PolicyRow>>("LifecyclePolicyService.ListAsync", mutation: false, Array.Empty<object>(), ct);
+        => _gw.CallAsync<IReadOnlyList<PolicyRow>>("LifecyclePolicyService.ListAsync", false, Array.Empty<object>(), ct);
 
 
 }

@@ -28,11 +28,11 @@ public sealed class TenantDataPackageService
 
     /// <summary>The most recent packages. With no tenant, across all of the organisation — the operator's queue.</summary>
     public Task<IReadOnlyList<ExportRow>> ListAsync(Guid organisationId, Guid? tenantId = null, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<ExportRow>>("TenantDataPackageService.ListAsync", mutation: false, new object?[] { tenantId }, ct);
+        => _gw.CallAsync<IReadOnlyList<ExportRow>>("TenantDataPackageService.ListAsync", false, new object?[] { tenantId }, ct);
 
 
     /// <summary>Export the tenant's data — hands off to Ops.</summary>
     public Task<Result<TenantExport>> RequestAsync(Guid organisationId, Guid? tenantId, Guid? offboardingId,
         Guid? by, CancellationToken ct = default)
-        => _gw.CallAsync<Result<TenantExport>>("TenantDataPackageService.RequestAsync", mutation: true, new object?[] { tenantId, offboardingId }, ct);
+        => _gw.CallAsync<Result<TenantExport>>("TenantDataPackageService.RequestAsync", true, new object?[] { tenantId, offboardingId }, ct);
 }

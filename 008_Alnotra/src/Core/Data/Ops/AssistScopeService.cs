@@ -46,7 +46,7 @@ public sealed class AssistScopeService
         // id is passed as is.
         return _gw.CallAsync<IReadOnlyList<AssistScopeView>>(
             nameof(AssistScopeService) + "." + nameof(ForProductAsync),
-            isWrite: false,
+            false,
             args: new object?[] { productId },
             ct: ct);
     }

@@ -50,34 +50,34 @@ public sealed class AssistService
 
     /// <summary>The session's own steps.</summary>
     public Task<IReadOnlyList<AssistActionRow>> ActionsAsync(Guid sessionId, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<AssistActionRow>>("AssistService.ActionsAsync", readOnly: false, args: [sessionId], ct);
+        => _gw.CallAsync<IReadOnlyList<AssistActionRow>>("AssistService.ActionsAsync", false, args: [sessionId], ct);
 
     /// <summary>Tenant-side lookups used by the assist middleware.</summary>
     public Task<AssistConsent?> ActiveConsentAsync(Guid tenantId, CancellationToken ct = default)
-        => _gw.CallAsync<AssistConsent?>("AssistService.ActiveConsentAsync", readOnly: false, args: [tenantId], ct);
+        => _gw.CallAsync<AssistConsent?>("AssistService.ActiveConsentAsync", false, args: [tenantId], ct);
 
     /// <summary>
     /// Needs both the staff and tenant ids; the result is null when that pair has no active
     /// session.
     /// </summary>
     public Task<ImpersonationSession?> ActiveSessionAsync(Guid staffUserId, Guid tenantId, CancellationToken ct = default)
-        => _gw.CallAsync<ImpersonationSession?>("AssistService.ActiveSessionAsync", readOnly: false, args: [staffUserId, tenantId], ct);
+        => _gw.CallAsync<ImpersonationSession?>("AssistService.ActiveSessionAsync", false, args: [staffUserId, tenantId], ct);
 
     /// <summary>Ops report: what staff did inside which tenant, and under whose consent/approval.</summary>
     public Task<IReadOnlyList<AssistSessionRow>> ReportAsync(DateTime fromUtc, DateTime toUtc, Guid? tenantId = null,
         Guid? organisationId = null, ImpersonationMode? mode = null, int take = 500,
         CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<AssistSessionRow>>("AssistService.ReportAsync", readOnly: false, args: [fromUtc, toUtc, tenantId, organisationId, mode, take], ct);
+        => _gw.CallAsync<IReadOnlyList<AssistSessionRow>>("AssistService.ReportAsync", false, args: [fromUtc, toUtc, tenantId, organisationId, mode, take], ct);
 
     /// <summary>An organisation's assist consents.</summary>
     public Task<IReadOnlyList<AssistConsentRow>> ConsentsAsync(Guid organisationId,
         CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<AssistConsentRow>>("AssistService.ConsentsAsync", readOnly: false, args: [organisationId], ct);
+        => _gw.CallAsync<IReadOnlyList<AssistConsentRow>>("AssistService.ConsentsAsync", false, args: [organisationId], ct);
 
     /// <summary>Open a consent window; <paramref name="tenantId"/> null = organisation-wide.</summary>
     public Task<Result<AssistConsent>> GrantConsentAsync(Guid organisationId, Guid? tenantId, Guid grantedBy,
         int hours, bool allowWrite, string? note, string? scopeCode, CancellationToken ct = default)
-        => _gw.CallAsync<Result<AssistConsent>>("AssistService.GrantConsentAsync#organisationId-tenantId-grantedBy-hours-allowWrite-note-scopeCode-ct", readOnly: true,
+        => _gw.CallAsync<Result<AssistConsent>>("AssistService.GrantConsentAsync#organisationId-tenantId-grantedBy-hours-allowWrite-note-scopeCode-ct", true,
             args: [organisationId, tenantId, grantedBy, hours, allowWrite, note, scopeCode], ct);
 
     /// <summary>
@@ -88,10 +88,10 @@ public sealed class AssistService
     /// </summary>
     public Task<Result<AssistConsent>> GrantConsentAsync(Guid organisationId, Guid? tenantId, Guid grantedBy,
         int hours, bool allowWrite, string? note, CancellationToken ct = default)
-        => _gw.CallAsync<Result<AssistConsent>>("AssistService.GrantConsentAsync#organisationId-tenantId-grantedBy-hours-allowWrite-note-ct", readOnly: true,
+        => _gw.CallAsync<Result<AssistConsent>>("AssistService.GrantConsentAsync#organisationId-tenantId-grantedBy-hours-allowWrite-note-ct", true,
             args: [organisationId, tenantId, grantedBy, hours, allowWrite, note], ct);
 
     public Task<Result<int>> RevokeConsentAsync(Guid organisationId, Guid consentId, Guid by,
         CancellationToken ct = default)
-        => _gw.CallAsync<Result<int>>("AssistService.RevokeConsentAsync", readOnly: true, args: [organisationId, consentId, by], ct);
+        => _gw.CallAsync<Result<int>>("AssistService.RevokeConsentAsync", true, args: [organisationId, consentId, by], ct);
 }

@@ -33,6 +33,6 @@ public sealed class ErasureService
     /// <summary>The tasks for an erasure, with the requested / confirmed lifecycle and the sent_payload note.</summary>
     public Task<IReadOnlyList<ErasureTaskRow>> TasksAsync(Guid requestId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<ErasureTaskRow>>(nameof(ErasureService) + "." + nameof(TasksAsync),
-               writes: false, args: new object[] { requestId }, ct);
+               false, args: new object[] { requestId }, ct);
 
 }

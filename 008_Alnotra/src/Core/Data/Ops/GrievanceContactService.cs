@@ -25,7 +25,7 @@ public sealed class GrievanceContactService
     /// <summary>The current grievance officer for the org (null when never captured).</summary>
     public Task<GrievanceContact?> ForTenantAsync(Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<GrievanceContact?>(nameof(GrievanceContactService) + "." + nameof(ForTenantAsync),
-               writes: false, args: new object[] { tenantId }, ct);
+               false, args: new object[] { tenantId }, ct);
 
     // -------------------------------------------------------------- write
 
@@ -33,10 +33,10 @@ public sealed class GrievanceContactService
     public Task<Result<GrievanceContact>> SetAsync(Guid tenantId, string? name, string? email, string? phone,
         string? designation, Guid? by, CancellationToken ct = default)
         => _gw.CallAsync<Result<GrievanceContact>>(nameof(GrievanceContactService) + "." + nameof(SetAsync),
-               writes: true, args: new object?[] { tenantId, name, email, phone, designation }, ct);
+               true, args: new object?[] { tenantId, name, email, phone, designation }, ct);
 
     /// <summary>Forget the grievance officer (admin "change later" path); the entrance returns to asking.</summary>
     public Task<Result> ClearAsync(Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<Result>(nameof(GrievanceContactService) + "." + nameof(ClearAsync),
-               writes: true, args: new object[] { tenantId }, ct);
+               true, args: new object[] { tenantId }, ct);
 }

@@ -24,20 +24,20 @@ public sealed class PartnerKycService
     public Task<Result<PartnerDocument>> UploadAsync(
         Guid partnerId, PartnerDocumentType type, Guid fileId, string number, Guid by,
         CancellationToken ct = default)
-        => _gw.CallAsync<Result<PartnerDocument>>($"PartnerKycService.{nameof(UploadAsync)}", isWrite: true,
+        => _gw.CallAsync<Result<PartnerDocument>>($"PartnerKycService.{nameof(UploadAsync)}", true,
             [partnerId, type, fileId, number], ct);
 
     public Task<Result<PartnerDocument>> VerifyAsync(
         Guid partnerId, Guid documentId, bool approve, string? note, Guid staffUserId,
         CancellationToken ct = default)
-        => _gw.CallAsync<Result<PartnerDocument>>($"PartnerKycService.{nameof(VerifyAsync)}", isWrite: true,
+        => _gw.CallAsync<Result<PartnerDocument>>($"PartnerKycService.{nameof(VerifyAsync)}", true,
             [partnerId, documentId, approve, note], ct);
 
     // Two-human. First human opens; second human (≠ actor) decides; reject
     // drops, approve executes.
     public Task<Result<GateOutcome>> DecertifyAsync(
         Guid partnerId, string? reason, Guid staffUserId, CancellationToken ct = default)
-        => _gw.CallAsync<Result<GateOutcome>>($"PartnerKycService.{nameof(DecertifyAsync)}", isWrite: true,
+        => _gw.CallAsync<Result<GateOutcome>>($"PartnerKycService.{nameof(DecertifyAsync)}", true,
             [partnerId, reason], ct);
 
     /// <summary>
@@ -47,21 +47,21 @@ public sealed class PartnerKycService
     public Task<Result> DecideDecertifyAsync(
         Guid requestId, Guid staffUserId, bool approve, string? note,
         CancellationToken ct = default)
-        => _gw.CallAsync<Result>($"PartnerKycService.{nameof(DecideDecertifyAsync)}", isWrite: true,
+        => _gw.CallAsync<Result>($"PartnerKycService.{nameof(DecideDecertifyAsync)}", true,
             [requestId, approve, note], ct);
 
     public Task<IReadOnlyList<PartnerDocumentRow>> DocumentsAsync(Guid partnerId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<PartnerDocumentRow>>($"PartnerKycService.{nameof(DocumentsAsync)}",
-            isWrite: false, [partnerId], ct);
+            false, [partnerId], ct);
 
     /// <summary>
     /// The result is nullable, so callers must handle a missing row.
     /// </summary>
     public Task<ApprovalRow?> PendingDecertifyAsync(Guid partnerId, CancellationToken ct = default)
-        => _gw.CallAsync<ApprovalRow?>($"PartnerKycService.{nameof(PendingDecertifyAsync)}", isWrite: false, [partnerId], ct);
+        => _gw.CallAsync<ApprovalRow?>($"PartnerKycService.{nameof(PendingDecertifyAsync)}", false, [partnerId], ct);
 
     public Task<KycSummary> SummaryAsync(Guid partnerId, CancellationToken ct = default)
-        => _gw.CallAsync<KycSummary>($"PartnerKycService.{nameof(SummaryAsync)}", isWrite: false, [partnerId], ct);
+        => _gw.CallAsync<KycSummary>($"PartnerKycService.{nameof(SummaryAsync)}", false, [partnerId], ct);
 
     // Pure presentation here so the portal/admin templates pass a label,
     // not a business rule.

@@ -30,7 +30,7 @@ public sealed class OwnerTransferService
     ) =>
         _gw.CallAsync<Result<OwnerTransfer>>(
             "OwnerTransferService.RequestAsync",
-            write: true,
+            true,
             [partnerId, toUserId, reason],
             ct
         );
@@ -43,7 +43,7 @@ public sealed class OwnerTransferService
     ) =>
         _gw.CallAsync<Result<OwnerTransfer>>(
             "OwnerTransferService.ConfirmCodeAsync",
-            write: true,
+            true,
             [partnerId, transferId],
             ct
         );
@@ -55,7 +55,7 @@ public sealed class OwnerTransferService
         bool byStaff,
         CancellationToken ct = default
     ) =>
-        _gw.CallAsync<Result>("OwnerTransferService.CancelAsync", write: true, [partnerId, transferId, byStaff], ct);
+        _gw.CallAsync<Result>("OwnerTransferService.CancelAsync", true, [partnerId, transferId, byStaff], ct);
 
         /// <summary>
         /// The N format writes a Guid as 32 hex digits with no hyphens. That makes this action the
@@ -72,13 +72,13 @@ public sealed class OwnerTransferService
         Guid partnerId,
         CancellationToken ct = default
     ) =>
-        _gw.CallAsync<OwnerTransferRow>("OwnerTransferService.OpenAsync", write: true, [partnerId], ct);
+        _gw.CallAsync<OwnerTransferRow>("OwnerTransferService.OpenAsync", true, [partnerId], ct);
 
     public Task<IReadOnlyList<OwnerTransferRow>> ListAsync(
         Guid partnerId,
         CancellationToken ct = default
     ) =>
-        _gw.CallAsync<IReadOnlyList<OwnerTransferRow>>("OwnerTransferService.ListAsync", write: false, [partnerId], ct);
+        _gw.CallAsync<IReadOnlyList<OwnerTransferRow>>("OwnerTransferService.ListAsync", false, [partnerId], ct);
 
     public Task<Result<OwnerTransfer>> StaffRequestAsync(
         Guid partnerId,
@@ -89,7 +89,7 @@ public sealed class OwnerTransferService
     ) =>
         _gw.CallAsync<Result<OwnerTransfer>>(
             "OwnerTransferService.StaffRequestAsync",
-            write: false,
+            false,
             [partnerId, toUserId, reason],
             ct
         );
@@ -106,10 +106,10 @@ public sealed class OwnerTransferService
     ) =>
         _gw.CallAsync<Result<OwnerTransfer>>(
             "OwnerTransferService.DecideAsync",
-            write: true,
+            true,
             [transferId, approve, note],
             ct
         );
 
-    public Task<int> SweepAsync(CancellationToken ct = default) => _gw.CallAsync<int>("OwnerTransferService.SweepAsync", write: false, [], ct);
+    public Task<int> SweepAsync(CancellationToken ct = default) => _gw.CallAsync<int>("OwnerTransferService.SweepAsync", false, [], ct);
 }

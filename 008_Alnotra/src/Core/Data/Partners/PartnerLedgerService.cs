@@ -9,9 +9,9 @@ namespace Alnotra.Core.Data.Partners;
 public sealed class PartnerLedgerService
 {
     public const string RepaidPrefix = "repaid";
-    private readonly Ops.Contracts.IOpsGateway _gw;
+    private readonly global::Alnotra.Ops.Contracts.IOpsGateway _gw;
 
-    public PartnerLedgerService(Ops.Contracts.IOpsGateway gw) => _gw = gw;
+    public PartnerLedgerService(global::Alnotra.Ops.Contracts.IOpsGateway gw) => _gw = gw;
 
     /// <summary>
     /// Each call names the remote method as a string and passes its arguments by position, so a

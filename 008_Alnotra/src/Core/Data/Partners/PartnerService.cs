@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Alnotra.Ops.Contracts;
 using Alnotra.Core.Common.Enums;
-using Alnotra.Core.Common.Models;
 using Alnotra.Core.Common.Results;
 using Alnotra.Core.Data.Entities;
 

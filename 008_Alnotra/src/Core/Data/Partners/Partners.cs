@@ -1,5 +1,4 @@
 using System;
-using Alnotra.Core.Common.Access;
 using Alnotra.Core.Common.Enums;
 
 namespace Alnotra.Core.Data.Partners;

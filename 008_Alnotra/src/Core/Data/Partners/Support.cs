@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Alnotra.Core.Common.Access;
 using Alnotra.Core.Common.Enums;
 
 namespace Alnotra.Core.Data.Partners;

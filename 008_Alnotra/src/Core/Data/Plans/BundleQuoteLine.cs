@@ -1,5 +1,3 @@
-using Alnotra.Core.Common.Money;
-using Alnotra.Core.Data.Accounts;
 
 namespace Alnotra.Core.Data.Plans;
 

@@ -16,14 +16,14 @@ public sealed class SubscriptionService(IOpsGateway gw)
     public Task<Result<SubscriptionQuote>> ChangeQuantityAsync(
         Guid tenantId, int quantity, Guid? changedBy, string? note,
         bool immediate = false, CancellationToken ct = default) =>
-        gw.CallAsync<Result<SubscriptionQuote>>("SubscriptionService.ChangeQuantityAsync", write: true,
+        gw.CallAsync<Result<SubscriptionQuote>>("SubscriptionService.ChangeQuantityAsync", true,
             new object?[] { tenantId, quantity, note, immediate }, ct);
 
     /// <summary>
     /// This is sent as a read-only call.
     /// </summary>
     public Task<PriceBreakdown> PeriodBreakdownAsync(Subscription sub, CancellationToken ct = default) =>
-        gw.CallAsync<PriceBreakdown>("SubscriptionService.PeriodBreakdownAsync", write: false, new object[] { sub }, ct);
+        gw.CallAsync<PriceBreakdown>("SubscriptionService.PeriodBreakdownAsync", false, new object[] { sub }, ct);
 
     /// <summary>GST rate the contract charges — India GST 18% on the platform fee.</summary>
     public const decimal GstRate = 0.18m;

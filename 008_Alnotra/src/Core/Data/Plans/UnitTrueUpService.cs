@@ -26,6 +26,6 @@ public sealed class UnitTrueUpService
     /// </summary>
     public Task<UnitsView> ForTenantAsync(Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<UnitsView>(
-            "UnitTrueUpService.ForTenantAsync", isReadOnly: false,
+            "UnitTrueUpService.ForTenantAsync", false,
             args: new object[] { tenantId }, ct);
 }

@@ -51,6 +51,6 @@ public sealed class UsageHistoryService
     public Task<IReadOnlyList<UsageSeries>> RangeAsync(
         Guid tenantId, DateOnly from, DateOnly to, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<UsageSeries>>(
-            "UsageHistoryService.RangeAsync", isReadOnly: false,
+            "UsageHistoryService.RangeAsync", false,
             args: new object[] { tenantId, from, to }, ct);
 }

@@ -1,7 +1,5 @@
 namespace Alnotra.Core.Data.Practices;
 
-using Microsoft.EntityFrameworkCore;
-using Alnotra.Core.Common.Abstractions.Practices;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
 

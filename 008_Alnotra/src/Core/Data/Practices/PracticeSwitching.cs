@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Alnotra.Core.Persistence;
 
 namespace Alnotra.Core.Data.Practices
 {

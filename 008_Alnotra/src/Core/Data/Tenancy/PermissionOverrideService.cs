@@ -1,7 +1,4 @@
-using Microsoft.EntityFrameworkCore;
 
-using Alnotra.Core.Common.Auth;
-using Alnotra.Core.Common.Exceptions;
 
 namespace Alnotra.Core.Data.Tenancy;
 

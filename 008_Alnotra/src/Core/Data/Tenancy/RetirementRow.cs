@@ -1,8 +1,5 @@
-using Microsoft.EntityFrameworkCore;
 
 using Alnotra.Core.Common.Enums;
-using Alnotra.Core.Common.Exceptions;
-using Alnotra.Core.Common.Subscriptions;
 
 namespace Alnotra.Core.Data.Tenancy;
 

@@ -24,17 +24,17 @@ public sealed class TenantDocumentService
     public Task<IReadOnlyList<DocumentRow>> ForTenantAsync(
         Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<DocumentRow>>(
-            "TenantDocumentService.ForTenantAsync", writes: false, args: [tenantId], ct: ct);
+            "TenantDocumentService.ForTenantAsync", false, args: [tenantId], ct: ct);
 
     /// Documents a kind requires that the tenant has not supplied.
     public Task<IReadOnlyList<MissingDocument>> MissingAsync(
         Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<MissingDocument>>(
-            "TenantDocumentService.MissingAsync", writes: false, args: [tenantId], ct: ct);
+            "TenantDocumentService.MissingAsync", false, args: [tenantId], ct: ct);
 
     /// Kinds on the tenant's business profile.
     public Task<IReadOnlyList<DocumentType>> TypesForTenantAsync(
         Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<DocumentType>>(
-            "TenantDocumentService.TypesForTenantAsync", writes: false, args: [tenantId], ct: ct);
+            "TenantDocumentService.TypesForTenantAsync", false, args: [tenantId], ct: ct);
 }

@@ -2,10 +2,8 @@ using System.Text.Json;
 
 namespace Alnotra.Core.Data.Tenancy;
 
-using Alnotra.Core.Common.Abstractions.Tenancy;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
-using Alnotra.Core.Data.Governance;
 
 public static class TenantEvents
 {

@@ -19,7 +19,7 @@ public sealed class TenantRegionalService
 
     public Task<Result<(string TimeZone, string Locale)>> SetAsync(
         Guid tenantId, string timeZone, string locale, CancellationToken ct = default)
-        => _gw.CallAsync<Result<(string, string)>>("TenantRegionalService.SetAsync", writes: true,
+        => _gw.CallAsync<Result<(string, string)>>("TenantRegionalService.SetAsync", true,
             args: [tenantId, timeZone, locale], ct: ct);
 
     /// <summary>
