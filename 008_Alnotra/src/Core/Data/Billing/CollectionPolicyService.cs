@@ -9,7 +9,7 @@ public sealed class CollectionPolicyService
 {
 	/// <summary>1, 3, 7 days after due, notices from ₹10,000, 30-day grace.</summary>
 	public static readonly EffectiveCollectionPolicy BuiltIn =
-		new(Automation: null, Enabled: true, Steps: [1, 3, 7], NoticeThreshold: 10_000m, GraceDays: 30, ExposePartner: false);
+		new(ProductId: null, AutopayEnabled: true, RetryDays: [1, 3, 7], RefundApprovalAbove: 10_000m, PaymentLinkValidDays: 30, IsProductOverride: false);
 
 	/// <summary>
 	/// Parses a step schedule. Null on any malformed token, a non-increasing sequence, or an

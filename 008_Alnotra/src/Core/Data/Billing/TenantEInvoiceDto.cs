@@ -67,10 +67,10 @@ namespace Alnotra.Core.Data.Billing
         // PARTIES
         // ==========================================
         /// <summary> The network operator / license holder issuing the invoice. </summary>
-        public TenantEInvoiceParty Seller { get; init; } = new();
+        public TenantEInvoiceParty Seller { get; init; } = new() { Gstin = "" };
 
         /// <summary> The captive entity being billed. </summary>
-        public TenantEInvoiceParty Buyer { get; init; } = new();
+        public TenantEInvoiceParty Buyer { get; init; } = new() { Gstin = "" };
 
         /// <summary> The 2-digit state code (e.g., '07'). Drives CGST/SGST/IGST logic. </summary>
         public string PlaceOfSupplyStateCode { get; init; }

@@ -50,14 +50,21 @@ public sealed record ReportDefinition(
     string Group,
     string Name,
     string Description,
-    bool UsesPeriod,
+    bool UsesPeriod = true,
     bool UsesProduct = false,
     // The capability this report's numbers count. Null when the subject is the
     // report name itself.
     string? Capability = null,
     // Whether the report carries a metric selector (Connections / Throughput /
     // Capacity) — mutually exclusive analytics over the same series.
-    bool UsesMetric = false);
+    bool UsesMetric = false,
+    // Whether the run draws a chart above the table, and a headline summary (KPI cards).
+    bool HasChart = false,
+    bool HasSummary = false,
+    // Whether any of the products' metrics may be chosen, rather than a fixed one.
+    bool Open = false,
+    // Whether the figures are the whole platform's rather than one product's.
+    bool Platform = false);
 
 /// <summary>
 /// Each section is itself a ReportTable, so a section can carry its own KPIs, chart and nested

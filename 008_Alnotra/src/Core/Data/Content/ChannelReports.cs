@@ -63,7 +63,7 @@ public static class ChannelReports
         new("partners.concentration", "Partners", "Channel concentration",
             "Current MRR through partners against direct: each partner's and each tier's share of the "
             + "channel and of the platform, the largest partner, the top three, how many firms make "
-            + "half the channel and the Herfindahl index.", ToDate: false),
+            + "half the channel and the Herfindahl index.", UsesPeriod: false),
 
         new("partners.onboarding_throughput", "Partners", "Partner onboarding throughput",
             "Workspaces and units the products reported as qualified, per partner and month: bounty "

@@ -79,18 +79,18 @@ public sealed class PartnerTdsService
         var dd = f.Deductor;
         return InvoicePdf.Render(new InvoiceDocument(
             Title: "FORM 16A (FOR INFORMATION)", Number: f.Number, Date: D(f.To),
-            QrContent: null,
-            SellerName: string.IsNullOrEmpty(dd.Name) ? "Deductor" : dd.Name, SellerGstin: string.IsNullOrEmpty(dd.Tan) ? "-" : "TAN " + dd.Tan,
-            SellerAddress: string.Join(", ", new[] { dd.Address, dd.City, dd.Pin }.Where(x => !string.IsNullOrWhiteSpace(x))),
-            BuyerName: f.Partner + " (" + f.PartnerCode + ")",
+            Due: null,
+            SupplierName: string.IsNullOrEmpty(dd.Name) ? "Deductor" : dd.Name, SupplierGstin: string.IsNullOrEmpty(dd.Tan) ? "-" : "TAN " + dd.Tan,
+            SupplierAddress: string.Join(", ", new[] { dd.Address, dd.City, dd.Pin }.Where(x => !string.IsNullOrWhiteSpace(x))),
+            BuyerName: f.Partner + " (" + f.PartnerCode + ")", BuyerAddress: "", PlaceOfSupply: "", BankDetails: null,
             BuyerGstin: f.Pan is null ? "PAN not on file (PANNOTAVBL): TDS at the higher rate, s.206AA" : "PAN " + f.Pan,
-            PaymentTerms: "Section 194H · commission",
+            Reference: "Section 194H · commission",
             Lines: lines,
             Totals: new (string, string)[] { ("Amount paid / credited", InvoicePdf.Money(f.Amount)), ("Tax deducted", InvoicePdf.Money(f.Tds)),
                 ("Tax deposited", InvoicePdf.Money(f.Lines.Where(l => l.Challan is not null).Sum(l => l.Deductee.Tds))) },
             AmountInWords: InvoiceService.AmountInWords(f.Tds),
-            Footer: $"Financial year {f.FinancialYear}-{(f.FinancialYear + 1) % 100:00}, quarter {f.Quarter} ({D(f.From)} to {D(f.To)}) · deductor PAN {(string.IsNullOrEmpty(dd.Pan) ? "-" : dd.Pan)}",
-            TdsSectionNote: "FOR INFORMATION ONLY: this statement is not a TDS certificate. The certificate in Form 16A is issued through TRACES" + (f.TracesIssued ? " and is available in your partner area." : " and will be available in your partner area once issued.")));
+            Notes: $"Financial year {f.FinancialYear}-{(f.FinancialYear + 1) % 100:00}, quarter {f.Quarter} ({D(f.From)} to {D(f.To)}) · deductor PAN {(string.IsNullOrEmpty(dd.Pan) ? "-" : dd.Pan)}",
+            Declaration: "FOR INFORMATION ONLY: this statement is not a TDS certificate. The certificate in Form 16A is issued through TRACES" + (f.TracesIssued ? " and is available in your partner area." : " and will be available in your partner area once issued.")));
     }
 
     private static string[] SplitAddress(string address, int parts)

@@ -12,10 +12,10 @@ public static class CapabilityControls
         ProductCode: "KG",
         Capability: "shop",
         Label: "Online store",
-        FlagKey: "kg.shop",
+        SwitchFeature: "kg.shop",
         HoldCode: "kg.shop.hold",
-        PlatformCode: "kg.shop.platform_off",
-        Event: "shop.hold.changed",
+        PlatformFlag: "kg.shop.platform_off",
+        HoldEvent: "shop.hold.changed",
         PlatformEvent: "shop.platform.changed");
 
     /// <summary>
