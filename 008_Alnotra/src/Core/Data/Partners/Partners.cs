@@ -3,6 +3,9 @@ using Alnotra.Core.Common.Enums;
 
 namespace Alnotra.Core.Data.Partners;
 
+// PartnerRow and PartnerTicketRow stand twice: the fuller copies in PartnerRow.cs and
+// PartnerWorkspaceData.cs are the ones built, so these two are left out of the build.
+#if PARTNERS_DASHBOARD_ROWS
 /// <summary>A partner as the dashboard sees it. The tenant and organisation ids are null while the
 /// partner has not been provisioned yet.</summary>
 public sealed record PartnerRow(
@@ -12,6 +15,7 @@ public sealed record PartnerRow(
     PartnerStatus Status,
     Guid? TenantId,
     Guid? OrganisationId);
+#endif
 
 /// <summary>One line of a partner's recent ledger, flattened to the dashboard's amount and balance columns.</summary>
 public sealed record PartnerTransactionRow(
@@ -21,6 +25,7 @@ public sealed record PartnerTransactionRow(
     string? Reference,
     DateTime At);
 
+#if PARTNERS_DASHBOARD_ROWS
 /// <summary>One line of the tickets a partner runs for its own end users.</summary>
 public sealed record PartnerTicketRow(
     Guid TicketId,
@@ -29,6 +34,7 @@ public sealed record PartnerTicketRow(
     string Subject,
     TicketStatus Status,
     DateTime UpdatedAt);
+#endif
 
 /// <summary>A billing document as the dashboard reads it, with its document type so an invoice and a
 /// credit note are told apart without reading the detail, and with its own calendar dates for the
