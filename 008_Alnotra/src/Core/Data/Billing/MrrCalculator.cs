@@ -9,5 +9,5 @@ public sealed class MrrCalculator
 {
     /// <summary>Monthly equivalent of one recurring charge; zero for an unknown cycle.</summary>
     public static decimal Monthly(decimal amount, BillingCycle cycle) =>
-        cycle == BillingCycle.None ? 0m : amount / Math.Max((int)cycle, 1);
+        cycle == BillingCycle.OneTime ? 0m : amount / Math.Max((int)cycle, 1);
 }
