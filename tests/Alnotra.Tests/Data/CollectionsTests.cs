@@ -50,6 +50,11 @@ public class CollectionsTests
         Assert.False(CollectionService.DunningApplies(new Invoice { DunningEscalatedAtUtc = DateTime.UtcNow }, today));
         Assert.True(CollectionService.DunningApplies(new Invoice { DunningEscalatedAtUtc = DateTime.UtcNow, DunningDecision = "Continue" }, today));
 
+        Assert.Equal("3 day(s) before due: reminder", DunningQueueService.StepText(-3, Alnotra.Core.Common.Enums.DunningAction.Remind));
+        Assert.Equal("Due day: final notice", DunningQueueService.StepText(0, Alnotra.Core.Common.Enums.DunningAction.FinalNotice));
+        Assert.Equal("Day +7: suspend / read-only", DunningQueueService.StepText(7, Alnotra.Core.Common.Enums.DunningAction.Suspend));
+        Assert.Equal("Day +30: staff review", DunningQueueService.StepText(30, Alnotra.Core.Common.Enums.DunningAction.Review));
+
         var id = Guid.Parse("0f8fad5b-d9cb-469f-a165-70867728950e");
         Assert.Equal("0f8fad5bd9cb469fa16570867728950e:12", CollectionService.NoticeId(id, 12));
     }

@@ -19,11 +19,11 @@ public sealed class DunningQueueService
 		var when = days == 0 ? "Due day" : days < 0 ? $"{-days} day(s) before due" : $"Day +{days}";
 		var what = action switch
 		{
-			DunningAction.Reminder => "reminder",
-			DunningAction.Final => "final notice",
+			DunningAction.Remind => "reminder",
+			DunningAction.FinalNotice => "final notice",
 			DunningAction.Suspend => "suspend / read-only",
 			DunningAction.Cancel => "cancel",
-			DunningAction.EscalateForReview => "staff review",
+			DunningAction.Review => "staff review",
 			_ => action.ToString()
 		};
 		return when + ": " + what;

@@ -37,8 +37,8 @@ public sealed class PaymentLinkService
     public static string Hash(string token)
         => Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(token.Trim()))).ToLowerInvariant();
 
-    /// <summary>A Sent/Partial/Overdue invoice with something left unpaid.</summary>
+    /// <summary>An Issued/PartiallyPaid/Overdue invoice with something left unpaid.</summary>
     public static bool IsPayable(Invoice inv)
-        => inv.AmountDue > 0 && inv.Status is Alnotra.Core.Common.Enums.InvoiceStatus.Sent
-            or Alnotra.Core.Common.Enums.InvoiceStatus.Partial or Alnotra.Core.Common.Enums.InvoiceStatus.Overdue;
+        => inv.AmountDue > 0 && inv.Status is Alnotra.Core.Common.Enums.InvoiceStatus.Issued
+            or Alnotra.Core.Common.Enums.InvoiceStatus.PartiallyPaid or Alnotra.Core.Common.Enums.InvoiceStatus.Overdue;
 }

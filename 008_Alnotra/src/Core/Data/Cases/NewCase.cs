@@ -4,10 +4,10 @@ namespace Alnotra.Core.Data.Cases;
 
 /// <summary>
 /// Only Type, Subject and Description are required; an omitted channel or raiser defaults to
-/// CONSOLE and ADMIN.
+/// Console and Staff.
 /// </summary>
 public sealed record NewCase(CaseType Type, string Subject, string Description,
-    CaseChannel Channel = CaseChannel.CONSOLE, CaseRaisedBy RaisedBy = CaseRaisedBy.ADMIN,
+    CaseChannel Channel = CaseChannel.Console, CaseRaisedBy RaisedBy = CaseRaisedBy.Staff,
     int? CategoryId = null, CasePriority? Priority = null, short? ProductId = null,
     Guid? TenantId = null, Guid? OrganisationId = null,
     Guid? RaisedByUserId = null, Guid? RaisedByCustomerId = null,

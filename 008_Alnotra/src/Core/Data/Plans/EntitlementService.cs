@@ -38,8 +38,8 @@ public sealed class EntitlementService
         flag.Mode switch
         {
             FlagMode.Off => false,
-            FlagMode.On => true,
-            FlagMode.Targeted => targeted,
+            FlagMode.OnForAll => true,
+            FlagMode.SelectedTenants => targeted,
             FlagMode.Percentage => Bucket(flag.FlagKey, tenantId) < (flag.RolloutPercent ?? 0),
             _ => false,
         };

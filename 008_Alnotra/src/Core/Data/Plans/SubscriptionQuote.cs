@@ -38,13 +38,13 @@ public sealed record SubscriptionQuote(
     /// <summary>A one-line summary of the move for the customer.</summary>
     public string Summary => Type switch
     {
-        SubscriptionChangeType.NewSubscription
+        SubscriptionChangeType.Start
             => $"Starts on {ToPlan} from {EffectiveOn:dd MMM yyyy}.",
-        SubscriptionChangeType.SeatsChanged when !Immediate
+        SubscriptionChangeType.QuantityChanged when !Immediate
             => $"{ToPlan}: {Quantity} from the renewal on {EffectiveOn:dd MMM yyyy}; nothing to pay now.",
-        SubscriptionChangeType.SeatsChanged when Total == 0m
+        SubscriptionChangeType.QuantityChanged when Total == 0m
             => $"{ToPlan}: {Quantity} from today; nothing to pay now.",
-        SubscriptionChangeType.SeatsChanged
+        SubscriptionChangeType.QuantityChanged
             => $"{ToPlan}: {Quantity} from today; ₹{Total:0.00} including GST for the rest of this period.",
         _ when !Immediate
             => $"Moves to {ToPlan} at renewal on {EffectiveOn:dd MMM yyyy}; nothing to pay now.",
