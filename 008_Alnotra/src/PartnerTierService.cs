@@ -25,7 +25,7 @@ public sealed class PartnerTierService(Alnotra.Ops.Contracts.IOpsGateway gw)
     {
         // A null rule also covers the case where RuleFor found no active rule matching the tier
         // and product.
-        if (rule is null || type == CommissionType.Flat) return rate;   // flat fees stay flat
+        if (rule is null || type == CommissionType.FlatPerActivation) return rate;   // flat fees stay flat
         // Replace uses the tier rate as is, while any other mode adds it to the base rate. For
         // example, a base of 2.5 with +0.5 gives 3.0.
         var adjusted = rule.Mode == TierCommissionMode.Replace ? rule.Rate : rate + rule.Rate;

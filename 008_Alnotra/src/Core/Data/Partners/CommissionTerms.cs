@@ -17,8 +17,8 @@ public sealed record CommissionTerms(CommissionType Type, decimal Rate, short? D
     /// </summary>
     public short? FirstMonths => Type switch
     {
-        CommissionType.RevenueShare => 12,
-        CommissionType.Upfront => null,
+        CommissionType.PercentFirstYear => 12,
+        CommissionType.FlatPerActivation => null,
         _ => DurationMonths,
     };
 
@@ -29,7 +29,7 @@ public sealed record CommissionTerms(CommissionType Type, decimal Rate, short? D
     /// </summary>
     public DateTime? EndsAtUtc(DateTime startUtc)
     {
-        if (Type is not CommissionType.Upfront)
+        if (Type is not CommissionType.FlatPerActivation)
         {
             short? first = this.FirstMonths;
 
@@ -55,7 +55,7 @@ public sealed record CommissionTerms(CommissionType Type, decimal Rate, short? D
     {
         // Rate is read as a rupee amount, rounded to whole rupees with Indian grouping: 150000
         // reads "₹1,50,000 once".
-        if (Type is CommissionType.Upfront)
+        if (Type is CommissionType.FlatPerActivation)
             return "₹" + Rate.ToString("N0", CultureInfo.GetCultureInfo("en-IN")) + " once";
 
         short? first = this.FirstMonths;
