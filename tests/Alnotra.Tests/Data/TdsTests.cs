@@ -1,4 +1,6 @@
+using System.Text;
 using Alnotra.Core.Data.Billing;
+using Alnotra.Core.Data.Entities;
 using Alnotra.Core.Data.Partners;
 
 namespace Alnotra.Tests.Data;
@@ -53,5 +55,39 @@ public class TdsTests
         var bad = good with { Tan = "ABC", StateCode = "7", Pin = "560 001", ResponsibleDesignation = " " };
         Assert.Equal(4, bad.Problems().Count);
         Assert.Contains(bad.Problems(), p => p.Contains("TAN", StringComparison.Ordinal));
+    }
+
+    [Fact]
+    public void Form16A_prints_the_quarter_its_challans_and_the_notice()
+    {
+        var deductor = new TdsDeductor("ABCD12345E", "ABCDE1234F", "Alnotra Labs", "1 MG Road", "Bengaluru", "29", "560001",
+            "", "", "Company", "R. Rao", "Director", "", "");
+        var paid = new TdsDeductee(Guid.NewGuid(), Guid.NewGuid(), "Sharma", "P-7", "ABCPS1234K", true, 20000m, 1000m, 5m, new DateOnly(2026, 5, 10), null);
+        var unpaid = paid with { Amount = 10000m, Tds = 500m, PaidOn = new DateOnly(2026, 6, 2) };
+        var challan = new TdsChallan { BsrCode = "0510308", ChallanSerial = "00042", DepositedOn = new DateOnly(2026, 6, 7) };
+        var f = new Form16A("16A/P-7/2026/Q1", deductor, paid.PartnerId, "Sharma (Traders)", "P-7", null!, 2026, 1,
+            new DateOnly(2026, 4, 1), new DateOnly(2026, 6, 30), [(paid, challan), (unpaid, null!)], TracesIssued: false);
+        Assert.Equal((30000m, 1500m), (f.Amount, f.Tds));
+
+        var pdf = Encoding.ASCII.GetString(PartnerTdsService.Form16APdf(f));
+        Assert.StartsWith("%PDF-1.4", pdf);
+        Assert.Contains("(FORM 16A \\(FOR INFORMATION\\)) Tj", pdf);
+        Assert.Contains("(Alnotra Labs - GSTIN TAN ABCD12345E) Tj", pdf);
+        Assert.Contains("(Sharma \\(Traders\\) \\(P-7\\)) Tj", pdf);
+        Assert.Contains("(GSTIN PAN not on file \\(PANNOTAVBL\\): TDS at the higher rate, s.206AA) Tj", pdf);
+        // Each line's description wraps at 52 characters.
+        Assert.Contains("(Paid 10 May 2026 - TDS 1,000.00 - challan BSR) Tj", pdf);
+        Assert.Contains("(0510308, 07 Jun 2026, no. 00042) Tj", pdf);
+        Assert.Contains("(Paid 02 Jun 2026 - TDS 500.00 - deposit not yet) Tj", pdf);
+        Assert.Contains("(Tax deposited) Tj", pdf);
+        Assert.Contains("(1,000.00) Tj", pdf);
+        Assert.Contains("(Rupees One Thousand Five Hundred only) Tj", pdf);
+        Assert.Contains("(Financial year 2026-27, quarter 1 \\(01 Apr 2026 to 30 Jun 2026\\) - deductor PAN ABCDE1234F) Tj", pdf);
+        Assert.Contains("once issued.) Tj", pdf);
+        Assert.DoesNotContain(" re\n", pdf);
+
+        var empty = Encoding.ASCII.GetString(PartnerTdsService.Form16APdf(f with { Lines = [], TracesIssued = true }));
+        Assert.Contains("(No tax was deducted from this partner in the) Tj", empty);
+        Assert.Contains("(Rupees Zero only) Tj", empty);
     }
 }
