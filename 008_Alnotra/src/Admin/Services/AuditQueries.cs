@@ -55,11 +55,11 @@ public sealed class AuditQueries(IOpsGateway gw)
 
     /// <summary>One audit event with its <c>Changes</c> payload and request context.</summary>
     public Task<AuditDetail> GetAsync(long id, CancellationToken ct = default)
-        => gw.CallAsync<AuditDetail>("AuditQueries.GetAsync", responseMayBeNull: false, [id], ct);
+        => gw.CallAsync<AuditDetail>("AuditQueries.GetAsync", false, [id], ct);
 
     /// <summary>One filtered, paginated page of audit events, newest first.</summary>
     public Task<Paged<AuditRow>> SearchAsync(AuditFilter f, CancellationToken ct = default)
-        => gw.CallAsync<Paged<AuditRow>>("AuditQueries.SearchAsync", responseMayBeNull: false, [f], ct);
+        => gw.CallAsync<Paged<AuditRow>>("AuditQueries.SearchAsync", false, [f], ct);
 
     // --- CSV + query binding ---------
 

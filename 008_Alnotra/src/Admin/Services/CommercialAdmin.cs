@@ -23,72 +23,72 @@ public sealed class CommercialAdmin
     // ─────────────────────────── bundles ───────────────────────────
 
     public Task<IReadOnlyList<BundleRow>> BundlesAsync(CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<BundleRow>>("CommercialAdmin.BundlesAsync", writes: false, [], ct);
+        => _gw.CallAsync<IReadOnlyList<BundleRow>>("CommercialAdmin.BundlesAsync", false, [], ct);
 
     /// <summary>
     /// The gateway is asked for an unnamed tuple. The names Id, Code and Name come from this
     /// method's return type and are matched by position.
     /// </summary>
     public Task<IReadOnlyList<(int Id, string Code, string Name)>> BundlePlanChoicesAsync(CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<(int, string, string)>>("CommercialAdmin.BundlePlanChoicesAsync", writes: false, [], ct);
+        => _gw.CallAsync<IReadOnlyList<(int, string, string)>>("CommercialAdmin.BundlePlanChoicesAsync", false, [], ct);
 
     public Task<ActionResult> SaveBundleAsync(StaffActor actor, BundleInput input, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.SaveBundleAsync", writes: true, [input], ct);
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.SaveBundleAsync", true, [input], ct);
 
     public Task<ActionResult> SubscribeBundleAsync(StaffActor actor, int bundleId, string organisation, BillingCycle cycle, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.SubscribeBundleAsync", writes: false, [bundleId, organisation, cycle], ct);
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.SubscribeBundleAsync", false, [bundleId, organisation, cycle], ct);
 
     /// <summary>The feature rows of one product, for the commercial setup.</summary>
     public Task<IReadOnlyList<FeatureCommercialRow>> FeaturesAsync(short productId, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<FeatureCommercialRow>>("CommercialAdmin.FeaturesAsync", writes: false, [productId], ct);
+        => _gw.CallAsync<IReadOnlyList<FeatureCommercialRow>>("CommercialAdmin.FeaturesAsync", false, [productId], ct);
 
     /// <summary>What moving a plan's subscribers to its latest version would touch (no write).</summary>
     public Task<VersionMigrationPreview?> MigrationPreviewAsync(int planId, CancellationToken ct = default)
-        => _gw.CallAsync<VersionMigrationPreview?>("CommercialAdmin.MigrationPreviewAsync", writes: false, [planId], ct);
+        => _gw.CallAsync<VersionMigrationPreview?>("CommercialAdmin.MigrationPreviewAsync", false, [planId], ct);
 
     /// <summary>
     /// A null module id or null grace days goes over as null. Nothing is defaulted here.
     /// </summary>
     public Task<ActionResult> SaveFeatureLimitsAsync(StaffActor actor, short productId, int featureId,
         int? moduleId, short? graceDays, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.SaveFeatureLimitsAsync", writes: true, [productId, featureId, moduleId, graceDays], ct);
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.SaveFeatureLimitsAsync", true, [productId, featureId, moduleId, graceDays], ct);
 
     /// <summary>
     /// The subscription ids go over as the collection given, with no filtering or de-duplication
     /// here.
     /// </summary>
     public Task<ActionResult> MigrateToLatestAsync(StaffActor actor, int planId, IReadOnlyCollection<Guid> subscriptionIds, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.MigrateToLatestAsync", writes: false, [planId, subscriptionIds], ct);
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.MigrateToLatestAsync", false, [planId, subscriptionIds], ct);
 
     public Task<PlanCommercialView?> PlanAsync(int planId, CancellationToken ct = default)
-        => _gw.CallAsync<PlanCommercialView?>("CommercialAdmin.PlanAsync", writes: false, [planId], ct);
+        => _gw.CallAsync<PlanCommercialView?>("CommercialAdmin.PlanAsync", false, [planId], ct);
 
     /// <summary>Save the plan's pricing from the add-a-price form; the result comes back with the new price's id.</summary>
     public Task<(ActionResult, int? NewPriceId)> SavePricingAsync(StaffActor actor, int planId, PricingForm form, CancellationToken ct = default)
     {
         // The tuple is matched by position: the action result first, then the new price's id,
         // which may be null.
-        return _gw.CallAsync<(ActionResult, int?)>("CommercialAdmin.SavePricingAsync", writes: true, [planId, form], ct);
+        return _gw.CallAsync<(ActionResult, int?)>("CommercialAdmin.SavePricingAsync", true, [planId, form], ct);
     }
 
     /// <summary>One add-on with its price rows, for the commercial-setup add-on screen.</summary>
     public Task<AddOnCommercialView?> AddOnAsync(int addOnId, CancellationToken ct = default)
-        => _gw.CallAsync<AddOnCommercialView?>("CommercialAdmin.AddOnAsync", writes: true, [addOnId], ct);
+        => _gw.CallAsync<AddOnCommercialView?>("CommercialAdmin.AddOnAsync", true, [addOnId], ct);
 
     /// <summary>Save an add-on's pricing model — kind, target product or plan, and model.</summary>
     public Task<ActionResult> SaveAddOnModelAsync(StaffActor actor, int addOnId, AddOnKind kind,
         short? targetProductId, int? targetPlanId, PricingModel model, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.SaveAddOnModelAsync", writes: true,
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.SaveAddOnModelAsync", true,
             [addOnId, kind, targetProductId, targetPlanId, model], ct);
 
     public Task<ActionResult> AddAddOnPriceAsync(StaffActor actor, int addOnId, decimal amount, DateOnly? from,
         IReadOnlyList<TierInput> tiers, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.AddAddOnPriceAsync", writes: true, [addOnId, amount, from, tiers], ct);
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.AddAddOnPriceAsync", true, [addOnId, amount, from, tiers], ct);
 
     /// <summary>Save the unit amount and tiers of one plan price.</summary>
     public Task<ActionResult> SavePlanPriceUnitsAsync(StaffActor actor, int planPriceId, decimal? unitAmount,
         IReadOnlyList<TierInput> tiers, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("CommercialAdmin.SavePlanPriceUnitsAsync", writes: true, [planPriceId, unitAmount, tiers], ct);
+        => _gw.CallAsync<ActionResult>("CommercialAdmin.SavePlanPriceUnitsAsync", true, [planPriceId, unitAmount, tiers], ct);
 
     /// <summary>Parse tier text — one tier per line or <c>;</c>, <c>up-to amount per-unit</c>. The unlimited band is
     /// <c>*</c>, <c>-</c> or <c>+</c>; an unreadable up-to reads as -1, and a line without a readable amount is skipped.</summary>

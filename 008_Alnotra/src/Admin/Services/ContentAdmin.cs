@@ -17,7 +17,7 @@ public sealed class ContentAdmin
     /// Every announcement row comes back in one list, with no paging or filter here.
     /// </summary>
     public Task<IReadOnlyList<AnnouncementRow>> ListAsync(CancellationToken ct)
-        => _gw.CallAsync<IReadOnlyList<AnnouncementRow>>("ContentAdmin.ListAsync", writes: false, [], ct);
+        => _gw.CallAsync<IReadOnlyList<AnnouncementRow>>("ContentAdmin.ListAsync", false, [], ct);
 
     public Task<(ActionResult r, Dictionary<string, string> errors)> SaveAsync(StaffActor actor,
         int? id, AnnouncementForm f, CancellationToken ct = default)
@@ -25,14 +25,14 @@ public sealed class ContentAdmin
         // The action result and the error map come back as one tuple, matched by position. A null
         // id goes over as null.
         return _gw.CallAsync<(ActionResult, Dictionary<string, string>)>(
-            "ContentAdmin.SaveAsync", writes: true, [id, f], ct);
+            "ContentAdmin.SaveAsync", true, [id, f], ct);
     }
 
     /// <summary>
     /// Only the announcement id is sent. The end time is not chosen here.
     /// </summary>
     public Task<ActionResult> EndNowAsync(StaffActor actor, int id, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("ContentAdmin.EndNowAsync", writes: true, [id], ct);
+        => _gw.CallAsync<ActionResult>("ContentAdmin.EndNowAsync", true, [id], ct);
 
     /// <summary>"Workspaces", "Partners" or both — the list's audience column.</summary>
     public static string KindName(AnnouncementAudienceKind k) => k switch

@@ -16,7 +16,7 @@ public sealed class EndUserAppsAdmin
     /// One call returns the whole view for a product, both apps and purposes.
     /// </summary>
     public Task<EndUserAppsView> ViewAsync(short productId, CancellationToken ct = default)
-        => _gw.CallAsync<EndUserAppsView>("EndUserAppsAdmin.ViewAsync", writes: false, [productId], ct);
+        => _gw.CallAsync<EndUserAppsView>("EndUserAppsAdmin.ViewAsync", false, [productId], ct);
 
     /// <summary>
     /// The nine values go over in exactly this order. A null id, project id or service-account JSON
@@ -24,7 +24,7 @@ public sealed class EndUserAppsAdmin
     /// </summary>
     public Task<ActionResult> SaveAppAsync(StaffActor actor, short productId, int? id, string appId, string name, string platform,
         string? projectId, string? serviceAccountJson, int rateLimit, bool active, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("EndUserAppsAdmin.SaveAppAsync", writes: true,
+        => _gw.CallAsync<ActionResult>("EndUserAppsAdmin.SaveAppAsync", true,
             [productId, id, appId, name, platform, projectId, serviceAccountJson, rateLimit, active], ct);
 
     /// <summary>
@@ -32,14 +32,14 @@ public sealed class EndUserAppsAdmin
     /// </summary>
     public Task<ActionResult> SavePurposeAsync(StaffActor actor, short productId, string purpose, string templateCode,
         int validMinutes, int dailyCeiling, bool active, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("EndUserAppsAdmin.SavePurposeAsync", writes: true,
+        => _gw.CallAsync<ActionResult>("EndUserAppsAdmin.SavePurposeAsync", true,
             [productId, purpose, templateCode, validMinutes, dailyCeiling, active], ct);
 
     /// <summary>
     /// Both the product id and the app id are sent, so an app is addressed within its product.
     /// </summary>
     public Task<ActionResult> TestAppAsync(StaffActor actor, short productId, int id, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("EndUserAppsAdmin.TestAppAsync", writes: true, [productId, id], ct);
+        => _gw.CallAsync<ActionResult>("EndUserAppsAdmin.TestAppAsync", true, [productId, id], ct);
 
     /// <summary>Only the super admin and support may edit.</summary>
     public static bool CanEdit(string? role) => role is "superadmin" or "support";

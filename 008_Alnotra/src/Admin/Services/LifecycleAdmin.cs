@@ -43,20 +43,20 @@ public sealed class LifecycleAdmin
     public Task<ActionResult> AcknowledgeAsync(StaffActor actor, Guid id, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.AcknowledgeAsync",
-            write: true,
+            true,
             new object[] { id }, ct);
 
     public Task<ActivationView> ActivationAsync(Guid tenantId, CancellationToken ct)
         => _gw.CallAsync<ActivationView>(
             "LifecycleAdmin.ActivationAsync",
-            write: false,
+            false,
             new object[] { tenantId }, ct);
 
     public Task<ActionResult> AddHandoverAsync(StaffActor actor, Guid tenantId, string category, string body,
         bool pinned, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.AddHandoverAsync",
-            write: true,
+            true,
             new object[] { tenantId, category, body, pinned }, ct);
 
     /// <summary>
@@ -66,7 +66,7 @@ public sealed class LifecycleAdmin
     public Task<ActionResult> AdvanceAsync(StaffActor actor, Guid id, CancellationToken ct, int? holdDays = null)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.AdvanceAsync",
-            write: false,
+            false,
             new object[] { id, holdDays }, ct);
 
     /// <summary>
@@ -75,20 +75,20 @@ public sealed class LifecycleAdmin
     public Task<ActionResult> CancelAsync(StaffActor actor, Guid id, string? reason, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.CancelAsync",
-            write: true,
+            true,
             new object[] { id, reason }, ct);
 
     public Task<ActionResult> DecideApprovalAsync(StaffActor actor, Guid offboardingId, Guid requestId,
         bool approve, string? note, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.DecideApprovalAsync",
-            write: true,
+            true,
             new object[] { offboardingId, requestId, approve, note }, ct);
 
     public Task<ActionResult> DeleteHandoverAsync(StaffActor actor, Guid tenantId, long id, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.DeleteHandoverAsync",
-            write: true,
+            true,
             new object[] { tenantId, id }, ct);
 
     /// <summary>
@@ -98,7 +98,7 @@ public sealed class LifecycleAdmin
     public Task<(PurgeReport Report, ActionResult PurgeResult)> DryRunAsync(StaffActor actor, Guid id, CancellationToken ct)
         => _gw.CallAsync<(PurgeReport, ActionResult)>(
             "LifecycleAdmin.DryRunAsync",
-            write: false,
+            false,
             new object[] { id }, ct);
 
     /// <summary>
@@ -109,13 +109,13 @@ public sealed class LifecycleAdmin
         StaffActor actor, AssistedOnboardingInput input, CancellationToken ct)
         => _gw.CallAsync<(AssistedOnboardingResult?, Dictionary<string, string>?, string?)>(
             "LifecycleAdmin.OnboardAsync",
-            write: true,
+            true,
             new object[] { input }, ct);
 
     public Task<ActionResult> PinHandoverAsync(StaffActor actor, Guid tenantId, long id, bool pinned, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.PinHandoverAsync",
-            write: true,
+            true,
             new object[] { tenantId, id, pinned }, ct);
 
     /// <summary>
@@ -125,19 +125,19 @@ public sealed class LifecycleAdmin
     public Task<ActionResult> PurgeAsync(StaffActor actor, Guid id, string? confirmation, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.PurgeAsync",
-            write: true,
+            true,
             new object[] { id, confirmation }, ct);
 
     public Task<ActionResult> RequestPackageAsync(StaffActor actor, Guid organisationId, Guid? tenantId, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.RequestPackageAsync",
-            write: true,
+            true,
             new object[] { organisationId, tenantId }, ct);
 
     public Task<ActionResult> ResetPolicyAsync(StaffActor actor, short productId, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.ResetPolicyAsync",
-            write: true,
+            true,
             new object[] { productId }, ct);
 
     /// <summary>
@@ -146,7 +146,7 @@ public sealed class LifecycleAdmin
     public Task<ActionResult> SavePolicyAsync(StaffActor actor, short? productId, PolicyInput input, CancellationToken ct)
         => _gw.CallAsync<ActionResult>(
             "LifecycleAdmin.SavePolicyAsync",
-            write: true,
+            true,
             new object[] { productId, input }, ct);
 
     /// <summary>
@@ -158,7 +158,7 @@ public sealed class LifecycleAdmin
         string reason, string? detail, string? competitor, string? confirmation, CancellationToken ct, DateOnly? effectiveOn = null)
         => _gw.CallAsync<(ActionResult, Guid?)>(
             "LifecycleAdmin.StartOffboardingAsync",
-            write: true,
+            true,
             new object[] { scope, organisationId, tenantId, reason, detail, competitor, confirmation, effectiveOn }, ct);
 
     // ------------------------------------------------------------ field rules

@@ -19,32 +19,32 @@ public sealed class MessagingAdmin
     }
 
     public Task<ProvidersView> ProvidersAsync(CancellationToken ct = default)
-        => _gw.CallAsync<ProvidersView>("MessagingAdmin.ProvidersAsync", writes: false, [], ct);
+        => _gw.CallAsync<ProvidersView>("MessagingAdmin.ProvidersAsync", false, [], ct);
 
     /// <summary>
     /// Only the provider id and the new active flag are sent.
     /// </summary>
     public Task<ActionResult> SetProviderActiveAsync(StaffActor actor, int id, bool active, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("MessagingAdmin.SetProviderActiveAsync", writes: true, [id, active], ct);
+        => _gw.CallAsync<ActionResult>("MessagingAdmin.SetProviderActiveAsync", true, [id, active], ct);
 
     /// <summary>How one template resolves for one workspace.</summary>
     public Task<WorkspaceResolution> ResolveForWorkspaceAsync(int id, Guid tenantId, CancellationToken ct = default)
-        => _gw.CallAsync<WorkspaceResolution>("MessagingAdmin.ResolveForWorkspaceAsync", writes: true, [id, tenantId], ct);
+        => _gw.CallAsync<WorkspaceResolution>("MessagingAdmin.ResolveForWorkspaceAsync", true, [id, tenantId], ct);
 
     /// <summary>
     /// Both filters default to null and go over as null when not given.
     /// </summary>
     public Task<IReadOnlyList<TemplateRow>> TemplatesAsync(string? search = null, short? productId = null, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<TemplateRow>>("MessagingAdmin.TemplatesAsync", writes: false, [search, productId], ct);
+        => _gw.CallAsync<IReadOnlyList<TemplateRow>>("MessagingAdmin.TemplatesAsync", false, [search, productId], ct);
 
     /// <summary>One template with its languages, for its editor.</summary>
     public Task<TemplateDetail?> TemplateAsync(int id, CancellationToken ct = default)
-        => _gw.CallAsync<TemplateDetail?>("MessagingAdmin.TemplateAsync", writes: false, [id], ct);
+        => _gw.CallAsync<TemplateDetail?>("MessagingAdmin.TemplateAsync", false, [id], ct);
 
     /// <summary>Add a language to a template; the result comes back with the new template's id.</summary>
     public Task<(ActionResult rs, int? newId)> AddTemplateLanguageAsync(StaffActor actor, int id, string languageCode,
         CancellationToken ct = default)
-        => _gw.CallAsync<(ActionResult, int?)>("MessagingAdmin.AddTemplateLanguageAsync", writes: true, [id, languageCode], ct);
+        => _gw.CallAsync<(ActionResult, int?)>("MessagingAdmin.AddTemplateLanguageAsync", true, [id, languageCode], ct);
 
     /// <summary>
     /// The language code comes after the token and defaults to null, so callers must name it. It is
@@ -52,7 +52,7 @@ public sealed class MessagingAdmin
     /// </summary>
     public Task<(ActionResult rs, int? newId)> CreateTemplateAsync(StaffActor actor, short? productId, string code, string channel,
         string? subject, string body, string? category, bool isActive, CancellationToken ct = default, string? languageCode = null)
-        => _gw.CallAsync<(ActionResult, int?)>("MessagingAdmin.CreateTemplateAsync", writes: true,
+        => _gw.CallAsync<(ActionResult, int?)>("MessagingAdmin.CreateTemplateAsync", true,
             [productId, code, channel, subject, body, category, isActive, languageCode], ct);
 
     /// <summary>
@@ -60,14 +60,14 @@ public sealed class MessagingAdmin
     /// </summary>
     public Task<ActionResult> UpdateTemplateAsync(StaffActor actor, int id, string? subject, string body, bool isActive,
         string? category = null, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("MessagingAdmin.UpdateTemplateAsync", writes: true, [id, subject, body, isActive, category], ct);
+        => _gw.CallAsync<ActionResult>("MessagingAdmin.UpdateTemplateAsync", true, [id, subject, body, isActive, category], ct);
 
     public Task<IReadOnlyList<LanguageOption>> LanguagesAsync(CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<LanguageOption>>("MessagingAdmin.LanguagesAsync", writes: false, [], ct);
+        => _gw.CallAsync<IReadOnlyList<LanguageOption>>("MessagingAdmin.LanguagesAsync", false, [], ct);
 
     public Task<ActionResult> TestSendAsync(StaffActor actor, int id, IReadOnlyDictionary<string, string> tokens,
         CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("MessagingAdmin.TestSendAsync", writes: true, [id, tokens], ct);
+        => _gw.CallAsync<ActionResult>("MessagingAdmin.TestSendAsync", true, [id, tokens], ct);
 
     /// <summary>
     /// Unlike the plain test send, this one names a workspace, so the template resolves for that
@@ -75,20 +75,20 @@ public sealed class MessagingAdmin
     /// </summary>
     public Task<ActionResult> TestSendForWorkspaceAsync(StaffActor actor, int id, Guid tenantId,
         IReadOnlyDictionary<string, string> tokens, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("MessagingAdmin.TestSendForWorkspaceAsync", writes: true, [id, tenantId, tokens], ct);
+        => _gw.CallAsync<ActionResult>("MessagingAdmin.TestSendForWorkspaceAsync", true, [id, tenantId, tokens], ct);
 
     /// <summary>The workspaces of a product, for picking one to resolve or test against.</summary>
     public Task<IReadOnlyList<(Guid Id, string Name)>> WorkspacesForAsync(short? productId, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<(Guid, string)>>("MessagingAdmin.WorkspacesForAsync", writes: false, [productId], ct);
+        => _gw.CallAsync<IReadOnlyList<(Guid, string)>>("MessagingAdmin.WorkspacesForAsync", false, [productId], ct);
 
     /// <summary>
     /// The filter goes over whole, and the rows come back as one page.
     /// </summary>
     public Task<Paged<LogRow>> LogAsync(LogFilter f, CancellationToken ct = default)
-        => _gw.CallAsync<Paged<LogRow>>("MessagingAdmin.LogAsync", writes: true, [f], ct);
+        => _gw.CallAsync<Paged<LogRow>>("MessagingAdmin.LogAsync", true, [f], ct);
 
     public Task<MonitorView> MonitorAsync(CancellationToken ct = default)
-        => _gw.CallAsync<MonitorView>("MessagingAdmin.MonitorAsync", writes: false, [], ct);
+        => _gw.CallAsync<MonitorView>("MessagingAdmin.MonitorAsync", false, [], ct);
 
     /// <summary>Render a template against sample values, for the editor's preview, with the channel's length limit.</summary>
     public static Preview Render(string channel, string? subject, string body,
@@ -160,7 +160,7 @@ public static class MessagingProducts
     /// argument is not sent.
     /// </summary>
     public static Task<IReadOnlyList<ProductChoice>> ListAsync(object db, CancellationToken ct = default)
-        => OpsGateway.Current.CallAsync<IReadOnlyList<ProductChoice>>("MessagingProducts.ListAsync", writes: false, [], ct);
+        => OpsGateway.Current.CallAsync<IReadOnlyList<ProductChoice>>("MessagingProducts.ListAsync", false, [], ct);
 
     /// <summary>The choice whose key, code or id matches the query; the first choice when the query is blank or matches none.</summary>
     public static ProductChoice Pick(IReadOnlyList<ProductChoice> choices, string? query) =>
@@ -184,35 +184,35 @@ public sealed class OnlineStoreAdmin
     /// The id is nullable, so callers must handle a product code that comes back without one.
     /// </summary>
     public Task<short?> ProductIdAsync(string productCode, CancellationToken ct = default)
-        => _gw.CallAsync<short?>("OnlineStoreAdmin.ProductIdAsync", writes: false, [productCode], ct);
+        => _gw.CallAsync<short?>("OnlineStoreAdmin.ProductIdAsync", false, [productCode], ct);
 
     public Task<bool> CanHoldAsync(string role, CancellationToken ct = default)
-        => _gw.CallAsync<bool>("OnlineStoreAdmin.CanHoldAsync", writes: false, [], ct);
+        => _gw.CallAsync<bool>("OnlineStoreAdmin.CanHoldAsync", false, [], ct);
 
     public Task<bool> CanSwitchPlatformAsync(string role, CancellationToken ct = default)
-        => _gw.CallAsync<bool>("OnlineStoreAdmin.CanSwitchPlatformAsync", writes: false, [], ct);
+        => _gw.CallAsync<bool>("OnlineStoreAdmin.CanSwitchPlatformAsync", false, [], ct);
 
     /// <summary>
     /// The state is read for one product code and capability pair.
     /// </summary>
     public Task<PlatformSwitchState> PlatformStateAsync(string productCode, string capability, CancellationToken ct = default)
-        => _gw.CallAsync<PlatformSwitchState>("OnlineStoreAdmin.PlatformStateAsync", writes: false, [productCode, capability], ct);
+        => _gw.CallAsync<PlatformSwitchState>("OnlineStoreAdmin.PlatformStateAsync", false, [productCode, capability], ct);
 
     /// <summary>Release a workspace's hold on this product.</summary>
     public Task<ActionResult> ReleaseAsync(StaffActor actor, Guid tenantId, string note, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("OnlineStoreAdmin.ReleaseAsync", writes: true, [tenantId, note], ct);
+        => _gw.CallAsync<ActionResult>("OnlineStoreAdmin.ReleaseAsync", true, [tenantId, note], ct);
 
     /// <summary>Hold a workspace's service of this product, optionally until a date.</summary>
     public Task<ActionResult> HoldAsync(StaffActor actor, Guid tenantId, string reason, DateOnly? until, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("OnlineStoreAdmin.HoldAsync", writes: true, [tenantId, reason, until], ct);
+        => _gw.CallAsync<ActionResult>("OnlineStoreAdmin.HoldAsync", true, [tenantId, reason, until], ct);
 
     /// <summary>Ask to turn a platform capability on or off.</summary>
     public Task<ActionResult> RequestPlatformSwitchAsync(StaffActor actor, string productCode, string capability, bool turnOff, string reason, CancellationToken ct = default)
-        => _gw.CallAsync<ActionResult>("OnlineStoreAdmin.RequestPlatformSwitchAsync", writes: true, [productCode, capability, turnOff, reason], ct);
+        => _gw.CallAsync<ActionResult>("OnlineStoreAdmin.RequestPlatformSwitchAsync", true, [productCode, capability, turnOff, reason], ct);
 
     /// <summary>
     /// The panel is nullable, so callers must handle a tenant that comes back with none.
     /// </summary>
     public Task<OnlineStorePanel?> PanelAsync(Guid tenantId, CancellationToken ct = default)
-        => _gw.CallAsync<OnlineStorePanel?>("OnlineStoreAdmin.PanelAsync", writes: false, [tenantId], ct);
+        => _gw.CallAsync<OnlineStorePanel?>("OnlineStoreAdmin.PanelAsync", false, [tenantId], ct);
 }

@@ -34,13 +34,13 @@ public sealed class MessagingDelivery
     public Task<ActionResult> AcceptAsSentAsync(StaffActor actor, long id, string? note, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.AcceptAsSentAsync",
-            write: true,
+            true,
             new object[] { id, note }, ct);
 
     public Task<ActionResult> AcknowledgeUsageAsync(StaffActor actor, long id, string? note, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.AcknowledgeUsageAsync",
-            write: true,
+            true,
             new object[] { id, note }, ct);
 
     /// <summary>
@@ -49,25 +49,25 @@ public sealed class MessagingDelivery
     public Task<ActionResult> AddExemptionAsync(StaffActor actor, string eventCode, string appliesTo, string reason, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.AddExemptionAsync",
-            write: true,
+            true,
             new object[] { eventCode, appliesTo, reason }, ct);
 
     public Task<ActionResult> DeactivateExemptionAsync(StaffActor actor, int id, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.DeactivateExemptionAsync",
-            write: true,
+            true,
             new object[] { id }, ct);
 
     public Task<(BlockExemptBoardDto Board, IReadOnlyList<string> Events)> ExemptionsAsync(short? productId, CancellationToken ct = default)
         => _gw.CallAsync<(BlockExemptBoardDto, IReadOnlyList<string>)>(
             "MessagingDelivery.ExemptionsAsync",
-            write: false,
+            false,
             new object[] { productId }, ct);
 
     public Task<IReadOnlyList<InboundMessageDto>> InboundAsync(short? productId, bool unreadOnly, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<InboundMessageDto>>(
             "MessagingDelivery.InboundAsync",
-            write: false,
+            false,
             new object[] { productId, unreadOnly }, ct);
 
     /// <summary>
@@ -77,7 +77,7 @@ public sealed class MessagingDelivery
     public Task<(int MinMessages, int FailurePercent)> OutageSettingsAsync(CancellationToken ct = default)
         => _gw.CallAsync<(int, int)>(
             "MessagingDelivery.OutageSettingsAsync",
-            write: false,
+            false,
             Array.Empty<object>(), ct);
 
     /// <summary>
@@ -87,25 +87,25 @@ public sealed class MessagingDelivery
     public Task<(WebhookPayloadDto? Payload, string Error)> PayloadAsync(StaffActor actor, long id, CancellationToken ct = default)
         => _gw.CallAsync<(WebhookPayloadDto?, string)>(
             "MessagingDelivery.PayloadAsync",
-            write: true,
+            true,
             new object[] { id }, ct);
 
     public Task<(CommunicationPreflightDto? Preflight, string Error)> PreflightAsync(Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<(CommunicationPreflightDto?, string)>(
             "MessagingDelivery.PreflightAsync",
-            write: false,
+            false,
             new object[] { tenantId }, ct);
 
     public Task<InAppAudiencePreviewDto?> PreviewInAppAsync(Guid tenantId, string address, CancellationToken ct = default)
         => _gw.CallAsync<InAppAudiencePreviewDto?>(
             "MessagingDelivery.PreviewInAppAsync",
-            write: false,
+            false,
             new object[] { tenantId, address }, ct);
 
     public Task<PushAudiencePreviewDto?> PreviewPushAsync(Guid tenantId, string address, CancellationToken ct = default)
         => _gw.CallAsync<PushAudiencePreviewDto?>(
             "MessagingDelivery.PreviewPushAsync",
-            write: false,
+            false,
             new object[] { tenantId, address }, ct);
 
     /// <summary>
@@ -117,7 +117,7 @@ public sealed class MessagingDelivery
         short? productId, int hours, CancellationToken ct = default)
         => _gw.CallAsync<DeliveryProblemsView>(
             "MessagingDelivery.ProblemsAsync",
-            write: false,
+            false,
             new object[] { productId, hours }, ct);
 
     /// <summary>
@@ -128,7 +128,7 @@ public sealed class MessagingDelivery
     public Task<PushAccountDto?> PushAccountAsync(CancellationToken ct = default)
         => _gw.CallAsync<PushAccountDto?>(
             "MessagingDelivery.PushAccountAsync#ct",
-            write: false,
+            false,
             Array.Empty<object>(), ct);
 
     /// <summary>
@@ -138,25 +138,25 @@ public sealed class MessagingDelivery
     public Task<PushAccountDto?> PushAccountAsync(short? productId, CancellationToken ct = default)
         => _gw.CallAsync<PushAccountDto?>(
             "MessagingDelivery.PushAccountAsync#productId-ct",
-            write: false,
+            false,
             new object[] { productId }, ct);
 
     public Task<(InboundMessageBodyDto? Message, string Error)> ReadInboundAsync(StaffActor actor, long id, CancellationToken ct = default)
         => _gw.CallAsync<(InboundMessageBodyDto?, string)>(
             "MessagingDelivery.ReadInboundAsync",
-            write: false,
+            false,
             new object[] { id }, ct);
 
     public Task<ActionResult> RemoveWorkspacePushAccountAsync(StaffActor actor, Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.RemoveWorkspacePushAccountAsync",
-            write: true,
+            true,
             new object[] { tenantId }, ct);
 
     public Task<ActionResult> ReplayAsync(StaffActor actor, long id, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.ReplayAsync",
-            write: true,
+            true,
             new object[] { id }, ct);
 
     /// <summary>
@@ -167,13 +167,13 @@ public sealed class MessagingDelivery
         bool providerConfirmedNotDelivered, string note, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.RequeueAsync",
-            write: false,
+            false,
             new object[] { notificationLogId, providerConfirmedNotDelivered, note }, ct);
 
     public Task<ActionResult> ResumeAsync(StaffActor actor, long id, string reason, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.ResumeAsync",
-            write: true,
+            true,
             new object[] { id, reason }, ct);
 
     /// <summary>
@@ -183,7 +183,7 @@ public sealed class MessagingDelivery
     public Task<ActionResult> SaveOutageSettingsAsync(StaffActor actor, string minMessages, string failurePercent, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SaveOutageSettingsAsync",
-            write: true,
+            true,
             new object[] { minMessages, failurePercent }, ct);
 
     /// <summary>
@@ -193,7 +193,7 @@ public sealed class MessagingDelivery
     public Task<ActionResult> SavePushAccountAsync(StaffActor actor, bool isEnabled, string projectId, string serviceAccountJson, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SavePushAccountAsync#actor-isEnabled-projectId-serviceAccountJson-ct",
-            write: true,
+            true,
             new object[] { isEnabled, projectId, serviceAccountJson }, ct);
 
     /// <summary>
@@ -203,7 +203,7 @@ public sealed class MessagingDelivery
     public Task<ActionResult> SavePushAccountAsync(StaffActor actor, short? productId, bool isEnabled, string projectId, string serviceAccountJson, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SavePushAccountAsync#actor-productId-isEnabled-projectId-serviceAccountJson-ct",
-            write: true,
+            true,
             new object[] { productId, isEnabled, projectId, serviceAccountJson }, ct);
 
     /// <summary>
@@ -213,7 +213,7 @@ public sealed class MessagingDelivery
     public Task<ActionResult> SaveWorkspacePushAccountAsync(StaffActor actor, Guid tenantId, bool isEnabled, string projectId, string serviceAccountJson, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SaveWorkspacePushAccountAsync",
-            write: true,
+            true,
             new object[] { tenantId, isEnabled, projectId, serviceAccountJson }, ct);
 
     /// <summary>
@@ -223,13 +223,13 @@ public sealed class MessagingDelivery
     public Task<ActionResult> SendInAppTestAsync(StaffActor actor, Guid tenantId, string address, string subject, string body, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SendInAppTestAsync",
-            write: true,
+            true,
             new object[] { tenantId, address, subject, body }, ct);
 
     public Task<ActionResult> SendPushTestAsync(StaffActor actor, Guid tenantId, string address, string subject, string body, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SendPushTestAsync",
-            write: true,
+            true,
             new object[] { tenantId, address, subject, body }, ct);
 
     /// <summary>
@@ -240,19 +240,19 @@ public sealed class MessagingDelivery
         string? eventCode, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SendTestAsync",
-            write: true,
+            true,
             new object[] { tenantId, channel, address, body, eventCode }, ct);
 
     public Task<ActionResult> SuppressFromInboundAsync(StaffActor actor, long inboundId, string reason, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.SuppressFromInboundAsync",
-            write: false,
+            false,
             new object[] { inboundId, reason }, ct);
 
     public Task<IReadOnlyList<SuppressedAddressDto>> SuppressedAsync(CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<SuppressedAddressDto>>(
             "MessagingDelivery.SuppressedAsync",
-            write: false,
+            false,
             Array.Empty<object>(), ct);
 
     /// <summary>
@@ -261,7 +261,7 @@ public sealed class MessagingDelivery
     public Task<ActionResult> TestPushAccountAsync(StaffActor actor, string deviceToken, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.TestPushAccountAsync#actor-deviceToken-ct",
-            write: true,
+            true,
             new object[] { deviceToken }, ct);
 
     /// <summary>
@@ -270,31 +270,31 @@ public sealed class MessagingDelivery
     public Task<ActionResult> TestPushAccountAsync(StaffActor actor, short? productId, string deviceToken, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.TestPushAccountAsync#actor-productId-deviceToken-ct",
-            write: true,
+            true,
             new object[] { productId, deviceToken }, ct);
 
     public Task<TestMessageResultDto?> TestResultAsync(long id, CancellationToken ct = default)
         => _gw.CallAsync<TestMessageResultDto?>(
             "MessagingDelivery.TestResultAsync",
-            write: true,
+            true,
             new object[] { id }, ct);
 
     public Task<ActionResult> TestWorkspacePushAccountAsync(StaffActor actor, Guid tenantId, string deviceToken, CancellationToken ct = default)
         => _gw.CallAsync<ActionResult>(
             "MessagingDelivery.TestWorkspacePushAccountAsync",
-            write: true,
+            true,
             new object[] { tenantId, deviceToken }, ct);
 
     public Task<IReadOnlyList<UnresolvedMessageDto>> UnresolvedAsync(short? productId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<UnresolvedMessageDto>>(
             "MessagingDelivery.UnresolvedAsync",
-            write: false,
+            false,
             new object[] { productId }, ct);
 
     public Task<IReadOnlyList<UsageReconciliationDto>> UsageAsync(bool discrepanciesOnly, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<UsageReconciliationDto>>(
             "MessagingDelivery.UsageAsync",
-            write: false,
+            false,
             new object[] { discrepanciesOnly }, ct);
 
     /// <summary>
@@ -304,7 +304,7 @@ public sealed class MessagingDelivery
     public Task<IReadOnlyList<WebhookEventDto>> WebhooksAsync(string? status, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<WebhookEventDto>>(
             "MessagingDelivery.WebhooksAsync",
-            write: false,
+            false,
             new object[] { status }, ct);
 
     /// <summary>
@@ -314,7 +314,7 @@ public sealed class MessagingDelivery
     public Task<PushAccountDto?> WorkspacePushAccountAsync(Guid tenantId, CancellationToken ct = default)
         => _gw.CallAsync<PushAccountDto?>(
             "MessagingDelivery.WorkspacePushAccountAsync",
-            write: false,
+            false,
             new object[] { tenantId }, ct);
 
     /// <summary>
@@ -323,6 +323,6 @@ public sealed class MessagingDelivery
     public Task<IReadOnlyList<(Guid Id, string Name)>> WorkspacesAsync(short? productId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<(Guid, string)>>(
             "MessagingDelivery.WorkspacesAsync",
-            write: false,
+            false,
             new object[] { productId }, ct);
 }

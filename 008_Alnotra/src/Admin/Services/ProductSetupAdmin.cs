@@ -68,28 +68,28 @@ public sealed class ProductSetupAdmin
     /// </summary>
     public Task<SetupChecklist> ChecklistAsync(short productId,
         IReadOnlyList<OidcClientView> clients, CancellationToken ct = default) =>
-        _gw.CallAsync<SetupChecklist>(nameof(ProductSetupAdmin) + "." + nameof(ChecklistAsync), write: false, new object[] { productId, clients }, ct);
+        _gw.CallAsync<SetupChecklist>(nameof(ProductSetupAdmin) + "." + nameof(ChecklistAsync), false, new object[] { productId, clients }, ct);
 
     /// <summary>
     /// Its result is the clients list that ChecklistAsync expects the caller to pass in.
     /// </summary>
     public Task<IReadOnlyList<OidcClientView>> ClientsAsync(short productId, CancellationToken ct = default) =>
-        _gw.CallAsync<IReadOnlyList<OidcClientView>>(nameof(ProductSetupAdmin) + "." + nameof(ClientsAsync), write: false, new object[] { productId }, ct);
+        _gw.CallAsync<IReadOnlyList<OidcClientView>>(nameof(ProductSetupAdmin) + "." + nameof(ClientsAsync), false, new object[] { productId }, ct);
 
     /// <summary>Registers a new portal OIDC client for a product, with its allowed redirect URIs (one per line).</summary>
     public Task<ActionResult> RegisterClientAsync(StaffActor actor, short productId, string clientId, string name,
         string? redirects, string? postLogout, bool guest, bool confidential, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(RegisterClientAsync), write: true,
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(RegisterClientAsync), true,
             new object[] { productId, clientId, name, redirects, postLogout, guest, confidential }, ct);
 
     public Task<ActionResult> SavePublicDetailsAsync(StaffActor actor, short productId,
         string? tagline, string? website, string? terms, string? privacy, string? support, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SavePublicDetailsAsync), write: true,
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SavePublicDetailsAsync), true,
             new object[] { productId, tagline, website, terms, privacy, support }, ct);
 
     /// <summary>Stores the product's brand logo.</summary>
     public Task<ActionResult> SetLogoAsync(StaffActor actor, short productId, IFormFile? logo, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SetLogoAsync), write: true, new object[] { productId, logo }, ct);
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SetLogoAsync), true, new object[] { productId, logo }, ct);
 
     /// <summary>
     /// Returns the action result together with the created key; the key is the second tuple
@@ -98,7 +98,7 @@ public sealed class ProductSetupAdmin
     public Task<(ActionResult R, CreatedApiKey Raw)> CreateKeyAsync(StaffActor actor, short productId,
         string name, IReadOnlyCollection<string> scopes, int rate, CancellationToken ct = default) =>
         _gw.CallAsync<(ActionResult R, CreatedApiKey Raw)>(
-            nameof(ProductSetupAdmin) + "." + nameof(CreateKeyAsync), write: true,
+            nameof(ProductSetupAdmin) + "." + nameof(CreateKeyAsync), true,
             new object[] { productId, name, scopes, rate }, ct);
 
     /// <summary>
@@ -108,7 +108,7 @@ public sealed class ProductSetupAdmin
     public Task<(ActionResult R, CreatedApiKey Raw)> RotateKeyAsync(StaffActor actor, short productId, Guid clientId,
         int overlapDays, CancellationToken ct = default) =>
         _gw.CallAsync<(ActionResult R, CreatedApiKey Raw)>(
-            nameof(ProductSetupAdmin) + "." + nameof(RotateKeyAsync), write: true,
+            nameof(ProductSetupAdmin) + "." + nameof(RotateKeyAsync), true,
             new object[] { productId, clientId, overlapDays }, ct);
 
     /// <summary>Max platform product id.</summary>
@@ -116,14 +116,14 @@ public sealed class ProductSetupAdmin
 
     /// <summary>The next free platform product id for this estate, or <c>null</c> once the ceiling is reached.</summary>
     public Task<short?> NextFreeIdAsync(CancellationToken ct = default) =>
-        _gw.CallAsync<short?>(nameof(ProductSetupAdmin) + "." + nameof(NextFreeIdAsync), write: false, Array.Empty<object>(), ct);
+        _gw.CallAsync<short?>(nameof(ProductSetupAdmin) + "." + nameof(NextFreeIdAsync), false, Array.Empty<object>(), ct);
 
     /// <summary>Step 1 of product setup: the catalogue row and its public details. On success the new id is the
     /// third tuple element, else null.</summary>
     public Task<(ActionResult R, Dictionary<string, string> FieldErrors, short? NewId)> CreateAsync(
         StaffActor actor, NewProductForm form, IFormFile? logo, CancellationToken ct = default) =>
         _gw.CallAsync<(ActionResult R, Dictionary<string, string> FieldErrors, short? NewId)>(
-            nameof(ProductSetupAdmin) + "." + nameof(CreateAsync), write: true,
+            nameof(ProductSetupAdmin) + "." + nameof(CreateAsync), true,
             new object[] { form, logo! }, ct);
 
     /// <summary>
@@ -133,18 +133,18 @@ public sealed class ProductSetupAdmin
     /// </summary>
     public Task<Result<RetirementPreview>> PreviewRetirementAsync(short productId,
         IReadOnlyDictionary<int, int> targets, CancellationToken ct = default) =>
-        _gw.CallAsync<Result<RetirementPreview>>(nameof(ProductSetupAdmin) + "." + nameof(PreviewRetirementAsync), write: false, new object[] { productId, targets }, ct);
+        _gw.CallAsync<Result<RetirementPreview>>(nameof(ProductSetupAdmin) + "." + nameof(PreviewRetirementAsync), false, new object[] { productId, targets }, ct);
 
     /// <summary>Retires the product: the forced plan moves given by <paramref name="targets"/>, then the
     /// retirement itself.</summary>
     public Task<ActionResult> RetireAsync(StaffActor actor, short productId,
         IReadOnlyDictionary<int, int> targets, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(RetireAsync), write: false, new object[] { productId, targets }, ct);
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(RetireAsync), false, new object[] { productId, targets }, ct);
 
     /// <summary>Everything the lifecycle panel draws, in one round trip: stage, banner flag and notice, the live
     /// beta allow-list, the count of still-standing workspaces, and the two plan catalogues.</summary>
     public Task<ProductLifecycleView> LifecycleAsync(short productId, CancellationToken ct = default) =>
-        _gw.CallAsync<ProductLifecycleView>(nameof(ProductSetupAdmin) + "." + nameof(LifecycleAsync), write: false, new object[] { productId }, ct);
+        _gw.CallAsync<ProductLifecycleView>(nameof(ProductSetupAdmin) + "." + nameof(LifecycleAsync), false, new object[] { productId }, ct);
 
     /// <summary>
     /// The sunset date, the sunset message and the beta flag key are all nullable. Each one is
@@ -152,7 +152,7 @@ public sealed class ProductSetupAdmin
     /// </summary>
     public Task<ActionResult> SetStageAsync(StaffActor actor, short productId, ProductStage to,
         DateOnly? sunsetEndsOn, string? sunsetMessage, string? betaFlagKey, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SetStageAsync), write: true,
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SetStageAsync), true,
             new object[] { productId, to, sunsetEndsOn, sunsetMessage, betaFlagKey }, ct);
 
     /// <summary>
@@ -161,12 +161,12 @@ public sealed class ProductSetupAdmin
     /// </summary>
     public Task<ActionResult> AddBetaOrganisationAsync(StaffActor actor, short productId,
         string organisation, string? note, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(AddBetaOrganisationAsync), write: true,
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(AddBetaOrganisationAsync), true,
             new object[] { productId, organisation, note }, ct);
 
     public Task<ActionResult> RemoveBetaOrganisationAsync(StaffActor actor, short productId,
         Guid organisationId, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(RemoveBetaOrganisationAsync), write: true,
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(RemoveBetaOrganisationAsync), true,
             new object[] { productId, organisationId }, ct);
 
     /// <summary>
@@ -174,31 +174,31 @@ public sealed class ProductSetupAdmin
     /// id is the requestId that DecideRetirementAsync expects.
     /// </summary>
     public Task<ApprovalRow?> RetirementRequestAsync(short productId, CancellationToken ct = default) =>
-        _gw.CallAsync<ApprovalRow?>(nameof(ProductSetupAdmin) + "." + nameof(RetirementRequestAsync), write: false, new object[] { productId }, ct);
+        _gw.CallAsync<ApprovalRow?>(nameof(ProductSetupAdmin) + "." + nameof(RetirementRequestAsync), false, new object[] { productId }, ct);
 
     /// <summary>
     /// Approve and reject share this one call. The note is optional in both cases.
     /// </summary>
     public Task<ActionResult> DecideRetirementAsync(StaffActor actor, short productId, Guid requestId,
         bool approve, string? note, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(DecideRetirementAsync), write: true,
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(DecideRetirementAsync), true,
             new object[] { productId, requestId, approve, note }, ct);
 
     /// <summary>The product's module catalogue.</summary>
     public Task<IReadOnlyList<ModuleRow>> ModulesAsync(short productId, CancellationToken ct = default) =>
-        _gw.CallAsync<IReadOnlyList<ModuleRow>>(nameof(ProductSetupAdmin) + "." + nameof(ModulesAsync), write: false, new object[] { productId }, ct);
+        _gw.CallAsync<IReadOnlyList<ModuleRow>>(nameof(ProductSetupAdmin) + "." + nameof(ModulesAsync), false, new object[] { productId }, ct);
 
     /// <summary>
     /// Feature ids travel separately from the module input. The collection is forwarded as given.
     /// </summary>
     public Task<ActionResult> SaveModuleAsync(StaffActor actor, short productId, ModuleInput input,
         IReadOnlyCollection<int> featureIds, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SaveModuleAsync), write: true, new object[] { productId, input, featureIds }, ct);
+        _gw.CallAsync<ActionResult>(nameof(ProductSetupAdmin) + "." + nameof(SaveModuleAsync), true, new object[] { productId, input, featureIds }, ct);
 
     /// <summary>
     /// Maps each product id to its current stage. It takes no arguments, so a single call covers
     /// the whole estate.
     /// </summary>
     public Task<IReadOnlyDictionary<short, ProductStage>> StagesAsync(CancellationToken ct = default) =>
-        _gw.CallAsync<IReadOnlyDictionary<short, ProductStage>>(nameof(ProductSetupAdmin) + "." + nameof(StagesAsync), write: true, Array.Empty<object>(), ct);
+        _gw.CallAsync<IReadOnlyDictionary<short, ProductStage>>(nameof(ProductSetupAdmin) + "." + nameof(StagesAsync), true, Array.Empty<object>(), ct);
 }

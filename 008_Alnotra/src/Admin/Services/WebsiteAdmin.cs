@@ -10,23 +10,23 @@ public sealed class WebsiteAdmin(IOpsGateway gw)
 {
     public Task<ActionResult> SaveSettingsAsync(StaffActor actor, IReadOnlyDictionary<string, string> values,
         CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("WebsiteAdmin.SaveSettingsAsync", write: true, [values], ct);
+        => gw.CallAsync<ActionResult>("WebsiteAdmin.SaveSettingsAsync", true, [values], ct);
 
     /// <summary>
     /// This read takes no actor.
     /// </summary>
     public Task<IReadOnlyList<SiteImageRow>> ImagesAsync(CancellationToken ct = default)
-        => gw.CallAsync<IReadOnlyList<SiteImageRow>>("WebsiteAdmin.ImagesAsync", write: false, [], ct);
+        => gw.CallAsync<IReadOnlyList<SiteImageRow>>("WebsiteAdmin.ImagesAsync", false, [], ct);
 
     /// <summary>
     /// The IFormFile is placed in the array itself. Its content belongs to the current HTTP
     /// request, so the call must be awaited before that request completes.
     /// </summary>
     public Task<ActionResult> AddImageAsync(StaffActor actor, IFormFile file, CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("WebsiteAdmin.AddImageAsync", write: true, [file], ct);
+        => gw.CallAsync<ActionResult>("WebsiteAdmin.AddImageAsync", true, [file], ct);
 
     public Task<ActionResult> RemoveImageAsync(StaffActor actor, Guid id, CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("WebsiteAdmin.RemoveImageAsync", write: true, [id], ct);
+        => gw.CallAsync<ActionResult>("WebsiteAdmin.RemoveImageAsync", true, [id], ct);
 }
 
 /// <summary>Claim lookup helper for a claims principal.</summary>

@@ -6,6 +6,6 @@ namespace Alnotra.Console.Services;
 /// ops gateway.</summary>
 public sealed class AppCoreApi(IOpsGateway gw) : ICoreApi
 {
-    public Task<ApiResult<WalletWire>> WalletAsync(Guid tenantId, CancellationToken ct) => gw.CallAsync<ApiResult<WalletWire>>("wallet.get", mutation: false, [tenantId], ct);
-    public Task<ApiResult<RechargeWire>> RechargeAsync(Guid actingUserId, Guid tenantId, decimal amount, string idempotencyKey, CancellationToken ct) => gw.CallAsync<ApiResult<RechargeWire>>("wallet.recharge", mutation: true, [tenantId, amount, idempotencyKey], ct);
+    public Task<ApiResult<WalletWire>> WalletAsync(Guid tenantId, CancellationToken ct) => gw.CallAsync<ApiResult<WalletWire>>("wallet.get", false, [tenantId], ct);
+    public Task<ApiResult<RechargeWire>> RechargeAsync(Guid actingUserId, Guid tenantId, decimal amount, string idempotencyKey, CancellationToken ct) => gw.CallAsync<ApiResult<RechargeWire>>("wallet.recharge", true, [tenantId, amount, idempotencyKey], ct);
 }

@@ -15,27 +15,27 @@ public sealed class ConsoleInbox(IOpsGateway gw)
     public bool Available => true;
 
     public Task<ActionResult> DismissAllAsync(ConsoleActor actor, Guid tenantId, CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("ConsoleInbox.DismissAllAsync", mutation: true, [tenantId], ct);
+        => gw.CallAsync<ActionResult>("ConsoleInbox.DismissAllAsync", true, [tenantId], ct);
 
     public Task<ActionResult> DismissAsync(ConsoleActor actor, Guid tenantId, long messageId, CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("ConsoleInbox.DismissAsync", mutation: true, [tenantId, messageId], ct);
+        => gw.CallAsync<ActionResult>("ConsoleInbox.DismissAsync", true, [tenantId, messageId], ct);
 
     /// <summary>One page of the member's own inbox, read / dismissed flags
     /// included.</summary>
     public Task<Inbox> PageAsync(ConsoleActor actor, Guid tenantId, int page, bool includeDismissed, CancellationToken ct = default)
-        => gw.CallAsync<Inbox>("ConsoleInbox.PageAsync", mutation: false, [tenantId, page, includeDismissed], ct);
+        => gw.CallAsync<Inbox>("ConsoleInbox.PageAsync", false, [tenantId, page, includeDismissed], ct);
 
     public Task<ActionResult> ReadAllAsync(ConsoleActor actor, Guid tenantId, CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("ConsoleInbox.ReadAllAsync", mutation: false, [tenantId], ct);
+        => gw.CallAsync<ActionResult>("ConsoleInbox.ReadAllAsync", false, [tenantId], ct);
 
     public Task<ActionResult> ReadAsync(ConsoleActor actor, Guid tenantId, long messageId, CancellationToken ct = default)
-        => gw.CallAsync<ActionResult>("ConsoleInbox.ReadAsync", mutation: false, [tenantId, messageId], ct);
+        => gw.CallAsync<ActionResult>("ConsoleInbox.ReadAsync", false, [tenantId, messageId], ct);
 
     // ---- facade: SELECT-like reads --------------------------------------------
 
     public Task<int> UnreadAsync(Guid organisationId, Guid userId, CancellationToken ct = default)
-        => gw.CallAsync<int>("ConsoleInbox.UnreadAsync", mutation: false, [], ct);
+        => gw.CallAsync<int>("ConsoleInbox.UnreadAsync", false, [], ct);
 
     public Task<IReadOnlyList<InboxWorkspace>> WorkspacesAsync(Guid organisationId, Guid userId, CancellationToken ct = default)
-        => gw.CallAsync<IReadOnlyList<InboxWorkspace>>("ConsoleInbox.WorkspacesAsync", mutation: false, [], ct);
+        => gw.CallAsync<IReadOnlyList<InboxWorkspace>>("ConsoleInbox.WorkspacesAsync", false, [], ct);
 }

@@ -42,13 +42,13 @@ public sealed class ConsoleMessaging
     /// <summary>The workspaces the console can address.</summary>
     public Task<IReadOnlyList<MessagingWorkspace>> WorkspacesAsync(ConsoleActor actor, CancellationToken ct) =>
         _gw.CallAsync<IReadOnlyList<MessagingWorkspace>>(
-            $"{nameof(ConsoleMessaging)}.{nameof(WorkspacesAsync)}", requiresKey: false, Array.Empty<object>(), ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(WorkspacesAsync)}", false, Array.Empty<object>(), ct);
 
 
     /// <summary>The recharge offer for one workspace.</summary>
     public Task<RechargeOffer> OfferAsync(Guid tenantId, CancellationToken ct) =>
         _gw.CallAsync<RechargeOffer>(
-            $"{nameof(ConsoleMessaging)}.{nameof(OfferAsync)}", requiresKey: false, new object[] { tenantId }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(OfferAsync)}", false, new object[] { tenantId }, ct);
 
     /// <summary>
     /// Only the exact lower-case strings "owner", "admin" and "finance" may view. Any other value
@@ -74,38 +74,38 @@ public sealed class ConsoleMessaging
     public Task<(ConsoleMessageSettings Settings, string Error)> SettingsAsync(
         ConsoleActor actor, Guid tenantId, CancellationToken ct) =>
         _gw.CallAsync<(ConsoleMessageSettings, string)>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SettingsAsync)}", requiresKey: true, new object[] { tenantId }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(SettingsAsync)}", true, new object[] { tenantId }, ct);
 
     /// <summary>The workspace and its template rows, or an error.</summary>
     public Task<(MessagingWorkspace Workspace, IReadOnlyList<ConsoleTemplateRow> Templates, string Error)>
         TemplatesAsync(ConsoleActor actor, Guid tenantId, CancellationToken ct) =>
         _gw.CallAsync<(MessagingWorkspace, IReadOnlyList<ConsoleTemplateRow>, string)>(
-            $"{nameof(ConsoleMessaging)}.{nameof(TemplatesAsync)}", requiresKey: false, new object[] { tenantId }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(TemplatesAsync)}", false, new object[] { tenantId }, ct);
 
     /// <summary>The preview of one template wording, rendered without sending
     /// a message.</summary>
     public Task<NotificationTemplatePreviewDto> PreviewTemplateAsync(ConsoleActor actor, Guid tenantId,
         string channel, string subject, string body, CancellationToken ct) =>
         _gw.CallAsync<NotificationTemplatePreviewDto>(
-            $"{nameof(ConsoleMessaging)}.{nameof(PreviewTemplateAsync)}", requiresKey: false, new object[] { tenantId, channel, subject, body }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(PreviewTemplateAsync)}", false, new object[] { tenantId, channel, subject, body }, ct);
 
     /// <summary>One workspace's outbox, sliced by the filter.</summary>
     public Task<ConsoleMessageLog> LogAsync(ConsoleActor actor, Guid tenantId,
         ConsoleMessageFilter filter, CancellationToken ct) =>
         _gw.CallAsync<ConsoleMessageLog>(
-            $"{nameof(ConsoleMessaging)}.{nameof(LogAsync)}", requiresKey: true, new object[] { tenantId, filter }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(LogAsync)}", true, new object[] { tenantId, filter }, ct);
 
     /// <summary>The health of the workspace's notification queue.</summary>
     public Task<NotificationQueueHealthDto> HealthAsync(ConsoleActor actor, Guid tenantId, CancellationToken ct) =>
         _gw.CallAsync<NotificationQueueHealthDto>(
-            $"{nameof(ConsoleMessaging)}.{nameof(HealthAsync)}", requiresKey: false, new object[] { tenantId }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(HealthAsync)}", false, new object[] { tenantId }, ct);
 
     /// <summary>A delivery and spend report for one workspace between two
     /// dates, or an error.</summary>
     public Task<(ConsoleMessageReports Report, string Error)> ReportsAsync(
         ConsoleActor actor, Guid tenantId, string fromText, string toText, CancellationToken ct) =>
         _gw.CallAsync<(ConsoleMessageReports, string)>(
-            $"{nameof(ConsoleMessaging)}.{nameof(ReportsAsync)}", requiresKey: false, new object[] { tenantId, fromText, toText }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(ReportsAsync)}", false, new object[] { tenantId, fromText, toText }, ct);
 
     /// <summary>The report as one sectioned CSV file — the delivery and spend
     /// summaries and every breakdown.</summary>
@@ -173,7 +173,7 @@ public sealed class ConsoleMessaging
     public Task<ActionResult> RequestCreditAsync(ConsoleActor actor, Guid tenantId,
         string amountText, string note, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(RequestCreditAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(RequestCreditAsync)}", true,
             new object[] { tenantId, amountText, note }, ct);
 
     /// <summary>Save a template's subject, body, active flag and category.</summary>
@@ -181,7 +181,7 @@ public sealed class ConsoleMessaging
         int templateId, string subject, string body, bool isActive, string category,
         CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SaveTemplateAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(SaveTemplateAsync)}", true,
             new object[] { tenantId, templateId, subject, body, isActive, category }, ct);
 
     /// <summary>Make the workspace its own copy of a default template; the
@@ -189,14 +189,14 @@ public sealed class ConsoleMessaging
     public Task<(ActionResult Result, int? TemplateId)> CustomiseTemplateAsync(ConsoleActor actor, Guid tenantId,
         int defaultTemplateId, CancellationToken ct) =>
         _gw.CallAsync<(ActionResult, int?)>(
-            $"{nameof(ConsoleMessaging)}.{nameof(CustomiseTemplateAsync)}", requiresKey: false,
+            $"{nameof(ConsoleMessaging)}.{nameof(CustomiseTemplateAsync)}", false,
             new object[] { tenantId, defaultTemplateId }, ct);
 
     /// <summary>Turn a customised template back to the operational default.</summary>
     public Task<ActionResult> RevertTemplateAsync(ConsoleActor actor, Guid tenantId,
         int templateId, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(RevertTemplateAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(RevertTemplateAsync)}", true,
             new object[] { tenantId, templateId }, ct);
 
     /// <summary>Save which communications go out — the ticked ones on, the
@@ -204,18 +204,18 @@ public sealed class ConsoleMessaging
     public Task<ActionResult> SaveSwitchesAsync(ConsoleActor actor, Guid tenantId,
         IFormCollection f, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SaveSwitchesAsync)}", requiresKey: true, new object[] { tenantId, f }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(SaveSwitchesAsync)}", true, new object[] { tenantId, f }, ct);
 
     public Task<ActionResult> SaveEventsAsync(ConsoleActor actor, Guid tenantId,
         IReadOnlyList<string> pairs, IReadOnlyCollection<string> on, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SaveEventsAsync)}", requiresKey: true, new object[] { tenantId, pairs, on }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(SaveEventsAsync)}", true, new object[] { tenantId, pairs, on }, ct);
 
     /// <summary>The remaining-balance threshold that triggers a low-balance alert.</summary>
     public Task<ActionResult> SetLowBalanceAsync(ConsoleActor actor, Guid tenantId,
         string amountText, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SetLowBalanceAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(SetLowBalanceAsync)}", true,
             new object[] { tenantId, amountText }, ct);
 
     /// <summary>Choose whether to send from the client's own provider account
@@ -223,7 +223,7 @@ public sealed class ConsoleMessaging
     public Task<ActionResult> SetSenderAsync(ConsoleActor actor, Guid tenantId,
         bool useOwn, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SetSenderAsync)}", requiresKey: true, new object[] { tenantId, useOwn }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(SetSenderAsync)}", true, new object[] { tenantId, useOwn }, ct);
 
     /// <summary>Save the workspace's communication gateway: its display name,
     /// base URL and API key, the WhatsApp number and the SMS sender and entity
@@ -232,34 +232,34 @@ public sealed class ConsoleMessaging
         string displayName, string baseUrl, string apiKey, string wabaNumber,
         string smsSenderId, string smsEntityId, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SaveGatewayAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(SaveGatewayAsync)}", true,
             new object[] { tenantId, displayName, baseUrl, apiKey, wabaNumber, smsSenderId, smsEntityId }, ct);
 
     /// <summary>Set the language the client's messages go out in.</summary>
     public Task<ActionResult> SetLanguageAsync(ConsoleActor actor, Guid tenantId,
         string languageCode, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(SetLanguageAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(SetLanguageAsync)}", true,
             new object[] { tenantId, languageCode }, ct);
 
     /// <summary>Every language messages can go out in, as <c>(code, name)</c>
     /// pairs.</summary>
     public Task<IReadOnlyList<(string Code, string Name)>> LanguagesAsync(CancellationToken ct) =>
         _gw.CallAsync<IReadOnlyList<(string, string)>>(
-            $"{nameof(ConsoleMessaging)}.{nameof(LanguagesAsync)}", requiresKey: false, Array.Empty<object>(), ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(LanguagesAsync)}", false, Array.Empty<object>(), ct);
 
     /// <summary>Put a message from the workspace's outbox back in the queue so
     /// it is tried again.</summary>
     public Task<ActionResult> RequeueAsync(ConsoleActor actor, Guid tenantId,
         long messageId, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(RequeueAsync)}", requiresKey: false, new object[] { tenantId, messageId }, ct);
+            $"{nameof(ConsoleMessaging)}.{nameof(RequeueAsync)}", false, new object[] { tenantId, messageId }, ct);
 
     /// <summary>Try a template wording on the given channel.</summary>
     public Task<ActionResult> TestTemplateAsync(ConsoleActor actor, Guid tenantId,
         string channel, string subject, string body, CancellationToken ct) =>
         _gw.CallAsync<ActionResult>(
-            $"{nameof(ConsoleMessaging)}.{nameof(TestTemplateAsync)}", requiresKey: true,
+            $"{nameof(ConsoleMessaging)}.{nameof(TestTemplateAsync)}", true,
             new object[] { tenantId, channel, subject, body }, ct);
 }
 

@@ -18,7 +18,7 @@ public sealed class ConsolePlanChanges
     /// </summary>
     public Task<ActionResult> AcceptOfferAsync(ConsoleActor actor, Guid tenantId,
         CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsolePlanChanges.AcceptOfferAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsolePlanChanges.AcceptOfferAsync", true,
             new object[] { tenantId }, ct);
 
     /// <summary>
@@ -28,12 +28,12 @@ public sealed class ConsolePlanChanges
     public Task<ActionResult> CancelAsync(ConsoleActor actor, Guid tenantId, string reason,
         string details, string competitor, bool immediately, bool offerShown,
         CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsolePlanChanges.CancelAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsolePlanChanges.CancelAsync", true,
             new object[] { tenantId, reason, details, competitor, immediately, offerShown }, ct);
 
     public Task<bool> CancellationNeedsReviewAsync(ConsoleActor actor, Guid tenantId,
         CancellationToken ct = default) =>
-        _gw.CallAsync<bool>("ConsolePlanChanges.CancellationNeedsReviewAsync", mutates: true,
+        _gw.CallAsync<bool>("ConsolePlanChanges.CancellationNeedsReviewAsync", true,
             new object[] { tenantId }, ct);
 
     /// <summary>
@@ -42,22 +42,22 @@ public sealed class ConsolePlanChanges
     /// </summary>
     public Task<ActionResult> ChangePlanAsync(ConsoleActor actor, Guid tenantId, int planId,
         BillingCycle cycle, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsolePlanChanges.ChangePlanAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsolePlanChanges.ChangePlanAsync", true,
             new object[] { tenantId, planId, cycle }, ct);
 
     public Task<string> OfferAsync(ConsoleActor actor, Guid tenantId,
         CancellationToken ct = default) =>
-        _gw.CallAsync<string>("ConsolePlanChanges.OfferAsync", mutates: false,
+        _gw.CallAsync<string>("ConsolePlanChanges.OfferAsync", false,
             new object[] { tenantId }, ct);
 
     public Task<PlanChangeRequest> PendingAsync(ConsoleActor actor, Guid tenantId,
         CancellationToken ct = default) =>
-        _gw.CallAsync<PlanChangeRequest>("ConsolePlanChanges.PendingAsync", mutates: false,
+        _gw.CallAsync<PlanChangeRequest>("ConsolePlanChanges.PendingAsync", false,
             new object[] { tenantId }, ct);
 
     public Task<PlanChangePreview> PreviewAsync(ConsoleActor actor, Guid tenantId, int planId,
         BillingCycle cycle, CancellationToken ct = default) =>
-        _gw.CallAsync<PlanChangePreview>("ConsolePlanChanges.PreviewAsync", mutates: false,
+        _gw.CallAsync<PlanChangePreview>("ConsolePlanChanges.PreviewAsync", false,
             new object[] { tenantId, planId, cycle }, ct);
 
     /// <summary>
@@ -65,6 +65,6 @@ public sealed class ConsolePlanChanges
     /// </summary>
     public Task<ActionResult> WithdrawAsync(ConsoleActor actor, Guid tenantId, Guid requestId,
         CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsolePlanChanges.WithdrawAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsolePlanChanges.WithdrawAsync", true,
             new object[] { tenantId, requestId }, ct);
 }

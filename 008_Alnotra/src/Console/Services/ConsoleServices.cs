@@ -33,14 +33,14 @@ public sealed class ConsoleServices
 
     public Task<ActionResult> SetSettingAsync(ConsoleActor actor, Guid tenantId, string code,
         string? value, bool clear, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsoleServices.SetSettingAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsoleServices.SetSettingAsync", true,
             new object[] { tenantId, code, value!, clear }, ct);
 
     // ---- purchasing (gateway-backed)
 
     public Task<ActionResult> RequestAsync(ConsoleActor actor, Guid tenantId, int addOnId,
         int quantity, string? note, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsoleServices.RequestAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsoleServices.RequestAsync", true,
             new object[] { tenantId, addOnId, quantity, note! }, ct);
 
     /// <summary>
@@ -49,13 +49,13 @@ public sealed class ConsoleServices
     /// </summary>
     public Task<ActionResult> ChangeAsync(ConsoleActor actor, Guid tenantId, int addOnId,
         int quantity, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsoleServices.ChangeAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsoleServices.ChangeAsync", true,
             new object[] { tenantId, addOnId, quantity }, ct);
 
     /// <summary>Cancels a request that is still open.</summary>
     public Task<ActionResult> CancelRequestAsync(ConsoleActor actor, Guid tenantId,
         Guid requestId, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("ConsoleServices.CancelRequestAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("ConsoleServices.CancelRequestAsync", true,
             new object[] { tenantId, requestId }, ct);
 
     // ---- reads
@@ -63,17 +63,17 @@ public sealed class ConsoleServices
     /// <summary>What the workspace owns.</summary>
     public Task<WorkspaceServices> ServicesAsync(ConsoleActor actor, Guid tenantId,
         CancellationToken ct) =>
-        _gw.CallAsync<WorkspaceServices>("ConsoleServices.ServicesAsync", mutates: false,
+        _gw.CallAsync<WorkspaceServices>("ConsoleServices.ServicesAsync", false,
             new object[] { tenantId }, ct);
 
     public Task<WorkspaceSettingsView> SettingsAsync(ConsoleActor actor, Guid tenantId,
         CancellationToken ct) =>
-        _gw.CallAsync<WorkspaceSettingsView>("ConsoleServices.SettingsAsync", mutates: true,
+        _gw.CallAsync<WorkspaceSettingsView>("ConsoleServices.SettingsAsync", true,
             new object[] { tenantId }, ct);
 
     /// <summary>What buying or changing a quantity would cost.</summary>
     public Task<(AddOnQuote Quote, string Quantity)> QuoteAsync(ConsoleActor actor, Guid tenantId,
         int addOnId, int quantity, CancellationToken ct) =>
-        _gw.CallAsync<(AddOnQuote, string)>("ConsoleServices.QuoteAsync", mutates: false,
+        _gw.CallAsync<(AddOnQuote, string)>("ConsoleServices.QuoteAsync", false,
             new object[] { tenantId, addOnId, quantity }, ct);
 }

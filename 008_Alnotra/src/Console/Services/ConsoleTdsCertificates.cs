@@ -16,16 +16,16 @@ public sealed class ConsoleTdsCertificates(IOpsGateway gw)
 
     /// <summary>The invoices a certificate may be recorded against.</summary>
     public Task<IReadOnlyList<(Guid Id, string Number)>> InvoicesAsync(Guid organisationId, CancellationToken ct)
-        => gw.CallAsync<IReadOnlyList<(Guid Id, string Number)>>("ConsoleTdsCertificates.InvoicesAsync", mutation: false, [], ct);
+        => gw.CallAsync<IReadOnlyList<(Guid Id, string Number)>>("ConsoleTdsCertificates.InvoicesAsync", false, [], ct);
 
     /// <summary>The recorded certificates.</summary>
     public Task<IReadOnlyList<Inv>> ListAsync(Guid organisationId, CancellationToken ct)
-        => gw.CallAsync<IReadOnlyList<Inv>>("ConsoleTdsCertificates.ListAsync", mutation: false, [], ct);
+        => gw.CallAsync<IReadOnlyList<Inv>>("ConsoleTdsCertificates.ListAsync", false, [], ct);
 
     /// <summary>Records one certificate — the file together with its figures.</summary>
     public Task<ActionResult> UploadAsync(ConsoleActor actor, IFormFile? file, Guid? invoiceId, string number, string tan, string year,
         string quarter, string section, string amount, CancellationToken ct)
-        => gw.CallAsync<ActionResult>("ConsoleTdsCertificates.UploadAsync", mutation: true, [file!, invoiceId!, number!, tan!, year!, quarter!, section!, amount!], ct);
+        => gw.CallAsync<ActionResult>("ConsoleTdsCertificates.UploadAsync", true, [file!, invoiceId!, number!, tan!, year!, quarter!, section!, amount!], ct);
 
     /// <summary>Whether the signed-in user's role may upload — the same rule as
     /// <c>ConsoleBilling.CanChange</c>.</summary>

@@ -25,12 +25,12 @@ public sealed class MemberActions(IOpsGateway gw)
     /// </summary>
     public Task<ActionResult> EditAsync(ConsoleActor actor, Guid membershipId,
         string displayName, string? fullName, string? phone, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("MemberActions.EditAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("MemberActions.EditAsync", true,
             new object[] { membershipId, displayName, fullName!, phone! }, ct);
 
     public Task<ActionResult> ReactivateAsync(ConsoleActor actor, Guid membershipId,
         CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("MemberActions.ReactivateAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("MemberActions.ReactivateAsync", true,
             new object[] { membershipId }, ct);
 
     /// <summary>
@@ -38,7 +38,7 @@ public sealed class MemberActions(IOpsGateway gw)
     /// </summary>
     public Task<ActionResult> ResetPasswordAsync(ConsoleActor actor, Guid membershipId,
         string password, string confirm, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("MemberActions.ResetPasswordAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("MemberActions.ResetPasswordAsync", true,
             new object[] { membershipId, password, confirm }, ct);
 
     /// <summary>
@@ -47,7 +47,7 @@ public sealed class MemberActions(IOpsGateway gw)
     /// </summary>
     public Task<ActionResult> SaveMfaPolicyAsync(ConsoleActor actor, MfaRequirement level,
         bool confirmed, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("MemberActions.SaveMfaPolicyAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("MemberActions.SaveMfaPolicyAsync", true,
             new object[] { level, confirmed }, ct);
 
     /// <summary>
@@ -55,11 +55,11 @@ public sealed class MemberActions(IOpsGateway gw)
     /// </summary>
     public Task<ActionResult> SetPermissionsAsync(ConsoleActor actor, Guid membershipId,
         IReadOnlyList<PermissionOverrideInput>? overrides, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("MemberActions.SetPermissionsAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("MemberActions.SetPermissionsAsync", true,
             new object[] { membershipId, overrides! }, ct);
 
     public Task<ActionResult> SuspendAsync(ConsoleActor actor, Guid membershipId,
         string reason, CancellationToken ct = default) =>
-        _gw.CallAsync<ActionResult>("MemberActions.SuspendAsync", mutates: true,
+        _gw.CallAsync<ActionResult>("MemberActions.SuspendAsync", true,
             new object[] { membershipId, reason }, ct);
 }

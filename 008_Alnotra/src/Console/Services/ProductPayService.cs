@@ -17,10 +17,10 @@ public sealed class ProductPayService
 
     /// <summary>Starts a payment and returns the <see cref="ProductPayAction"/> to follow.</summary>
     public Task<ProductPayAction> StartAsync(string token, string? returnUrl, CancellationToken ct) =>
-        _gw.CallAsync<ProductPayAction>("ProductPayService.StartAsync", mutates: true,
+        _gw.CallAsync<ProductPayAction>("ProductPayService.StartAsync", true,
             new object[] { token, returnUrl! }, ct);
 
     public Task<ProductPayView> ViewAsync(string token, bool countOpen, CancellationToken ct) =>
-        _gw.CallAsync<ProductPayView>("ProductPayService.ViewAsync", mutates: false,
+        _gw.CallAsync<ProductPayView>("ProductPayService.ViewAsync", false,
             new object[] { token, countOpen }, ct);
 }

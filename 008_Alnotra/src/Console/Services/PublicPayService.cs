@@ -14,7 +14,7 @@ public sealed class PublicPayService
     /// <summary>Returns <c>(CheckoutUrl, Provider)</c>.</summary>
     public Task<(string CheckoutUrl, string Provider)> StartAsync(string token,
         string? returnUrl, CancellationToken ct) =>
-        _gw.CallAsync<(string, string)>("PublicPayService.StartAsync", mutates: true,
+        _gw.CallAsync<(string, string)>("PublicPayService.StartAsync", true,
             new object[] { token, returnUrl! }, ct);
 
     /// <summary>
@@ -22,6 +22,6 @@ public sealed class PublicPayService
     /// and the call never mutates.
     /// </summary>
     public Task<PublicInvoiceView> ViewAsync(string token, bool countOpen, CancellationToken ct) =>
-        _gw.CallAsync<PublicInvoiceView>("PublicPayService.ViewAsync", mutates: false,
+        _gw.CallAsync<PublicInvoiceView>("PublicPayService.ViewAsync", false,
             new object[] { token, countOpen }, ct);
 }

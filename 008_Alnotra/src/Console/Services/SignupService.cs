@@ -21,27 +21,27 @@ public sealed class SignupService(IOpsGateway gw)
 
     /// <summary>Whether the business email may be left empty for this draft.</summary>
     public Task<bool> BusinessEmailOptionalAsync(SignupDraft d, CancellationToken ct = default)
-        => gw.CallAsync<bool>("SignupService.BusinessEmailOptionalAsync", mutation: false, [d], ct);
+        => gw.CallAsync<bool>("SignupService.BusinessEmailOptionalAsync", false, [d], ct);
 
     /// <summary>Whether "buy now" is offered for this draft.</summary>
     public Task<bool> BuyNowOfferedAsync(SignupDraft d, CancellationToken ct = default)
-        => gw.CallAsync<bool>("SignupService.BuyNowOfferedAsync", mutation: false, [d], ct);
+        => gw.CallAsync<bool>("SignupService.BuyNowOfferedAsync", false, [d], ct);
 
     /// <summary>The constitution kinds offered for signup.</summary>
     public Task<IReadOnlyList<SignupEntityOption>> EntitiesAsync(CancellationToken ct = default)
-        => gw.CallAsync<IReadOnlyList<SignupEntityOption>>("SignupService.EntitiesAsync", mutation: false, [], ct);
+        => gw.CallAsync<IReadOnlyList<SignupEntityOption>>("SignupService.EntitiesAsync", false, [], ct);
 
     /// <summary>The plans offered for the drafted product.</summary>
     public Task<IReadOnlyList<CatalogPlan>> PlansAsync(SignupDraft d, CancellationToken ct = default)
-        => gw.CallAsync<IReadOnlyList<CatalogPlan>>("SignupService.PlansAsync", mutation: false, [d], ct);
+        => gw.CallAsync<IReadOnlyList<CatalogPlan>>("SignupService.PlansAsync", false, [d], ct);
 
     /// <summary>The checkout quote for the drafted plan.</summary>
     public Task<CheckoutQuote> QuoteAsync(SignupDraft d, CancellationToken ct = default)
-        => gw.CallAsync<CheckoutQuote>("SignupService.QuoteAsync", mutation: false, [d], ct);
+        => gw.CallAsync<CheckoutQuote>("SignupService.QuoteAsync", false, [d], ct);
 
     /// <summary>Whether the business email must be verified before creation.</summary>
     public Task<bool> VerifyEmailRequiredAsync(CancellationToken ct = default)
-        => gw.CallAsync<bool>("SignupService.VerifyEmailRequiredAsync", mutation: true, [], ct);
+        => gw.CallAsync<bool>("SignupService.VerifyEmailRequiredAsync", true, [], ct);
 
     /// <summary>The draft as it rides the page.</summary>
     public string Protect(SignupDraft draft) => Convert.ToBase64String(JsonSerializer.SerializeToUtf8Bytes(draft));
@@ -76,7 +76,7 @@ public sealed class SignupService(IOpsGateway gw)
     /// <summary>Sends a verification code to the draft's business email.</summary>
     public async Task<StepResult> SendEmailCodeAsync(SignupAccount account, SignupDraft d, string? ip, CancellationToken ct = default)
     {
-        var step = await gw.CallAsync<SignupStep>("SignupService.SendEmailCodeAsync", mutation: true, [d], ct);
+        var step = await gw.CallAsync<SignupStep>("SignupService.SendEmailCodeAsync", true, [d], ct);
         CopyInto(step.Draft, d);
         return step.Result;
     }
@@ -84,7 +84,7 @@ public sealed class SignupService(IOpsGateway gw)
     /// <summary>Checks the code sent to the draft's business email.</summary>
     public async Task<StepResult> VerifyEmailCodeAsync(SignupAccount account, SignupDraft d, string code, CancellationToken ct = default)
     {
-        var step = await gw.CallAsync<SignupStep>("SignupService.VerifyEmailCodeAsync", mutation: true, [d, code], ct);
+        var step = await gw.CallAsync<SignupStep>("SignupService.VerifyEmailCodeAsync", true, [d, code], ct);
         CopyInto(step.Draft, d);
         return step.Result;
     }
@@ -92,7 +92,7 @@ public sealed class SignupService(IOpsGateway gw)
     /// <summary>Validates one step of the draft.</summary>
     public async Task<StepResult> ValidateAsync(SignupDraft d, int step, CancellationToken ct = default)
     {
-        var checkedStep = await gw.CallAsync<SignupStep>("SignupService.ValidateAsync", mutation: false, [d, step], ct);
+        var checkedStep = await gw.CallAsync<SignupStep>("SignupService.ValidateAsync", false, [d, step], ct);
         CopyInto(checkedStep.Draft, d);
         return checkedStep.Result;
     }
@@ -101,7 +101,7 @@ public sealed class SignupService(IOpsGateway gw)
     public async Task<(OnboardingResponse Created, int Step, StepResult Result)> CreateAsync(SignupAccount account, SignupDraft d,
         CancellationToken ct = default, string? clientIp = null)
     {
-        var created = await gw.CallAsync<SignupCreated>("SignupService.CreateAsync", mutation: true, [d], ct);
+        var created = await gw.CallAsync<SignupCreated>("SignupService.CreateAsync", true, [d], ct);
         CopyInto(created.Draft, d);
         return (created.Created, created.Step, created.Result);
     }
@@ -149,7 +149,7 @@ public sealed class SignupService(IOpsGateway gw)
 
     /// <summary>The signed-in user's own account facts.</summary>
     public Task<SignupAccount> AccountAsync(Guid userId, CancellationToken ct = default)
-        => gw.CallAsync<SignupAccount>("SignupService.AccountAsync", mutation: false, [userId], ct);
+        => gw.CallAsync<SignupAccount>("SignupService.AccountAsync", false, [userId], ct);
 
 /// <summary>Applies one step's form values to the draft.</summary>
     public static void Apply(SignupDraft d, int step, Func<string, string> form)
