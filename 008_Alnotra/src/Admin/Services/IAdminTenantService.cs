@@ -1,5 +1,4 @@
 using Alnotra.Core.Common.Enums;
-using Alnotra.Core.Common.Pagination;
 using Alnotra.Core.Data.Entities;
 
 namespace Alnotra.Admin.Services;

@@ -1,5 +1,3 @@
-using Alnotra.Admin.Core.Audit;
-using Alnotra.Admin.Core.Data;
 using Alnotra.Core.Data.Lifecycle;
 using Alnotra.Ops.Contracts;
 

@@ -1,9 +1,5 @@
-using Alnotra.Admin.Core.Audit;
-using Alnotra.Admin.Core.Data;
-using Alnotra.Admin.Core.Messaging;
 using Alnotra.Messaging.Contracts;
 using Alnotra.Ops.Contracts;
-using Alnotra.Messaging.Contracts.Configuration;
 
 namespace Alnotra.Admin.Services;
 

@@ -1,6 +1,5 @@
 using System.Text;
 using Microsoft.AspNetCore.Http;
-using Alnotra.Admin.Views;
 using Alnotra.Core.Common.Results;
 using Alnotra.Core.Data.Billing;
 using Alnotra.Core.Data.Reference;

@@ -1,11 +1,8 @@
 using System.Security.Claims;
-using Alnotra.Core.Billing;
 using Alnotra.Core.Common.Results;
-using Alnotra.Core.Data.Billing.Products;
 using Alnotra.Core.Data.Entities;
 using Alnotra.Core.Data.Lifecycle;
 using Alnotra.Ops.Contracts;
-using Alnotra.Ops.Services;
 
 namespace Alnotra.Admin.Services;
 

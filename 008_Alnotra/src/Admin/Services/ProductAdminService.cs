@@ -1,4 +1,3 @@
-using Alnotra.Core.Billing;
 using Alnotra.Core.Common.Results;
 using Alnotra.Ops.Contracts;
 

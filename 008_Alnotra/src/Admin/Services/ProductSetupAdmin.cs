@@ -1,6 +1,5 @@
 using Alnotra.Core.Common.Results;
 using Alnotra.Core.Data.Approvals;
-using Alnotra.Core.Data.Catalog;
 using Alnotra.Core.Data.Entities;
 using Alnotra.Core.Data.Integrations;
 using Alnotra.Core.Data.Plans;

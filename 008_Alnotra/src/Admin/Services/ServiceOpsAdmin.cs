@@ -1,4 +1,3 @@
-using Microsoft.Extensions.DependencyInjection;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Content;
 using Alnotra.Core.Data.Entities;

@@ -1,7 +1,6 @@
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
 using Alnotra.Core.Data.Plans;
-using Alnotra.Core.Data.Settings;
 using Alnotra.Ops.Contracts;
 
 namespace Alnotra.Admin.Services;

@@ -4,12 +4,7 @@ using System.Globalization;
 
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Billing;
-using Alnotra.Core.Data.Email;
 using Alnotra.Core.Data.Entities;
-using Alnotra.Core.Data.Identity;
-using Alnotra.Core.Data.Observability;
-using Alnotra.Core.Data.Platform;
-using Alnotra.Core.Data.Support;
 using Alnotra.Core.Data.Tenancy;
 
 /// <summary>Staff billing copy of the GST, TDS and income-tax statements.</summary>

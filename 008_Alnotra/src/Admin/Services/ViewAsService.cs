@@ -1,7 +1,7 @@
-using Console = Alnotra.Admin.Services.ConsoleSnapshot;
 using Alnotra.Ops.Contracts;
 
 namespace Alnotra.Admin.Services;
+using Console = Alnotra.Admin.Services.ConsoleSnapshot;
 
 /// <summary>The operator's session-scoped support impersonation — DATA-ONLY.</summary>
 public sealed class ViewAsService(IOpsGateway gw)
