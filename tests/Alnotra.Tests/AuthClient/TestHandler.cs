@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Http.Headers;
 using System.Text;
 
 namespace Alnotra.Tests.AuthClient;
@@ -9,12 +10,12 @@ namespace Alnotra.Tests.AuthClient;
 /// </summary>
 public sealed class TestHandler(Func<HttpRequestMessage, string, HttpResponseMessage> answer) : HttpMessageHandler
 {
-    public List<(HttpMethod Method, Uri Uri, string Body, string? Bearer)> Sent { get; } = [];
+    public List<(HttpMethod Method, Uri Uri, string Body, string? Bearer, HttpRequestHeaders Headers)> Sent { get; } = [];
 
     protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct)
     {
         var body = request.Content is null ? "" : await request.Content.ReadAsStringAsync(ct);
-        lock (Sent) Sent.Add((request.Method, request.RequestUri!, body, request.Headers.Authorization?.Parameter));
+        lock (Sent) Sent.Add((request.Method, request.RequestUri!, body, request.Headers.Authorization?.Parameter, request.Headers));
         var response = answer(request, body);
         response.RequestMessage ??= request;
         return response;
