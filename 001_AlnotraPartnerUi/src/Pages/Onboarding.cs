@@ -147,7 +147,7 @@ public class Onboarding : PartnerPage
 
         __builder3.OpenComponent<OxMessage>(17);
         // Only ActionRequired is shown as a warning. Every other status is informational.
-        __builder3.AddComponentParameter(18, "Severity", state.Status == PartnerStatus.ChangesNeeded ? Severity.Warning : Severity.Info);
+        __builder3.AddComponentParameter(18, "Severity", state.Status == PartnerStatus.ActionRequired ? Severity.Warning : Severity.Info);
         __builder3.AddComponentParameter(19, "Title", StatusText(state.Status));
         __builder3.AddComponentParameter(20, "Text", state.NextStep);
         __builder3.AddAttribute(21, "ChildContent", (RenderFragment)(__builder4 =>
@@ -291,7 +291,7 @@ public class Onboarding : PartnerPage
                 __builder4.CloseElement();
 
                 // Nothing is settled yet: photograph it, or pick a file.
-                if (d.Status is not PartnerDocumentStatus.Verified && state.Status != PartnerStatus.Submitted)
+                if (d.Status is not PartnerDocumentStatus.Verified && state.Status != PartnerStatus.PendingHqCheck)
                 {
                     __builder4.OpenElement(110, "div");
                     __builder4.AddAttribute(111, "class", "pa-row-actions");
@@ -400,10 +400,10 @@ public class Onboarding : PartnerPage
     private static string StatusText(PartnerStatus s) => s switch
     {
         PartnerStatus.Invited => "You have been invited",
-        PartnerStatus.Onboarding => "Onboarding started",
-        PartnerStatus.Submitted => "With Alnotra for checks",
-        PartnerStatus.ChangesNeeded => "Alnotra needs some changes",
-        PartnerStatus.Approved => "Checks passed",
+        PartnerStatus.PreOnboarded => "Onboarding started",
+        PartnerStatus.PendingHqCheck => "With Alnotra for checks",
+        PartnerStatus.ActionRequired => "Alnotra needs some changes",
+        PartnerStatus.Complete => "Checks passed",
         _ => s.ToString(),
     };
 }

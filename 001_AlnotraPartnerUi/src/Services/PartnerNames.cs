@@ -22,12 +22,12 @@ public static  class PartnerNames
     /// </summary>
     public static string Stage(CaseStatus s) => s switch
     {
-        CaseStatus.New => "New",
+        CaseStatus.Lead => "New",
         CaseStatus.Contacted => "Contacted",
         CaseStatus.DemoScheduled => "Demo",
-        CaseStatus.InTrial => "In trial",
+        CaseStatus.TrialOpen => "In trial",
         CaseStatus.Won => "Won",
-        CaseStatus.Lost => "Lost",
+        CaseStatus.Dead => "Lost",
         _ => s.ToString()
     };
 

@@ -13,10 +13,10 @@ public class FirmTests
     [Fact]
     public async Task Onboarding_saves_the_details_uploads_a_document_saves_the_bank_and_is_sent()
     {
-        await using var rig = await new PartnerRig(PartnerRig.Owner with { Onboarding = true, Status = PartnerStatus.Onboarding }).StartAsync();
+        await using var rig = await new PartnerRig(PartnerRig.Owner with { Onboarding = true, Status = PartnerStatus.PreOnboarded }).StartAsync();
         var file = Guid.NewGuid();
         rig.Server.On("partner.onboarding", new OnboardingState(Guid.NewGuid(), "P-100", "Green Leaf Sales", PartnerLevel.Local,
-            PartnerStatus.ChangesNeeded, "The PAN photo is blurred.", "Pune", "Blue Sky", false,
+            PartnerStatus.ActionRequired, "The PAN photo is blurred.", "Pune", "Blue Sky", false,
             [
                 new OnboardingDoc(PartnerDocumentType.Pan, "PAN card", true, PartnerDocumentStatus.Rejected, "Blurred", null, null),
                 new OnboardingDoc(PartnerDocumentType.GstCertificate, "GST certificate", false, PartnerDocumentStatus.Verified, null, Guid.NewGuid(), "27ABCDE1234F1Z5"),
