@@ -1,3 +1,4 @@
+using Alnotra.Core.Data.Entities;
 using Microsoft.AspNetCore.Components;
 
 namespace Alnotra.Partner.Ui.Pages;
@@ -12,7 +13,7 @@ public partial class MyProfile : PartnerPage
     /// <summary>
     /// Typed numbers per document type; an untouched type has no entry.
     /// </summary>
-    private readonly Dictionary<Services.PartnerDocumentType, string> numbers = new();
+    private readonly Dictionary<PartnerDocumentType, string> numbers = new();
 
     protected override async Task LoadAsync()
         => me = await Api.StaffMeAsync();
@@ -21,7 +22,7 @@ public partial class MyProfile : PartnerPage
         () => Api.SaveStaffProfileAsync(pan, address),
         "Saved.", reload: true);
 
-    private async Task UploadAsync(Services.PartnerDocumentType type, bool camera)
+    private async Task UploadAsync(PartnerDocumentType type, bool camera)
     {
         var file = camera
             ? await Device.TakePhotoAsync()

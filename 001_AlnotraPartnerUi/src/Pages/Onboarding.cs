@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Alnotra.Core.Common.Enums;
+using Alnotra.Core.Data.Entities;
 using Alnotra.Partner.Ui.Components;
 using Alnotra.Partner.Ui.Services;
 using Alnotra.Ui.Components;

@@ -61,25 +61,3 @@ public enum PartnerDemoStatus : byte
     ReadOnly = 3,
     HandoverPending = 4,
 }
-
-/// <summary>The documents a partner firm or a staff member hands in for the checks.</summary>
-public enum PartnerDocumentType : byte
-{
-    Pan = 1,
-    GstCertificate = 2,
-    OwnerIdentity = 3,
-    CancelledCheque = 4,
-    Agreement = 5,
-}
-
-/// <summary>
-/// An uploaded document waits in Pending until it is checked; a newer upload of the same type
-/// supersedes it.
-/// </summary>
-public enum PartnerDocumentStatus : byte
-{
-    Pending = 1,
-    Verified = 2,
-    Rejected = 3,
-    Superseded = 4,
-}

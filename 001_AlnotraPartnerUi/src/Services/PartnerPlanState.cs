@@ -1,4 +1,5 @@
 using Alnotra.Core.Common.Enums;
+using Alnotra.Core.Data.Entities;
 using Alnotra.Ui;
 
 namespace Alnotra.Partner.Ui.Services;

@@ -1,5 +1,6 @@
 using System.Text.Json;
 using Alnotra.Core.Common.Enums;
+using Alnotra.Core.Data.Entities;
 using Alnotra.Partner.Ui.Pages;
 using Alnotra.Partner.Ui.Services;
 using Bunit;
