@@ -1,6 +1,7 @@
 // A stand-in for the Alnotra server, for development only; not the product.
+extern alias alnotra;
 using System.Text.Json;
-using Alnotra.Shared.AppGateway;
+using alnotra::Alnotra.Shared.AppGateway;
 
 namespace Alnotra.Stubs.AlnotraServer;
 
@@ -51,7 +52,7 @@ public sealed class Gateway(Tokens tokens, ILogger<Gateway> log)
 
             try
             {
-                var result = operation.Run(new Call(caller, args));
+                var result = operation.Run(new Call(caller, args, $"{request.Scheme}://{request.Host}"));
                 log.LogInformation("{Kind} {Name} by {Account}", kind, name, caller.Account.Label);
                 return result is null ? Results.NoContent() : Results.Json(result, AppJson.Options);
             }
@@ -72,9 +73,12 @@ public sealed class Gateway(Tokens tokens, ILogger<Gateway> log)
 }
 
 /// <summary>One gateway call: who makes it and its positional arguments.</summary>
-public sealed class Call(Caller caller, JsonElement[] args)
+public sealed class Call(Caller caller, JsonElement[] args, string origin)
 {
     public Caller Caller { get; } = caller;
+
+    /// <summary>The address the call came in on ("https://localhost:7104"), for the links it hands out.</summary>
+    public string Origin { get; } = origin;
 
     /// <summary>The argument at <paramref name="index"/>, or default when it was not sent.</summary>
     public T Arg<T>(int index) =>

@@ -38,7 +38,7 @@ app.MapPost("/native/v1/{**path}", (string path, HttpRequest request, SignInFlow
 app.MapPost("/connect/token", async (HttpRequest request, Tokens tokens) =>
 {
     var form = await request.ReadFormAsync();
-    lock (Registry.Gate) return tokens.Grant(form);
+    lock (Registry.Gate) return tokens.Grant(name => form[name].ToString());
 }).RequireHost(identity).DisableAntiforgery();
 app.MapPost("/app/v1/{kind:regex(^[cq]$)}/{name}", (string kind, string name, HttpRequest request, Gateway gateway) =>
     gateway.HandleAsync(kind, name, request)).RequireHost($"*:{AdminPort}", $"*:{ConsolePort}");

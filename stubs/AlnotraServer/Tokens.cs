@@ -33,9 +33,9 @@ public sealed class Tokens(Registry registry, Seed seed)
     }
 
     /// <summary>connect/token: the native grant and the refresh grant, form-encoded.</summary>
-    public IResult Grant(IFormCollection form)
+    public IResult Grant(Func<string, string?> field)
     {
-        string? Field(string name) => form.TryGetValue(name, out var v) && !string.IsNullOrWhiteSpace(v) ? v.ToString() : null;
+        string? Field(string name) => field(name) is { } v && !string.IsNullOrWhiteSpace(v) ? v : null;
         var clientId = Field("client_id");
         if (clientId is null || !seed.Clients.Contains(clientId))
             return Refuse("unauthorized_client", $"The client '{clientId}' is not registered here.");
