@@ -2,7 +2,6 @@
 // sign-in steps on 7102 and the app gateway on 7103 (admin) and 7104 (console), the ports of the
 // app's "This PC (development)" preset, on localhost over https with a certificate it makes
 // itself. State starts from seed.json and lives in memory.
-using System.Net;
 using Alnotra.Stubs.AlnotraServer;
 
 const int IdentityPort = 7102, AdminPort = 7103, ConsolePort = 7104;
