@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Alnotra.Core.Common.Enums;
+using Alnotra.Core.Data.Entities;
 using Alnotra.Partner.Ui.Components;
 using Alnotra.Partner.Ui.Services;
 using Alnotra.Ui.Components;
@@ -236,7 +237,7 @@ public class Onboarding : PartnerPage
             __builder4.OpenComponent<OxButton>(80);
             __builder4.AddComponentParameter(81, "Text", "Save details");
             __builder4.AddComponentParameter(82, "Icon", "save");
-            __builder4.AddComponentParameter(83, "Variant", ButtonVariant.Accent);
+            __builder4.AddComponentParameter(83, "Variant", ButtonVariant.Primary);
             __builder4.AddComponentParameter(84, "Disabled", Working);
             __builder4.AddComponentParameter(85, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveDetailsAsync));
             __builder4.CloseComponent();
@@ -385,7 +386,7 @@ public class Onboarding : PartnerPage
         __builder3.OpenComponent<OxButton>(172);
         __builder3.AddComponentParameter(173, "Text", "Send to Alnotra for checks");
         __builder3.AddComponentParameter(174, "Icon", "send");
-        __builder3.AddComponentParameter(175, "Variant", ButtonVariant.Accent);
+        __builder3.AddComponentParameter(175, "Variant", ButtonVariant.Primary);
         // Whether the page can be submitted is decided by the server's CanSubmit. The page does
         // not work it out from the sections' own flags.
         __builder3.AddComponentParameter(176, "Disabled", !state.CanSubmit || Working);
