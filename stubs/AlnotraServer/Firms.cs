@@ -32,8 +32,9 @@ public static class Firms
     /// <summary>A firm's status as the workspace list shows it.</summary>
     public static string StatusName(PartnerStatus status) => status switch
     {
-        PartnerStatus.ChangesNeeded => "Changes needed",
-        PartnerStatus.Submitted => "With Alnotra for checks",
+        PartnerStatus.PreOnboarded => "Onboarding",
+        PartnerStatus.ActionRequired => "Changes needed",
+        PartnerStatus.PendingHqCheck => "With Alnotra for checks",
         _ => status.ToString(),
     };
 

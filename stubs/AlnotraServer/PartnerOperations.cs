@@ -1,8 +1,10 @@
 // A stand-in for the Alnotra server, for development only; not the product.
+extern alias alnotra;
 using System.Security.Cryptography;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Common.Validation;
 using Alnotra.Partner.Ui.Services;
+using alnotra::Alnotra.Core.Data.Entities;
 
 namespace Alnotra.Stubs.AlnotraServer;
 
@@ -94,9 +96,9 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
 
     static bool IsOwner(Staff s) => s.Role == "owner";
     static bool RunsTeam(Staff s) => s.Role is "owner" or "manager";
-    static bool FirmWorking(Firm f) => f.Status is PartnerStatus.Active or PartnerStatus.Approved;
+    static bool FirmWorking(Firm f) => f.Status is PartnerStatus.Active or PartnerStatus.Complete;
     static bool CanSell(Ctx x) => FirmWorking(x.Firm) && x.Me.Status == StaffProfileStatus.Active && x.Me.Role is "owner" or "manager" or "agent";
-    static bool IsOnboarding(Ctx x) => IsOwner(x.Me) && x.Firm.Status is PartnerStatus.Invited or PartnerStatus.Onboarding or PartnerStatus.ChangesNeeded;
+    static bool IsOnboarding(Ctx x) => IsOwner(x.Me) && x.Firm.Status is PartnerStatus.Invited or PartnerStatus.PreOnboarded or PartnerStatus.ActionRequired;
     static bool CanAddPartners(Ctx x) => IsOwner(x.Me) && x.Firm.Status == PartnerStatus.Active && x.Firm.Level is PartnerLevel.State or PartnerLevel.Territory;
 
     static void NeedTeam(Ctx x)
@@ -150,7 +152,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         var today = PartnerState.Today;
         var mine = RunsTeam(x.Me);
         return new PartnerHomeTiles(
-            LeadsOf(x).Count(l => l.Stage is not (CaseStatus.Won or CaseStatus.Lost)),
+            LeadsOf(x).Count(l => !Closed(l.Stage)),
             x.Firm.Demos.Count(d => (mine || d.OwnerId == x.Account.Id) && d.EndsAtUtc > DateTime.UtcNow),
             x.Firm.Customers.Count(c => c.Status == TenantStatus.Trial && (mine || c.SoldBy == x.Account.Id)),
             x.Firm.Customers.Count(c => c.Status != TenantStatus.Trial && (mine || c.SoldBy == x.Account.Id)),
@@ -209,11 +211,11 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         var f = x.Firm;
         var detailsDone = f.Details is not null;
         var docsDone = HasAll(FirmDocuments, f.Documents);
-        var open = f.Status is PartnerStatus.Invited or PartnerStatus.Onboarding or PartnerStatus.ChangesNeeded;
+        var open = f.Status is PartnerStatus.Invited or PartnerStatus.PreOnboarded or PartnerStatus.ActionRequired;
         var next = f.Status switch
         {
-            PartnerStatus.Submitted => "Alnotra is checking your firm. You will hear from us within two working days.",
-            PartnerStatus.Active or PartnerStatus.Approved => "Your firm is checked. You can sell.",
+            PartnerStatus.PendingHqCheck => "Alnotra is checking your firm. You will hear from us within two working days.",
+            PartnerStatus.Active or PartnerStatus.Complete => "Your firm is checked. You can sell.",
             _ when !detailsDone => "Fill in your firm's details.",
             _ when !docsDone => "Upload the documents marked as needed.",
             _ when !f.BankDone => "Add the bank account your commission is paid into.",
@@ -228,7 +230,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
     {
         if (!IsOwner(x.Me)) throw GatewayProblem.Forbidden("Only the owner fills in the firm's onboarding.");
         if (!IsOnboarding(x))
-            throw GatewayProblem.Conflict(x.Firm.Status == PartnerStatus.Submitted
+            throw GatewayProblem.Conflict(x.Firm.Status == PartnerStatus.PendingHqCheck
                 ? "The onboarding is with Alnotra for checks; it cannot be changed now."
                 : "The firm's onboarding is closed.");
     }
@@ -292,7 +294,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         NeedOpenOnboarding(x);
         if (Onboarding(x) is not { CanSubmit: true } now)
             throw GatewayProblem.Invalid("Finish every step first: " + Onboarding(x)!.NextStep);
-        SetStatus(x.Firm, PartnerStatus.Submitted, null);
+        SetStatus(x.Firm, PartnerStatus.PendingHqCheck, null);
         log.LogInformation("{Firm} sent its onboarding to Alnotra for checks.", x.Firm.Name);
         return true;
     }
@@ -300,7 +302,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
     /// <summary>A firm that has started filling in is onboarding.</summary>
     void Advance(Firm firm)
     {
-        if (firm.Status == PartnerStatus.Invited) SetStatus(firm, PartnerStatus.Onboarding, null);
+        if (firm.Status == PartnerStatus.Invited) SetStatus(firm, PartnerStatus.PreOnboarded, null);
     }
 
     /// <summary>The firm's status, where the sponsor's network and the sign-in's business list show it too.</summary>
@@ -525,7 +527,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
                 return new BelowSummary(b.PartnerId, b.Code, b.Name, b.Level, b.Prospects, b.Demos, b.Trials, b.WinsThisMonth, b.RenewalsAtRisk);
             var month = PartnerState.Today;
             return new BelowSummary(b.PartnerId, live.Code, live.Name, live.Level,
-                live.Leads.Count(l => l.Stage is not (CaseStatus.Won or CaseStatus.Lost)),
+                live.Leads.Count(l => !Closed(l.Stage)),
                 live.Demos.Count(d => d.EndsAtUtc > DateTime.UtcNow),
                 live.Customers.Count(c => c.Status == TenantStatus.Trial),
                 live.Interactions.Count(i => i.Input.Outcome == InteractionOutcome.Won
@@ -645,13 +647,13 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         var business = Required(p.BusinessName, "business name");
         var contact = Required(p.ContactName, "contact person's name");
         var phone = Mobile(p.Isd, p.Mobile);
-        if (x.Firm.Leads.FirstOrDefault(l => l.Phone == phone && l.Stage is not (CaseStatus.Won or CaseStatus.Lost)) is { } same)
+        if (x.Firm.Leads.FirstOrDefault(l => l.Phone == phone && !Closed(l.Stage)) is { } same)
             throw GatewayProblem.Conflict($"{same.Business} is already a prospect of {NameOf(same.OwnerId)}.");
         var lead = new Lead
         {
             Id = Guid.NewGuid(), Token = PartnerState.LeadToken(), Business = business, BusinessType = p.BusinessType ?? "other",
             Products = p.Products ?? "", Contact = contact, Phone = phone, CityId = p.CityId, Notes = p.Notes,
-            Stage = CaseStatus.New, OwnerId = x.Account.Id, CreatedUtc = DateTime.UtcNow, ClaimUntilUtc = DateTime.UtcNow.AddDays(60),
+            Stage = CaseStatus.Lead, OwnerId = x.Account.Id, CreatedUtc = DateTime.UtcNow, ClaimUntilUtc = DateTime.UtcNow.AddDays(60),
         };
         x.Firm.Leads.Add(lead);
         return lead.Id;
@@ -668,18 +670,29 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
     }
 
     static readonly CaseStatus[] Pipeline =
-        [CaseStatus.New, CaseStatus.Contacted, CaseStatus.DemoScheduled, CaseStatus.InTrial, CaseStatus.Won, CaseStatus.Lost];
+    [
+        CaseStatus.Lead, CaseStatus.Contacted, CaseStatus.Qualified, CaseStatus.Demo, CaseStatus.DemoScheduled,
+        CaseStatus.InTrial, CaseStatus.TrialOpen, CaseStatus.Won, CaseStatus.OaWon, CaseStatus.Lost, CaseStatus.OaLost, CaseStatus.Dead,
+    ];
+
+    /// <summary>
+    /// A lead that is won or lost. The partner screens name these stages more than one way
+    /// (Won, OaWon; Lost, OaLost, Dead); the stand-in keeps the stage as sent and counts each.
+    /// </summary>
+    static bool Closed(CaseStatus s) => Won(s) || s is CaseStatus.Lost or CaseStatus.OaLost or CaseStatus.Dead;
+
+    static bool Won(CaseStatus s) => s is CaseStatus.Won or CaseStatus.OaWon;
 
     bool SetStage(Ctx x, Guid leadId, CaseStatus stage, string? note)
     {
         var lead = MyLead(x, leadId);
         if (!Pipeline.Contains(stage)) throw GatewayProblem.Invalid($"{stage} is not a sales stage.");
         lead.Stage = stage;
-        if (stage is CaseStatus.Won or CaseStatus.Lost)
+        if (Closed(stage))
             foreach (var f in x.Firm.FollowUps.Where(f => f.LeadId == lead.Id)) f.Done = true;
         if (!string.IsNullOrWhiteSpace(note))
             x.Firm.Interactions.Add(new Interaction(new InteractionInput(Guid.NewGuid(), lead.Id, null, InteractionKind.Note,
-                DateTime.UtcNow, stage == CaseStatus.Won ? InteractionOutcome.Won : InteractionOutcome.None,
+                DateTime.UtcNow, Won(stage) ? InteractionOutcome.Won : InteractionOutcome.None,
                 $"{stage}: {note.Trim()}", null, null, null, null, null), x.Account.Id, DateTime.UtcNow));
         return true;
     }
@@ -688,7 +701,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
     {
         NeedSell(x);
         var lead = MyLead(x, leadId);
-        if (lead.Stage is CaseStatus.InTrial or CaseStatus.Won or CaseStatus.Lost)
+        if (lead.Stage is CaseStatus.InTrial or CaseStatus.TrialOpen || Closed(lead.Stage))
             throw GatewayProblem.Conflict($"{lead.Business} is already {lead.Stage}.");
         var product = ProductByCode(productCode);
         var plan = string.IsNullOrWhiteSpace(planCode) ? null : planCode.Trim();
@@ -725,7 +738,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         x.Firm.Interactions.Add(new Interaction(i, x.Account.Id, at));
         if (lead is not null)
         {
-            if (lead.Stage == CaseStatus.New) lead.Stage = CaseStatus.Contacted;
+            if (lead.Stage == CaseStatus.Lead) lead.Stage = CaseStatus.Contacted;
             if (i.Outcome == InteractionOutcome.Won) lead.Stage = CaseStatus.Won;
             if (i.Outcome == InteractionOutcome.NotInterested) lead.Stage = CaseStatus.Lost;
         }
@@ -761,7 +774,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         foreach (var d in x.Firm.Demos.Where(d => d.OwnerId == x.Account.Id && d.EndsAtUtc > DateTime.UtcNow && d.EndsAtUtc <= DateTime.UtcNow.AddDays(2)))
             items.Add(new TodayItem("Demo ends", d.BusinessName, $"{d.Product} demo ends soon; extend it or start a trial.", d.EndsAtUtc,
                 d.LeadCaseId, null, d.Id, null));
-        foreach (var l in x.Firm.Leads.Where(l => l.OwnerId == x.Account.Id && l.Stage is not (CaseStatus.Won or CaseStatus.Lost)
+        foreach (var l in x.Firm.Leads.Where(l => l.OwnerId == x.Account.Id && !Closed(l.Stage)
                      && l.ClaimUntilUtc is { } c && c > DateTime.UtcNow && c <= DateTime.UtcNow.AddDays(7)))
             items.Add(new TodayItem("Claim ends", l.Business, "Your claim on this prospect runs out soon.", l.ClaimUntilUtc, l.Id, null, null, null));
         foreach (var c in x.Firm.Customers.Where(c => c.SoldBy == x.Account.Id && c.RenewsOn is { } r && r >= today && r <= today.AddDays(7)))
@@ -828,7 +841,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
             TenantId = Guid.NewGuid(), LeadCaseId = lead?.Id, OpenUrl = $"{x.Origin}/demo/{id}",
         };
         x.Firm.Demos.Add(demo);
-        if (lead is { Stage: CaseStatus.New or CaseStatus.Contacted }) lead.Stage = CaseStatus.DemoScheduled;
+        if (lead is { Stage: CaseStatus.Lead or CaseStatus.Contacted }) lead.Stage = CaseStatus.Demo;
         return id;
     }
 

@@ -1,8 +1,10 @@
 // A stand-in for the Alnotra server, for development only; not the product.
+extern alias alnotra;
 using System.Security.Cryptography;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Common.Time;
 using Alnotra.Partner.Ui.Services;
+using alnotra::Alnotra.Core.Data.Entities;
 
 namespace Alnotra.Stubs.AlnotraServer;
 
@@ -99,7 +101,7 @@ public sealed class PartnerState
                 firm.Details = new OnboardingDetails(o.FirmName, null, o.Pan, null, o.ContactName, o.Email);
                 firm.BankDone = o.BankDone;
             }
-            else if (s.Status is PartnerStatus.Active or PartnerStatus.Approved)
+            else if (s.Status is PartnerStatus.Active or PartnerStatus.Complete)
             {
                 // A firm already working went through its checks: its onboarding stands complete.
                 firm.Details = new OnboardingDetails(s.OrganisationName, s.Name, null, null, null, null);
