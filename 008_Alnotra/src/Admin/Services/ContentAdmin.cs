@@ -1,3 +1,4 @@
+using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Data.Entities;
 using Alnotra.Ops.Contracts;
 

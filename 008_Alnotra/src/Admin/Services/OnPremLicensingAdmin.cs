@@ -1,6 +1,7 @@
 using System.Security.Claims;
 using System.Text.Json;
 using Alnotra.Core.Common.Results;
+using Alnotra.Core.Common.Security.Onprem;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
 using Alnotra.Ops.Contracts;
