@@ -103,7 +103,7 @@ public class FirmTests
         rig.Server.On("partner.team.switchOn", StaffProfileStatus.Active);
         foreach (var op in new[] { "partner.team.submit", "partner.team.switchOff", "partner.team.release" }) rig.Server.On(op, true);
 
-        var cut = rig.Render<Team>();
+        var cut = rig.Render<Alnotra.Partner.Ui.Pages.Team>();
         Assert.Contains("This month: 14 logged · 6 visits", cut.Markup);
         Assert.Contains("2 document(s) to check", cut.Markup);
         Assert.Contains("query=12.97,77.59", cut.Markup);
