@@ -5,7 +5,6 @@ using Alnotra.Core.Common.Security.Onprem;
 using Alnotra.Core.Data;
 using Alnotra.Core.Data.Entities;
 using Alnotra.Ops.Contracts;
-using Alnotra.Ops.Services;
 
 namespace Alnotra.Admin.Services;
 
