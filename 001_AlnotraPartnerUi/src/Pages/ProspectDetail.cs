@@ -72,7 +72,7 @@ public class ProspectDetail : PartnerPage
     async Task LostAsync()
     {
         // The reason is optional. The footer button is enabled without one.
-        if (await ActAsync(() => Api.StageAsync(LeadId, CaseStatus.OaLost, lostNote), "Marked lost."))
+        if (await ActAsync(() => Api.StageAsync(LeadId, CaseStatus.Lost, lostNote), "Marked lost."))
         {
             panel = 0;
         }
@@ -171,7 +171,7 @@ public class ProspectDetail : PartnerPage
                 // All actions, including logging a visit or call, are hidden from partners who
                 // cannot sell and from prospects already won or lost. The history below still
                 // shows for them.
-                if (Me.CanSell && row.Stage is not (CaseStatus.OaWon or CaseStatus.OaLost))
+                if (Me.CanSell && row.Stage is not (CaseStatus.Won or CaseStatus.Lost))
                 {
                     hold.OpenElement(0, "div");
                     hold.AddAttribute(1, "class", "pa-bar");

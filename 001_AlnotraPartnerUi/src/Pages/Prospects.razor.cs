@@ -21,8 +21,8 @@ public partial class Prospects : PartnerPage
     // ordered so the page reads by pipeline stage
     private static readonly (CaseStatus? Status, string Label)[] Stages =
     [
-        (null, "Open"), (CaseStatus.Lead, "New"), (CaseStatus.Contacted, "Contacted"),
-        (CaseStatus.Demo, "Demo"), (CaseStatus.InTrial, "In trial"),
+        (null, "Open"), (CaseStatus.New, "New"), (CaseStatus.Contacted, "Contacted"),
+        (CaseStatus.DemoScheduled, "Demo"), (CaseStatus.InTrial, "In trial"),
         (CaseStatus.Won, "Won"), (CaseStatus.Lost, "Lost"),
     ];
 

@@ -23,12 +23,12 @@ public static  class PartnerNames
     /// </summary>
     public static string Stage(CaseStatus s) => s switch
     {
-        CaseStatus.Lead => "New",
+        CaseStatus.New => "New",
         CaseStatus.Contacted => "Contacted",
         CaseStatus.DemoScheduled => "Demo",
-        CaseStatus.TrialOpen => "In trial",
+        CaseStatus.InTrial => "In trial",
         CaseStatus.Won => "Won",
-        CaseStatus.Dead => "Lost",
+        CaseStatus.Lost => "Lost",
         _ => s.ToString()
     };
 

@@ -39,7 +39,7 @@ public class SellingTests
         await using var rig = await new PartnerRig().StartAsync();
         var added = Guid.NewGuid();
         rig.Server.On("partner.prospects", a => a[0].ValueKind == JsonValueKind.Null
-            ? new List<ProspectRow> { Row(Guid.NewGuid(), "Open one", CaseStatus.Lead), Row(Guid.NewGuid(), "Won one", CaseStatus.Won) }
+            ? new List<ProspectRow> { Row(Guid.NewGuid(), "Open one", CaseStatus.New), Row(Guid.NewGuid(), "Won one", CaseStatus.Won) }
             : [Row(Guid.NewGuid(), "Won one", CaseStatus.Won)]);
         rig.Server.On("partner.prospect.add", added);
 
@@ -68,7 +68,7 @@ public class SellingTests
         await using var rig = await new PartnerRig().StartAsync();
         var lead = Guid.NewGuid();
         var ravi = Guid.NewGuid();
-        rig.Server.On("partner.prospects", new List<ProspectRow> { Row(lead, "Green Leaf", CaseStatus.Lead) });
+        rig.Server.On("partner.prospects", new List<ProspectRow> { Row(lead, "Green Leaf", CaseStatus.New) });
         rig.Server.On("partner.timeline", new List<InteractionRow>
         {
             new(Guid.NewGuid(), InteractionKind.Visit, DateTime.UtcNow, InteractionOutcome.CallBack, "Asked for prices", null, null, "Asha Rao", true, 0),
@@ -89,7 +89,7 @@ public class SellingTests
         cut.Fill("Why", "Too dear");
         cut.Press("Mark lost", last: true);
         cut.WaitForAssertion(() => Assert.Contains("Marked lost.", cut.Markup));
-        Assert.Equal("OaLost|Too dear", string.Join('|', rig.Server.Last("partner.prospect.stage").EnumerateArray().Skip(1).Select(e => e.GetString())));
+        Assert.Equal("Lost|Too dear", string.Join('|', rig.Server.Last("partner.prospect.stage").EnumerateArray().Skip(1).Select(e => e.GetString())));
 
         cut.Press("Demo");
         cut.Fill("Product", "0");
