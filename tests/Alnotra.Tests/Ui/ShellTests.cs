@@ -10,6 +10,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Alnotra.Tests.Ui;
 
+[Collection("Ui")]
 public sealed class ShellTests : UiTest
 {
     [Fact]

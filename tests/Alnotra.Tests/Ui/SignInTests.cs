@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace Alnotra.Tests.Ui;
 
+[Collection("Ui")]
 public sealed class SignInTests : UiTest
 {
     private int signedIn;

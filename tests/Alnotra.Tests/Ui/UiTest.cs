@@ -13,7 +13,8 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Alnotra.Tests.Ui;
 
-/// <summary>FormBus and AppHost are static, so the screen tests run one at a time.</summary>
+/// <summary>FormBus and AppHost are static, so the screen tests run one at a time: every test class
+/// names this collection itself (xunit does not inherit it from the base class).</summary>
 [CollectionDefinition("Ui")]
 public sealed class UiCollection;
 
@@ -21,7 +22,6 @@ public sealed class UiCollection;
 /// The app's services as MauiProgram joins them (stores, platform, the two HttpClients,
 /// AddOpsClient, AddOpsUi and one side), with the Alnotra server replaced by answers by path.
 /// </summary>
-[Collection("Ui")]
 public abstract class UiTest : BunitContext, IAsyncLifetime
 {
     private readonly Dictionary<string, Func<string, HttpResponseMessage>> routes = [];
@@ -35,6 +35,8 @@ public abstract class UiTest : BunitContext, IAsyncLifetime
         Http = new TestHandler((request, body) => routes.TryGetValue(request.RequestUri!.AbsolutePath, out var answer)
             ? answer(body)
             : TestHandler.Json("{\"title\":\"Not found\",\"type\":\"not_found\"}", HttpStatusCode.NotFound, "application/problem+json"));
+        // A busy build machine can take more than bUnit's one second to answer a screen.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         JSInterop.Mode = JSRuntimeMode.Loose;
         Services.AddSingleton<ISettingsStore>(Store);
         Services.AddSingleton<ITokenStore>(Store);
