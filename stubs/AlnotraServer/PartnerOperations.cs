@@ -653,7 +653,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         {
             Id = Guid.NewGuid(), Token = PartnerState.LeadToken(), Business = business, BusinessType = p.BusinessType ?? "other",
             Products = p.Products ?? "", Contact = contact, Phone = phone, CityId = p.CityId, Notes = p.Notes,
-            Stage = CaseStatus.Lead, OwnerId = x.Account.Id, CreatedUtc = DateTime.UtcNow, ClaimUntilUtc = DateTime.UtcNow.AddDays(60),
+            Stage = CaseStatus.New, OwnerId = x.Account.Id, CreatedUtc = DateTime.UtcNow, ClaimUntilUtc = DateTime.UtcNow.AddDays(60),
         };
         x.Firm.Leads.Add(lead);
         return lead.Id;
@@ -670,18 +670,10 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
     }
 
     static readonly CaseStatus[] Pipeline =
-    [
-        CaseStatus.Lead, CaseStatus.Contacted, CaseStatus.Qualified, CaseStatus.Demo, CaseStatus.DemoScheduled,
-        CaseStatus.InTrial, CaseStatus.TrialOpen, CaseStatus.Won, CaseStatus.OaWon, CaseStatus.Lost, CaseStatus.OaLost, CaseStatus.Dead,
-    ];
+        [CaseStatus.New, CaseStatus.Contacted, CaseStatus.DemoScheduled, CaseStatus.InTrial, CaseStatus.Won, CaseStatus.Lost];
 
-    /// <summary>
-    /// A lead that is won or lost. The partner screens name these stages more than one way
-    /// (Won, OaWon; Lost, OaLost, Dead); the stand-in keeps the stage as sent and counts each.
-    /// </summary>
-    static bool Closed(CaseStatus s) => Won(s) || s is CaseStatus.Lost or CaseStatus.OaLost or CaseStatus.Dead;
-
-    static bool Won(CaseStatus s) => s is CaseStatus.Won or CaseStatus.OaWon;
+    /// <summary>A lead that is won or lost.</summary>
+    static bool Closed(CaseStatus s) => s is CaseStatus.Won or CaseStatus.Lost;
 
     bool SetStage(Ctx x, Guid leadId, CaseStatus stage, string? note)
     {
@@ -692,7 +684,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
             foreach (var f in x.Firm.FollowUps.Where(f => f.LeadId == lead.Id)) f.Done = true;
         if (!string.IsNullOrWhiteSpace(note))
             x.Firm.Interactions.Add(new Interaction(new InteractionInput(Guid.NewGuid(), lead.Id, null, InteractionKind.Note,
-                DateTime.UtcNow, Won(stage) ? InteractionOutcome.Won : InteractionOutcome.None,
+                DateTime.UtcNow, stage == CaseStatus.Won ? InteractionOutcome.Won : InteractionOutcome.None,
                 $"{stage}: {note.Trim()}", null, null, null, null, null), x.Account.Id, DateTime.UtcNow));
         return true;
     }
@@ -701,7 +693,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
     {
         NeedSell(x);
         var lead = MyLead(x, leadId);
-        if (lead.Stage is CaseStatus.InTrial or CaseStatus.TrialOpen || Closed(lead.Stage))
+        if (lead.Stage == CaseStatus.InTrial || Closed(lead.Stage))
             throw GatewayProblem.Conflict($"{lead.Business} is already {lead.Stage}.");
         var product = ProductByCode(productCode);
         var plan = string.IsNullOrWhiteSpace(planCode) ? null : planCode.Trim();
@@ -738,7 +730,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         x.Firm.Interactions.Add(new Interaction(i, x.Account.Id, at));
         if (lead is not null)
         {
-            if (lead.Stage == CaseStatus.Lead) lead.Stage = CaseStatus.Contacted;
+            if (lead.Stage == CaseStatus.New) lead.Stage = CaseStatus.Contacted;
             if (i.Outcome == InteractionOutcome.Won) lead.Stage = CaseStatus.Won;
             if (i.Outcome == InteractionOutcome.NotInterested) lead.Stage = CaseStatus.Lost;
         }
@@ -841,7 +833,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
             TenantId = Guid.NewGuid(), LeadCaseId = lead?.Id, OpenUrl = $"{x.Origin}/demo/{id}",
         };
         x.Firm.Demos.Add(demo);
-        if (lead is { Stage: CaseStatus.Lead or CaseStatus.Contacted }) lead.Stage = CaseStatus.Demo;
+        if (lead is { Stage: CaseStatus.New or CaseStatus.Contacted }) lead.Stage = CaseStatus.DemoScheduled;
         return id;
     }
 

@@ -128,6 +128,7 @@ public sealed class Tokens(Registry registry, Seed seed)
             ["iss"] = Issuer,
             ["sub"] = account.Id.ToString(),
             ["sid"] = session.Id.ToString(),
+            ["jti"] = Guid.NewGuid().ToString("N"),
             ["client_id"] = session.ClientId,
             ["tenant_id"] = session.TenantId.ToString(),
             ["product"] = Product,
