@@ -178,9 +178,9 @@ public class SettingsPage : ComponentBase
             page.AddAttribute(75, "ChildContent", (RenderFragment)(section =>
             {
                 section.OpenComponent<ServerSettings>(76);
-                // After a server change, Root restarts the app against it. Without a Root, saving
-                // just completes.
-                section.AddComponentParameter(77, "OnSaved", EventCallback.Factory.Create(this, () => Root?.StartAsync() ?? Task.CompletedTask));
+                // After a server change, Root restarts the app against it, and renders once the
+                // restart has settled. Without a Root, saving just completes.
+                section.AddComponentParameter(77, "OnSaved", EventCallback.Factory.Create((object?)Root ?? this, () => Root?.StartAsync() ?? Task.CompletedTask));
                 section.CloseComponent();
             }));
             page.CloseComponent();
