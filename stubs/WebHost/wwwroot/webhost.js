@@ -35,8 +35,11 @@
          *  mailto:, upi:) through the browser's handler for them. */
         open(url) {
             if (/^https?:/i.test(url)) {
-                const w = window.open(url, '_blank', 'noopener');
-                if (!w) offerLink(url, 'Open ' + url);
+                // Not opened with 'noopener': that makes window.open answer null even when the tab
+                // opened, and a blocked tab could not be told apart.
+                const w = window.open(url, '_blank');
+                if (w) w.opener = null;
+                else offerLink(url, 'Open ' + url);
                 return;
             }
             const a = document.createElement('a');
@@ -108,7 +111,7 @@
                 cancel.textContent = 'Cancel';
                 const ok = document.createElement('button');
                 ok.type = 'button';
-                ok.textContent = 'Unlock';
+                ok.textContent = 'Confirm';
                 row.append(cancel, ok);
                 dialog.append(text, row);
                 document.body.appendChild(dialog);
