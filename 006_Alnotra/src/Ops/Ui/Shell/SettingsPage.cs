@@ -179,8 +179,9 @@ public class SettingsPage : ComponentBase
             {
                 section.OpenComponent<ServerSettings>(76);
                 // After a server change, Root restarts the app against it, and renders once the
-                // restart has settled. Without a Root, saving just completes.
-                section.AddComponentParameter(77, "OnSaved", EventCallback.Factory.Create((object?)Root ?? this, () => Root?.StartAsync() ?? Task.CompletedTask));
+                // restart has settled (the callback is Root's own method, so Root is the one told
+                // to render). Without a Root, saving just completes.
+                section.AddComponentParameter(77, "OnSaved", Root is { } root ? EventCallback.Factory.Create(root, root.StartAsync) : EventCallback.Empty);
                 section.CloseComponent();
             }));
             page.CloseComponent();
