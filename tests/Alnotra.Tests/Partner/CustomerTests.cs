@@ -6,6 +6,8 @@ using Bunit;
 
 namespace Alnotra.Tests.Partner;
 
+// The shell keeps its restart hook and the captured form in statics, so screens render one at a time.
+[Collection("Ui")]
 public class CustomerTests
 {
     [Fact]

@@ -5,6 +5,8 @@ using Bunit;
 
 namespace Alnotra.Tests.Partner;
 
+// The shell keeps its restart hook and the captured form in statics, so screens render one at a time.
+[Collection("Ui")]
 public class DeckTests
 {
     static readonly byte[] Png = [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3, 4, 5, 6, 7, 8];

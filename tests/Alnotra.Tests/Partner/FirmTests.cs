@@ -7,6 +7,8 @@ using Bunit;
 
 namespace Alnotra.Tests.Partner;
 
+// The shell keeps its restart hook and the captured form in statics, so screens render one at a time.
+[Collection("Ui")]
 public class FirmTests
 {
     static string Joined(JsonElement args) => string.Join('|', args.EnumerateArray().Select(e => e.ValueKind == JsonValueKind.Null ? "null" : e.ToString()));
