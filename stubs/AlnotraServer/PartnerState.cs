@@ -65,13 +65,7 @@ public sealed class PartnerState
                     staff.Documents.AddRange(Verified(PartnerDocumentType.Pan, PartnerDocumentType.OwnerIdentity));
                 firm.Staff.Add(staff);
             }
-            foreach (var b in s.Below)
-                firm.Below.Add(new Below
-                {
-                    PartnerId = b.PartnerId, Code = b.Code, Name = b.Name, Level = Enum.Parse<PartnerLevel>(b.Level),
-                    Status = b.Status, AreaId = b.AreaId, CityIds = b.CityIds,
-                    Prospects = b.Prospects, Demos = b.Demos, Trials = b.Trials, WinsThisMonth = b.WinsThisMonth, RenewalsAtRisk = b.RenewalsAtRisk,
-                });
+            firm.Below.AddRange(s.Below);
             foreach (var p in s.Prospects)
             {
                 var lead = new Lead

@@ -82,7 +82,7 @@ public sealed class SeedFirm
     /// <summary>Cities a local partner below may take.</summary>
     public List<SeedArea> Cities { get; set; } = [];
     /// <summary>Partners this firm sponsors, already in the network.</summary>
-    public List<SeedBelow> Below { get; set; } = [];
+    public List<Below> Below { get; set; } = [];
     public List<SeedProspect> Prospects { get; set; } = [];
     public List<SeedCustomer> Customers { get; set; } = [];
     public SeedOnboarding? Onboarding { get; set; }
@@ -105,22 +105,6 @@ public sealed class SeedArea
 {
     public int Id { get; set; }
     public string Name { get; set; } = "";
-}
-
-public sealed class SeedBelow
-{
-    public Guid PartnerId { get; set; }
-    public string Code { get; set; } = "";
-    public string Name { get; set; } = "";
-    public string Level { get; set; } = "Local";
-    public Alnotra.Core.Common.Enums.PartnerStatus Status { get; set; } = Alnotra.Core.Common.Enums.PartnerStatus.Active;
-    public int? AreaId { get; set; }
-    public List<int> CityIds { get; set; } = [];
-    public int Prospects { get; set; }
-    public int Demos { get; set; }
-    public int Trials { get; set; }
-    public int WinsThisMonth { get; set; }
-    public int RenewalsAtRisk { get; set; }
 }
 
 public sealed class SeedProspect
