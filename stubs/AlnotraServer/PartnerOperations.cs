@@ -209,7 +209,7 @@ public sealed class PartnerOperations(PartnerState state, Registry registry, ILo
         // Onboarding is the owner's; anyone else has nothing here.
         if (!IsOwner(x.Me)) return null;
         var f = x.Firm;
-        var detailsDone = f.Details is not null;
+        var detailsDone = IndianFormats.IsPan(f.Details?.Pan);
         var docsDone = HasAll(FirmDocuments, f.Documents);
         var open = f.Status is PartnerStatus.Invited or PartnerStatus.PreOnboarded or PartnerStatus.ActionRequired;
         var next = f.Status switch

@@ -11,10 +11,16 @@ namespace Alnotra.Partner.Ui.Components;
 /// </summary>
 public class Busy : ComponentBase
 {
+    /// <summary>
+    /// True once the content has been shown. A later reload keeps it on screen, so what a form
+    /// inside it says (a save's notice) stays in view.
+    /// </summary>
+    private bool shown;
+
     [Parameter] public bool Loading { get; set; }
     /// <summary>
-    /// A failed load. It wins over the content, so a page never shows a half-empty list as if it
-    /// were all there is.
+    /// A failed load. Before the first content it wins over the content, so a page never shows a
+    /// half-empty list as if it were all there is; after that it shows above the content.
     /// </summary>
     [Parameter] public Exception? Error { get; set; }
     [Parameter] public EventCallback OnRetry { get; set; }
@@ -22,7 +28,7 @@ public class Busy : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        if (Loading)
+        if (Loading && !shown)
         {
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "pa-loading");
@@ -39,9 +45,10 @@ public class Busy : ComponentBase
             builder.AddComponentParameter(5, "Error", Error);
             builder.AddComponentParameter(6, "OnRetry", OnRetry);
             builder.CloseComponent();
-            return;
+            if (!shown) return;
         }
 
         builder.AddContent(7, ChildContent);
+        shown = true;
     }
 }

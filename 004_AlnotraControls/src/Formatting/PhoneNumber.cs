@@ -79,17 +79,18 @@ public static class PhoneNumber
         string.IsNullOrEmpty(digits) ? null : code + digits;
 
     /// <summary>
-    /// Digits only, at most the code's length. A pasted number longer than that loses its own dial
-    /// code and a trunk 0 first, so "+91 90000 00000" and "090000 00000" both give "9000000000".
+    /// Digits only, at most the code's length. A pasted number longer than that loses its leading
+    /// zeros (a trunk 0, or the 00 of an international call) and then its own dial code, so
+    /// "0091 90000 00000", "+91 90000 00000" and "090000 00000" all give "9000000000".
     /// </summary>
     public static string CleanDigits(string? text, DialCode code)
     {
         var digits = new string((text ?? string.Empty).Where(char.IsAsciiDigit).ToArray());
         var prefix = code.Code[1..];
-        if (digits.Length > code.MaxDigits && digits.StartsWith(prefix, StringComparison.Ordinal))
-            digits = digits[prefix.Length..];
         while (digits.Length > code.MaxDigits && digits[0] == '0')
             digits = digits[1..];
+        if (digits.Length > code.MaxDigits && digits.StartsWith(prefix, StringComparison.Ordinal))
+            digits = digits[prefix.Length..];
         return digits.Length > code.MaxDigits ? digits[..code.MaxDigits] : digits;
     }
 

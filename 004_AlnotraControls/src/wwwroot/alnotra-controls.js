@@ -55,8 +55,8 @@ export function attachNumber(element, allowNegative, decimals) {
 
 // ---------------------------------------------------------------------------- OcPhoneBox
 
-// Digits only. A paste is cleaned here as the component cleans it - its own dial code and a
-// trunk 0 go when it is too long - because the box's maxlength would cut it before that.
+// Digits only. A paste is cleaned here as the component cleans it - leading zeros, then its own
+// dial code, go when it is too long - because the box's maxlength would cut it before that.
 export function attachDigits(element) {
     if (!element || element.__ocDigits) return;
     element.__ocDigits = true;
@@ -73,8 +73,8 @@ export function attachDigits(element) {
         let digits = (v.slice(0, start) + text + v.slice(end)).replace(/\D/g, '');
         const max = element.maxLength > 0 ? element.maxLength : digits.length;
         const code = (element.closest('.oc-phone')?.querySelector('.oc-phone__code')?.value ?? '').replace(/\D/g, '');
-        if (digits.length > max && code && digits.startsWith(code)) digits = digits.slice(code.length);
         while (digits.length > max && digits[0] === '0') digits = digits.slice(1);
+        if (digits.length > max && code && digits.startsWith(code)) digits = digits.slice(code.length);
         if (digits.length > max) digits = digits.slice(0, max);
         element.value = digits;
         element.dispatchEvent(new Event('input', { bubbles: true }));

@@ -71,6 +71,8 @@ public class InputTests : ControlsContext
         cut.Find("input").Input("+91 90000 00000");
         Assert.Equal("+919000000000", phone);
         Assert.Null(Alert());
+        cut.Find("input").Input("0091 90000 00000");
+        Assert.Equal("+919000000000", phone);
 
         cut.Find("input").Input("512345678");
         cut.Find("input").Blur();

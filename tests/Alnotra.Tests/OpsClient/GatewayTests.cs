@@ -1,4 +1,5 @@
 using System.Net;
+using Alnotra.Admin.Services;
 using Alnotra.Ops.Client;
 using Alnotra.Ops.Contracts;
 using Alnotra.Tests.AuthClient;
@@ -75,6 +76,23 @@ public class GatewayTests
         Assert.Equal(2, reach);
         Assert.Equal(0, busy.Count % 2);
         Assert.False(client.IsBusy);
+    }
+
+    [Fact]
+    public async Task Replies_holding_read_only_sets_decode_through_the_typed_proxies()
+    {
+        var replies = new Queue<Func<HttpResponseMessage>>();
+        using var host = new OpsHost((r, _) => IsToken(r) ? OpsHost.Tokens("A1") : replies.Dequeue()());
+        await host.SignInAsync();
+        var role = Guid.NewGuid();
+
+        replies.Enqueue(() => TestHandler.Json("""{"legalName":"Alnotra","fromSettings":["gstin","pan","gstin"]}"""));
+        var profile = await host.Get<TaxAdmin>().ProfileAsync(CancellationToken.None);
+        Assert.True(profile.FromSettings.SetEquals(["gstin", "pan"]));
+
+        replies.Enqueue(() => TestHandler.Json($$"""{"capabilities":[],"roles":[],"granted":[{"item1":"{{role}}","item2":"partner.approve"}]}"""));
+        var matrix = await host.Get<Core.Data.Ops.StaffCapabilityService>().MatrixAsync();
+        Assert.Contains((role, "partner.approve"), matrix.Granted);
     }
 
     [Fact]

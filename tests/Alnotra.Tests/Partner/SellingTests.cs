@@ -118,19 +118,28 @@ public class SellingTests
     }
 
     [Fact]
-    public async Task An_interaction_logged_offline_waits_on_the_phone_and_goes_when_back()
+    public async Task An_interaction_logged_on_a_prospect_is_saved_or_offline_waits_on_the_phone_and_goes_when_back()
     {
         await using var rig = await new PartnerRig().StartAsync();
         var lead = Guid.NewGuid();
+        rig.Server.On("partner.prospects", new List<ProspectRow> { Row(lead, "Green Leaf", CaseStatus.New) });
+        rig.Server.On("partner.timeline", new List<InteractionRow>());
         rig.Server.On("partner.interaction.log", Guid.NewGuid());
         var outbox = rig.Get<FieldOutbox>();
 
-        var cut = rig.Render<LogInteraction>(p => p.Add(x => x.LeadId, lead));
+        // The page reloads after each save; the form and what it says stay on screen.
+        var cut = rig.Render<ProspectDetail>(p => p.Add(x => x.LeadId, lead));
+        cut.Press("Save");
+        cut.WaitForAssertion(() => Assert.Contains("Saved.", cut.Markup));
+        Assert.Equal(2, rig.Server.Args("partner.timeline").Length);
+        rig.Server.Calls.Clear();
+
         rig.Server.Offline = true;
         cut.Press("Interested");
         cut.Fill("What was discussed", "Wants a demo on Monday");
         cut.Press("Save");
         cut.WaitForAssertion(() => Assert.Contains("Saved on the phone", cut.Markup));
+        Assert.Single(cut.FindAll("[role=alert]"));
         Assert.Equal(1, outbox.Waiting);
         Assert.Empty(rig.Server.Args("partner.interaction.log"));
 
