@@ -26,6 +26,11 @@ public class OcNumberBox : ComponentBase
     /// </summary>
     private bool _initialised;
     private bool _reselect;
+    /// <summary>
+    /// The text of the last render the browser has drawn. Focus set from server code can land
+    /// before the render that fills the box, while the box still shows this.
+    /// </summary>
+    private string _drawnText = string.Empty;
 
     /// <summary>The number. Two-way bindable.</summary>
     [Parameter] public decimal? Value { get; set; }
@@ -139,14 +144,17 @@ public class OcNumberBox : ComponentBase
         // Raw digits while editing. Reformatting here would move the caret under the user's hand.
         string unformatted = IndianNumber.Format(Value, Decimals, grouping: false);
 
-        // Reselect only when the text actually changes, e.g. "1,00,000.00" becoming "100000.00".
-        _reselect = unformatted != _text;
+        // Reselect only when the text actually changes from what was drawn, e.g. "1,00,000.00"
+        // becoming "100000.00", or an empty box that a picked item's "1.000" fills after focus.
+        _reselect = unformatted != _drawnText;
         _text = unformatted;
     }
 
     /// <inheritdoc />
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
+        _drawnText = _text;
+
         // AllowNegative and Decimals are sent once. Later changes to them are not passed to the
         // script.
         if (firstRender)

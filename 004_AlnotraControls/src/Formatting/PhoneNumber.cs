@@ -80,8 +80,9 @@ public static class PhoneNumber
 
     /// <summary>
     /// Digits only, at most the code's length. A pasted number longer than that loses its leading
-    /// zeros (a trunk 0, or the 00 of an international call) and then its own dial code, so
-    /// "0091 90000 00000", "+91 90000 00000" and "090000 00000" all give "9000000000".
+    /// zeros (the 00 of an international call, or a trunk 0), then its own dial code, then a trunk 0
+    /// after it, so "0091 90000 00000", "+91 0 90000 00000", "+91 90000 00000" and "090000 00000"
+    /// all give "9000000000".
     /// </summary>
     public static string CleanDigits(string? text, DialCode code)
     {
@@ -91,6 +92,8 @@ public static class PhoneNumber
             digits = digits[1..];
         if (digits.Length > code.MaxDigits && digits.StartsWith(prefix, StringComparison.Ordinal))
             digits = digits[prefix.Length..];
+        while (digits.Length > code.MaxDigits && digits[0] == '0')
+            digits = digits[1..];
         return digits.Length > code.MaxDigits ? digits[..code.MaxDigits] : digits;
     }
 

@@ -56,7 +56,8 @@ export function attachNumber(element, allowNegative, decimals) {
 // ---------------------------------------------------------------------------- OcPhoneBox
 
 // Digits only. A paste is cleaned here as the component cleans it - leading zeros, then its own
-// dial code, go when it is too long - because the box's maxlength would cut it before that.
+// dial code, then zeros after it, go when it is too long - because the box's maxlength would cut
+// it before that.
 export function attachDigits(element) {
     if (!element || element.__ocDigits) return;
     element.__ocDigits = true;
@@ -75,6 +76,7 @@ export function attachDigits(element) {
         const code = (element.closest('.oc-phone')?.querySelector('.oc-phone__code')?.value ?? '').replace(/\D/g, '');
         while (digits.length > max && digits[0] === '0') digits = digits.slice(1);
         if (digits.length > max && code && digits.startsWith(code)) digits = digits.slice(code.length);
+        while (digits.length > max && digits[0] === '0') digits = digits.slice(1);
         if (digits.length > max) digits = digits.slice(0, max);
         element.value = digits;
         element.dispatchEvent(new Event('input', { bubbles: true }));

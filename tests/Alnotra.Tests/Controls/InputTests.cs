@@ -1,5 +1,7 @@
 using Alnotra.Controls;
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace Alnotra.Tests.Controls;
@@ -53,6 +55,41 @@ public class InputTests : ControlsContext
         Assert.DoesNotContain("oc-invalid", cut.Find("input").ClassName);
     }
 
+    // A focus set from server code, as after a pick, can reach the browser before the render that
+    // fills the box: the box selects once that render is drawn, so typing replaces the value. The
+    // host focuses the box from its own after-render, which comes before the box's.
+    [Fact]
+    public void Number_box_filled_after_its_focus_selects_once_drawn()
+    {
+        IRenderedComponent<FocusOnDraw> cut = null!;
+        cut = Render<FocusOnDraw>();
+        cut.Render(ps => ps.Add(p => p.Value, 1m).Add(p => p.Drawn, () => cut.Find("input").Focus()));
+
+        Assert.Equal("1.00", cut.Find("input").GetAttribute("value"));
+        Assert.True((bool)Module.VerifyInvoke("focus").Arguments[1]!);
+    }
+
+    private sealed class FocusOnDraw : ComponentBase
+    {
+        [Parameter] public decimal? Value { get; set; }
+        [Parameter] public Action? Drawn { get; set; }
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<OcNumberBox>(0);
+            builder.AddComponentParameter(1, nameof(OcNumberBox.Value), Value);
+            builder.CloseComponent();
+        }
+
+        // Once: the focus's own render comes back here.
+        protected override void OnAfterRender(bool firstRender)
+        {
+            var drawn = Drawn;
+            Drawn = null;
+            drawn?.Invoke();
+        }
+    }
+
     [Fact]
     public async Task Phone_box_cleans_digits_joins_the_code_and_checks_on_leave()
     {
@@ -72,6 +109,8 @@ public class InputTests : ControlsContext
         Assert.Equal("+919000000000", phone);
         Assert.Null(Alert());
         cut.Find("input").Input("0091 90000 00000");
+        Assert.Equal("+919000000000", phone);
+        cut.Find("input").Input("+91 0 90000 00000");
         Assert.Equal("+919000000000", phone);
 
         cut.Find("input").Input("512345678");
