@@ -61,8 +61,7 @@ public class InputTests : ControlsContext
     [Fact]
     public void Number_box_filled_after_its_focus_selects_once_drawn()
     {
-        IRenderedComponent<FocusOnDraw> cut = null!;
-        cut = Render<FocusOnDraw>();
+        var cut = Render<FocusOnDraw>();
         cut.Render(ps => ps.Add(p => p.Value, 1m).Add(p => p.Drawn, () => cut.Find("input").Focus()));
 
         Assert.Equal("1.00", cut.Find("input").GetAttribute("value"));
