@@ -32,6 +32,7 @@ public class LogInteraction : PartnerPage
     private string? nextText;
     private DateOnly? nextOn;
     private GeoFix? fix;
+    private bool saving;
 
     /// <summary>The lead this is about, if any.</summary>
     [Parameter] public Guid? LeadId { get; set; }
@@ -65,12 +66,26 @@ public class LogInteraction : PartnerPage
 
     private async Task SaveAsync()
     {
+        // A tap that arrives while the location is still being read starts nothing.
+        if (this.saving)
+        {
+            return;
+        }
+
         // A visit records where it happened.
         if (this.kind == InteractionKind.Visit)
         {
             // A fresh location is read on every Visit save, waiting up to 12 seconds. A null
             // result leaves latitude, longitude and accuracy null in the input.
-            this.fix = await this.Device.LocationAsync(TimeSpan.FromSeconds(12));
+            this.saving = true;
+            try
+            {
+                this.fix = await this.Device.LocationAsync(TimeSpan.FromSeconds(12));
+            }
+            finally
+            {
+                this.saving = false;
+            }
         }
 
         // The id is made here, before the outbox, so the entry keeps one id whether it is sent now
@@ -237,9 +252,9 @@ public class LogInteraction : PartnerPage
             __builder2.AddComponentParameter(77, "Text", (object?)"Save");
             __builder2.AddComponentParameter(78, "Icon", (object?)"save");
             __builder2.AddComponentParameter(79, "Variant", (object?)ButtonVariant.Primary);
-            // Both footer buttons are disabled while Working is set, so a save or photo cannot be
-            // started twice from here.
-            __builder2.AddComponentParameter(80, "Disabled", this.Working);
+            // Both footer buttons are disabled while Working is set, and Save also while the
+            // location is read, so a save or photo cannot be started twice from here.
+            __builder2.AddComponentParameter(80, "Disabled", this.Working || this.saving);
             __builder2.AddComponentParameter(81, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, this.SaveAsync));
             __builder2.CloseComponent();
         }

@@ -159,7 +159,9 @@ public sealed class TestDevice : IPartnerDevice
     public bool HasScreenLock() => true;
     public void SecureScreen(bool on) { }
     public bool IsCasting() => Casting;
-    public Task<GeoFix?> LocationAsync(TimeSpan timeout) => Task.FromResult(Fix);
+    /// <summary>When set, the location is read only once the test completes it.</summary>
+    public TaskCompletionSource<GeoFix?>? Locating { get; set; }
+    public Task<GeoFix?> LocationAsync(TimeSpan timeout) => Locating?.Task ?? Task.FromResult(Fix);
     public Task DialAsync(string number) { Dialled.Add(number); return Task.CompletedTask; }
     public Task WhatsAppAsync(string number, string text) { Dialled.Add("wa:" + number + ":" + text); return Task.CompletedTask; }
     public Task<PickedFile?> TakePhotoAsync() => Task.FromResult<PickedFile?>(File);

@@ -127,10 +127,15 @@ public class SellingTests
         rig.Server.On("partner.interaction.log", Guid.NewGuid());
         var outbox = rig.Get<FieldOutbox>();
 
-        // The page reloads after each save; the form and what it says stay on screen.
+        // The page reloads after each save; the form and what it says stay on screen. A second tap
+        // while the visit's location is read starts nothing.
         var cut = rig.Render<ProspectDetail>(p => p.Add(x => x.LeadId, lead));
+        rig.Device.Locating = new();
         cut.Press("Save");
+        cut.Press("Save");
+        rig.Device.Locating.SetResult(rig.Device.Fix);
         cut.WaitForAssertion(() => Assert.Contains("Saved.", cut.Markup));
+        Assert.Single(rig.Server.Args("partner.interaction.log"));
         Assert.Equal(2, rig.Server.Args("partner.timeline").Length);
         rig.Server.Calls.Clear();
 
