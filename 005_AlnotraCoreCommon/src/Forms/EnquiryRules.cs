@@ -203,7 +203,7 @@ public static partial class EnquiryRules
         // 254 is the same cap as Limits["email.max"]. Null and empty are simply not e-mails.
         if (email is null || email.Length is 0 or > 254)
             return false;
-        return EmailPattern().IsMatch(email);
+        return EmailPattern().IsMatch(email.ToLowerInvariant());
     }
 
     public static bool IsBlockedDomain(string email, IReadOnlyCollection<string> domains)
