@@ -99,7 +99,16 @@ public static class FormBinder
                         list.Add(parsed);
                     }
                 }
-                p.SetValue(obj, list);
+                if (p.PropertyType.IsArray)
+                {
+                    var array = Array.CreateInstance(item, list.Count);
+                    list.CopyTo(array, 0);
+                    p.SetValue(obj, array);
+                }
+                else
+                {
+                    p.SetValue(obj, list);
+                }
             }
         }
         return obj;
