@@ -250,7 +250,7 @@ public class OpsRoot : ComponentBase, IDisposable
         // So a screen can start the app again after it has changed the address —
         // it cannot simply turn this component around. InvokeAsync, because a callback
         // may arrive on the thread that made its sign-in request.
-        AppHost.Restart = () => InvokeAsync(StartAsync);
+        AppHost.Restart = () => InvokeAsync(async () => { await StartAsync(); StateHasChanged(); });
 
         // So a screen can put its full address in the address bar — asking Blazor to
         // navigate is how the bar starts to show it.
