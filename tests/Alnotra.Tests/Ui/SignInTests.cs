@@ -153,7 +153,9 @@ public sealed class SignInTests : UiTest
     public void Forgot_password_sends_a_code_then_sets_the_new_password()
     {
         Step("password/reset/start", "{\"status\":\"code_sent\",\"transaction\":\"t2\",\"masked_destination\":\"+91 ••••• •3210\"}");
-        Step("password/reset/finish", "{\"status\":\"password_reset\"}");
+        On("/native/v1/password/reset/finish", body => body.Contains("\"code\":\"333333\"")
+            ? TestHandler.Json("{\"status\":\"password_reset\"}")
+            : TestHandler.Json("{\"error\":\"invalid_grant\",\"error_description\":\"The code is wrong.\"}", System.Net.HttpStatusCode.BadRequest));
         var cut = Screen();
 
         Press(cut, "Forgot password?");
@@ -163,12 +165,17 @@ public sealed class SignInTests : UiTest
         cut.WaitForAssertion(() => Assert.Contains("Then choose a new password below.", cut.Markup));
         Assert.Contains("919876543210\",\"channel\":\"sms\"", Sent("/native/v1/password/reset/start").Single());
 
-        // The code is held, not sent, until the new password is in too.
+        // The code is held, not sent, until the new password is in too; a wrong one is told there
+        // and leads back to the code.
+        Post(cut, ("code", "111111"));
+        Post(cut, ("password", "n3w"), ("confirm", "n3w"));
+        cut.WaitForAssertion(() => Assert.Contains("The code is wrong.", cut.Markup));
+        Press(cut, "Enter the code again");
         Post(cut, ("code", "333333"));
         cut.WaitForAssertion(() => Assert.Contains("Save the password", cut.Markup));
         Post(cut, ("password", "n3w"), ("confirm", "n3w"));
         cut.WaitForAssertion(() => Assert.Contains("Your password is changed. Sign in with it now.", cut.Markup));
-        Assert.Contains("\"transaction\":\"t2\",\"code\":\"333333\",\"new_password\":\"n3w\"", Sent("/native/v1/password/reset/finish").Single());
+        Assert.Contains("\"transaction\":\"t2\",\"code\":\"333333\",\"new_password\":\"n3w\"", Sent("/native/v1/password/reset/finish")[^1]);
         Assert.Contains("active", cut.FindAll("nav.tabs a").Single(a => a.TextContent == "Use password").ClassName);
         Assert.Equal(0, signedIn);
     }

@@ -149,6 +149,17 @@ public class SignInScreen : ComponentBase
         PasswordBox(builder, 217, "confirm", "np2", "Type it again");
         SubmitButton(builder, 225, "Save the password");
         builder.CloseElement();
+        builder.OpenElement(230, "p");
+        builder.AddAttribute(231, "class", "links");
+        builder.AddAttribute(232, "style", "margin-top:12px");
+        Link(builder, 233, "Enter the code again", Click(() =>
+        {
+            stage = Stage.Code;
+            error = null;
+        }));
+        Separator(builder, 238);
+        Link(builder, 239, "Start again", Click(Restart));
+        builder.CloseElement();
     }
 
     private void RenderMfa(RenderTreeBuilder builder)
