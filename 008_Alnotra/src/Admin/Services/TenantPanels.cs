@@ -22,7 +22,7 @@ public sealed class TenantPanels
   /// </summary>
   public Task<IReadOnlyList<Alnotra.Core.Data.Cases.CaseRow>> TicketsAsync(Guid tenantId, bool closed,
     CancellationToken ct = default)
-    => _gw.CallAsync<IReadOnlyList<Alnotra.Core.Data.Cases.CaseRow>>("TenantPanels.TicketsAsync", true,
+    => _gw.CallAsync<IReadOnlyList<Alnotra.Core.Data.Cases.CaseRow>>("TenantPanels.TicketsAsync", false,
       [tenantId, closed], ct);
 
   /// <summary>
