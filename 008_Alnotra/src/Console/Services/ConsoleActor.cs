@@ -31,7 +31,7 @@ public sealed record ConsoleActor(
             user.FindFirst("name")?.Value ?? "",
             organisationId,
             role,
-            null,
+            http.Connection.RemoteIpAddress?.ToString(),
             ua.Length > 400 ? ua[..400] : ua);
     }
 
