@@ -34,7 +34,7 @@ namespace Alnotra.Core.Data.Billing
 
         /// <summary>The one the buyer lands on and is invited to hand on.</summary>
         public Task<ReferralHome> HomeAsync(Guid organisationId, string publicSiteUrl, CancellationToken ct = default)
-            => _gw.CallAsync<ReferralHome>("ReferralService.HomeAsync", false, new object?[] { publicSiteUrl }, ct);
+            => _gw.CallAsync<ReferralHome>("ReferralService.HomeAsync", false, new object?[] { organisationId, publicSiteUrl }, ct);
 
         /// <summary>The link a code turns into — where the code is mentioned, it is the link they come back by.</summary>
         public static string Link(string publicSiteUrl, string code)
