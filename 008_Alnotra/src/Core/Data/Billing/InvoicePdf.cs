@@ -81,7 +81,7 @@ public static class InvoicePdf
         Header();
         foreach (var l in d.Lines)
         {
-            var desc = Wrap(l.Description, 52).ToList();
+            var desc = Wrap(l.Description, 52).DefaultIfEmpty("").ToList();
             // A row that would run below 200 points moves to a new page, and the column header is
             // repeated there. For example, a three-line description at y = 230 breaks, since 230 -
             // 33 = 197. p and y must be reset before Header() runs, because Header draws on the
@@ -98,6 +98,7 @@ public static class InvoicePdf
         Line(p, M, y + 6, W - M, y + 6);
 
         y -= 8;
+        Room(Math.Max(d.Totals.Sum(t => t.Label == d.Totals[^1].Label ? 16f : 12f), 11 + Wrap(d.AmountInWords, 55).Count() * 11f));
         var numbersTop = y;
         foreach (var (label, value) in d.Totals)
         {
@@ -119,17 +120,18 @@ public static class InvoicePdf
         y = Math.Min(y, wordsY) - 16;
 
         if (d.PricesIncludeTax)
-            { Text(p, "Prices are inclusive of GST; the taxable value and tax are worked back from them.", M, y, 8); y -= 10; }
+            { Room(0); Text(p, "Prices are inclusive of GST; the taxable value and tax are worked back from them.", M, y, 8); y -= 10; }
         if (d.Notes != null)
-            foreach (var line in Wrap(d.Notes, 95)) { Text(p, line, M, y, 8); y -= 10; }
+            foreach (var line in Wrap(d.Notes, 95)) { Room(0); Text(p, line, M, y, 8); y -= 10; }
         if (d.Declaration != null)
-            foreach (var line in Wrap(d.Declaration, 95)) { Text(p, line, M, y, 8, true); y -= 10; }
+            foreach (var line in Wrap(d.Declaration, 95)) { Room(0); Text(p, line, M, y, 8, true); y -= 10; }
         if (d.BankDetails != null)
         {
             y -= 4;
-            foreach (var line in Wrap(d.BankDetails, 110)) { Text(p, line, M, y, 8); y -= 10; }
+            foreach (var line in Wrap(d.BankDetails, 110)) { Room(0); Text(p, line, M, y, 8); y -= 10; }
         }
 
+        Room(66);
         y -= 30;
         TextRight(p, "For " + d.SupplierName, W - M, y, 9, true);
         y -= 36;
@@ -174,6 +176,11 @@ public static class InvoicePdf
             y -= 14;
             Line(p, M, y, W - M, y);
             y -= 12;
+        }
+
+        void Room(float need)
+        {
+            if (y - need < 50) { p = NewPage(pages); y = 794; }
         }
     }
 
