@@ -42,7 +42,7 @@ public sealed class CaseService(IOpsGateway gw)
         => gw.CallAsync<Result>("CaseService.AttachAsync", true, new object?[] { caseId, fileId, messageId }, ct);
 
     public Task<Result<FollowUpTask>> AddFollowUpAsync(Guid caseId, DateTime dueUtc, Guid assignee, string note, Guid? by, CancellationToken ct = default)
-        => gw.CallAsync<Result<FollowUpTask>>("CaseService.AddFollowUpAsync", true, new object?[] { caseId, dueUtc, note }, ct);
+        => gw.CallAsync<Result<FollowUpTask>>("CaseService.AddFollowUpAsync", true, new object?[] { caseId, dueUtc, assignee, note }, ct);
 
     public Task<Result> CompleteFollowUpAsync(Guid taskId, Guid? by, CancellationToken ct = default)
         => gw.CallAsync<Result>("CaseService.CompleteFollowUpAsync", true, new object?[] { taskId }, ct);
