@@ -30,7 +30,7 @@ public sealed class PrivacyService(IOpsGateway gw)
     public Task<IReadOnlyList<DataRequestRow>> ListAsync(
         Guid? organisationId, DataRequestStatus? status, bool openOnly, CancellationToken ct = default)
         => gw.CallAsync<IReadOnlyList<DataRequestRow>>("PrivacyService.ListAsync", false,
-            new object?[] { status, openOnly }, ct);
+            new object?[] { organisationId, status, openOnly }, ct);
 
     /// <summary>Record a status and a resolution.</summary>
     public Task<Result<DataRequest>> UpdateAsync(Guid id, DataRequestStatus status, string? resolution,
@@ -41,7 +41,7 @@ public sealed class PrivacyService(IOpsGateway gw)
     public Task<Result<DataRequest>> RaiseAsync(DataRequestType type, Guid? organisationId, Guid? tenantId,
         Guid? subjectUserId, string? details, Guid? by, CancellationToken ct = default)
         => gw.CallAsync<Result<DataRequest>>("PrivacyService.RaiseAsync", true,
-            new object?[] { type, tenantId, details }, ct);
+            new object?[] { type, organisationId, tenantId, subjectUserId, details }, ct);
 
     /// <summary>
     /// This takes no parameters, so an empty array is sent rather than null.
