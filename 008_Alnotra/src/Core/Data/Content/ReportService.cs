@@ -63,7 +63,7 @@ namespace Alnotra.Core.Data.Content
 
                 // Bounded: a hand edited saved report with a huge day count would build an enormous
                 // date list, and the delivery job would throw while sending it.
-                if (j.RootElement.TryGetProperty("days", out var d) && d.TryGetInt32(out var dd) && dd > 0 && dd <= 1100)
+                if (j.RootElement.TryGetProperty("days", out var d) && d.ValueKind == JsonValueKind.Number && d.TryGetInt32(out var dd) && dd > 0 && dd <= 1100)
                     days = dd;
 
                 // The product is taken only from a JSON number that fits in a short. A quoted "3"
