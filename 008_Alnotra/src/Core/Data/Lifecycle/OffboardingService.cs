@@ -34,6 +34,7 @@ public sealed class OffboardingService
     public static OffboardingStage? Next(OffboardingStage s) => s switch
     {
         OffboardingStage.Initiated => OffboardingStage.Confirmed,
+        OffboardingStage.Confirmed => OffboardingStage.ReadOnly,
         OffboardingStage.ReadOnly => OffboardingStage.Exported,
         OffboardingStage.Exported => OffboardingStage.Purged,
         _ => null,
