@@ -51,7 +51,7 @@ public sealed class AssistRequestService(IOpsGateway gw)
     /// <summary>Assist requests, filtered by organisation, tenant, partner or kind.</summary>
     public async Task<IReadOnlyList<AssistRequestRow>> ListAsync(Guid? organisationId = null, Guid? tenantId = null, Guid? partnerId = null,
         Guid? requestedBy = null, AssistRequestKind? kind = null, int take = 100, CancellationToken ct = default)
-        => await gw.CallAsync<IReadOnlyList<AssistRequestRow>>(nameof(AssistRequestService)+"."+nameof(ListAsync), false, new object?[]{ organisationId, tenantId, partnerId, kind, take }, ct);
+        => await gw.CallAsync<IReadOnlyList<AssistRequestRow>>(nameof(AssistRequestService)+"."+nameof(ListAsync), false, new object?[]{ organisationId, tenantId, partnerId, requestedBy, kind, take }, ct);
 
     /// <summary>
     /// Approve or decline a specific request.
