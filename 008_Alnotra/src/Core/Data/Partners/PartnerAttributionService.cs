@@ -36,5 +36,5 @@ public sealed class PartnerAttributionService
     /// request.
     /// </summary>
     public Task<Result<GateOutcome>> ReassignAsync(string organisationCode, Guid partnerId, string reason, Guid staffUserId, CancellationToken ct = default)
-        => _gw.CallAsync<Result<GateOutcome>>("PartnerAttributionService.ReassignAsync", false, new object?[] { organisationCode, partnerId, reason }, ct);
+        => _gw.CallAsync<Result<GateOutcome>>("PartnerAttributionService.ReassignAsync", true, new object?[] { organisationCode, partnerId, reason }, ct);
 }
