@@ -71,7 +71,7 @@ public sealed class PartnerTeamService(IOpsGateway gw)
 
     /// <summary>Who commissions an organisation's work: the partner whose portfolio holds
     /// the company's credited seat, or null when no partner earns commission on it.</summary>
-    public Task<Guid?> ServicingPartnerAsync(Guid organisationId, CancellationToken ct = default) => gw.CallAsync<Guid?>($"{nameof(PartnerTeamService)}.{nameof(ServicingPartnerAsync)}", false, [], ct);
+    public Task<Guid?> ServicingPartnerAsync(Guid organisationId, CancellationToken ct = default) => gw.CallAsync<Guid?>($"{nameof(PartnerTeamService)}.{nameof(ServicingPartnerAsync)}", false, [organisationId], ct);
 
     /// <summary>Credited companies no agent owns yet — the roster agents can take.</summary>
     public Task<IReadOnlyList<(Guid OrganisationId, string Code, string Name)>> UnassignedCreditedAsync(Guid partnerId, CancellationToken ct = default) => gw.CallAsync<IReadOnlyList<(Guid OrganisationId, string Code, string Name)>>($"{nameof(PartnerTeamService)}.{nameof(UnassignedCreditedAsync)}", false, [partnerId], ct);
