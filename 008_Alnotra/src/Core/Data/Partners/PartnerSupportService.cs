@@ -29,7 +29,7 @@ public sealed class PartnerSupportService
 
     public Task<IReadOnlyList<AssistConsentRow>> ConsentsAsync(Guid? organisationId = null,
         Guid? partnerId = null, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<AssistConsentRow>>("PartnerSupportService.ConsentsAsync", false, [partnerId], ct);
+        => _gw.CallAsync<IReadOnlyList<AssistConsentRow>>("PartnerSupportService.ConsentsAsync", false, [organisationId, partnerId], ct);
 
     /// <summary>
     /// The result pairs the new session with its gate outcome. Arguments go in the order partner,
