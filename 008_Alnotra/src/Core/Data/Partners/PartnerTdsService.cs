@@ -33,7 +33,7 @@ public sealed class PartnerTdsService
     public Task<System.Collections.Generic.IReadOnlyList<PartnerTdsQuarter>> PartnerQuartersAsync(Guid partnerId, CancellationToken ct = default) => _gw.CallAsync<System.Collections.Generic.IReadOnlyList<PartnerTdsQuarter>>("PartnerTdsService.PartnerQuartersAsync", false, new object[] { partnerId }, ct);
     public Task<TdsQuarter> QuarterAsync(short fy, byte quarter, CancellationToken ct = default) => _gw.CallAsync<TdsQuarter>("PartnerTdsService.QuarterAsync", false, new object[] { fy, quarter }, ct);
     public Task<Result> SaveDeductorAsync(TdsDeductor d, Guid by, CancellationToken ct = default) => _gw.CallAsync<Result>("PartnerTdsService.SaveDeductorAsync", true, new object[] { d }, ct);
-    public Task<Result> UnallocateAsync(Guid payoutId, Guid by, CancellationToken ct = default) => _gw.CallAsync<Result>("PartnerTdsService.UnallocateAsync", false, new object[] { payoutId }, ct);
+    public Task<Result> UnallocateAsync(Guid payoutId, Guid by, CancellationToken ct = default) => _gw.CallAsync<Result>("PartnerTdsService.UnallocateAsync", true, new object[] { payoutId }, ct);
     public Task<Result<PartnerTdsCertificate>> UploadCertificateAsync(Guid partnerId, short fy, byte quarter, Guid fileId, string number, Guid by, CancellationToken ct = default) =>
         _gw.CallAsync<Result<PartnerTdsCertificate>>("PartnerTdsService.UploadCertificateAsync", true, new object[] { partnerId, fy, quarter, fileId, number }, ct);
 
