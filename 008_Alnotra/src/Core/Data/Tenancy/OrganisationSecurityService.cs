@@ -17,7 +17,7 @@ public sealed class OrganisationSecurityService
 
     public Task<MfaPolicyView> ViewAsync(Guid organisationId, CancellationToken ct = default)
         => _gw.CallAsync<MfaPolicyView>("OrganisationSecurityService.ViewAsync", false,
-            Array.Empty<object>(), ct);
+            new object[] { organisationId }, ct);
 
     /// <summary>How strict a level is — higher requires more.</summary>
     public static int Strictness(MfaRequirement level) => level switch
@@ -34,7 +34,7 @@ public sealed class OrganisationSecurityService
     public static bool Covers(MfaRequirement level, MfaImpactRow p) => level switch
     {
         MfaRequirement.Everyone        => true,
-        MfaRequirement.OwnersAndAdmins => p.IsAdmin || p.HoldsPower,
+        MfaRequirement.OwnersAndAdmins => p.IsOwner || p.IsAdmin || p.HoldsPower,
         MfaRequirement.PowerHolders    => p.IsOwner || p.HoldsPower,
         MfaRequirement.Owners          => p.IsOwner,
         _                              => false
