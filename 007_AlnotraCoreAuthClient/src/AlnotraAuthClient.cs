@@ -140,7 +140,7 @@ public sealed partial record AlnotraTokenClaims(
             using var payload = JsonDocument.Parse(Base64Url.Decode(parts[1]));
             var root = payload.RootElement;
             // A missing or non-integer exp leaves ExpiresAtUtc null.
-            DateTime? expires = root.TryGetProperty("exp", out var exp) && exp.TryGetInt64(out var seconds)
+            DateTime? expires = root.TryGetProperty("exp", out var exp) && exp.ValueKind == JsonValueKind.Number && exp.TryGetInt64(out var seconds)
                 ? DateTimeOffset.FromUnixTimeSeconds(seconds).UtcDateTime
                 : null;
             // A space-separated claim; missing or blank gives an empty list, never null.

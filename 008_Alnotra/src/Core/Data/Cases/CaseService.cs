@@ -105,10 +105,10 @@ public sealed class CaseService(IOpsGateway gw)
             foreach (var stage in doc.RootElement.EnumerateArray())
             {
                 // Stages are checked in array order and the first qualifying one wins, even when a
-                // later stage has a higher percentage. A fractional afterPercent or reassignTo
-                // fails TryGetInt32, so that stage is skipped.
-                if (stage.TryGetProperty("afterPercent", out var after) && after.TryGetInt32(out var pct) && pct >= 100
-                    && stage.TryGetProperty("reassignTo", out var to) && to.TryGetInt32(out var team))
+                // later stage has a higher percentage. A fractional or quoted afterPercent or
+                // reassignTo fails the checks, so that stage is skipped.
+                if (stage.TryGetProperty("afterPercent", out var after) && after.ValueKind == System.Text.Json.JsonValueKind.Number && after.TryGetInt32(out var pct) && pct >= 100
+                    && stage.TryGetProperty("reassignTo", out var to) && to.ValueKind == System.Text.Json.JsonValueKind.Number && to.TryGetInt32(out var team))
                 {
                     return team;
                 }
