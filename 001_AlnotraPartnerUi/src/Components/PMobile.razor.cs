@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 namespace Alnotra.Partner.Ui.Components;
 
 /// <summary>
-/// Mobile number with country code (design.md §14.25), for the guest and staff on the place.
+/// Mobile number with country code, for the guest and staff on the place.
 /// </summary>
 public class PMobile : ComponentBase
 {

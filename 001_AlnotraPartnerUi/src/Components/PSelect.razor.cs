@@ -7,7 +7,7 @@ using Alnotra.Ui.Components;
 namespace Alnotra.Partner.Ui.Components;
 
 /// <summary>
-/// A labelled select, shared shape with the field components (design.md §14.25).
+/// A labelled select, shared shape with the field components.
 /// </summary>
 public class PSelect<TValue> : ComponentBase
 {

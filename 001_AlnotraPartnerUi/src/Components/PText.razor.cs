@@ -6,7 +6,7 @@ namespace Alnotra.Partner.Ui.Components;
 
 /// <summary>
 /// A labelled text box in the field shape every Partner form uses — label above,
-/// box, hint below (design.md §14.25).
+/// box, hint below.
 /// </summary>
 public class PText : ComponentBase
 {

@@ -7,7 +7,7 @@ using Alnotra.Ui.Components;
 namespace Alnotra.Partner.Ui.Components;
 
 /// <summary>
-/// The interaction timeline (design.md §14.5). A check-in is marked with its own tag.
+/// The interaction timeline. A check-in is marked with its own tag.
 /// </summary>
 public class Timeline : ComponentBase
 {

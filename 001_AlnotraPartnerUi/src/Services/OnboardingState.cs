@@ -19,7 +19,7 @@ public sealed record OnboardingState(Guid PartnerId, string Code, string Name,
 public sealed record OnboardingDetails(string? FirmName, string? TradeName, string? Pan, string? Gstin,
     string? ContactName, string? Email);   // mirrors RegisterFirmRequest — real, required contact fields
 
-// ---- staff-side onboarding (Stage 36 on the driven seam) ----------------
+// ---- staff-side onboarding ----------------
 // The approved SELLER link must be self-onboarded before it may sign a quote:
 // the small, high-trust document set — identity (PAN/Aadhaar) and address
 // only. No GSTIN/FSSAI (corporate, doesn't fit a person), no bank, no

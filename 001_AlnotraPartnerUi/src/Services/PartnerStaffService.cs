@@ -2,7 +2,7 @@ using Alnotra.Core.Common;
 
 namespace Alnotra.Partner.Ui.Services;
 
-/// <summary>Partner-admin view of a staff profile (#44's roster), with the count of the member's documents waiting.</summary>
+/// <summary>Partner-admin view of a staff profile, with the count of the member's documents waiting.</summary>
 public sealed record PartnerStaffRow(
     Guid ProfileId,
     Guid UserId,
@@ -16,7 +16,7 @@ public sealed record PartnerStaffRow(
     DateTime? ActivatedAtUtc,
     int DocsWaiting);
 
-/// <summary>One staff member's summary for the supervision view (PRD §7.3). How many interactions, visits,
+/// <summary>One staff member's summary for the supervision view. How many interactions, visits,
 /// demos, trials and wins each has, and how many follow-ups are overdue.</summary>
 public sealed record StaffActivity(
     Guid UserId,
@@ -28,7 +28,7 @@ public sealed record StaffActivity(
     int Wins,
     int OverdueFollowUps);
 
-/// <summary>A staff visit that has a location on it (PRD §3.6: location check-in, not geofencing, so the best case
+/// <summary>A staff visit that has a location on it (location check-in, not geofencing, so the best case
 /// is a plausible point with an accuracy figure, or an honest "cannot determine"). Shaped for the supervision view's
 /// list and its map layer alike.</summary>
 public sealed record CheckIn(
@@ -40,7 +40,7 @@ public sealed record CheckIn(
     decimal Longitude,
     int? AccuracyMetres);
 
-/// <summary>One Below partner's attention-worthy counts, for the national supervision view (PRD §5.2 #5): which
+/// <summary>One Below partner's attention-worthy counts, for the national supervision view: which
 /// partners are falling behind, and why.</summary>
 public sealed record BelowSummary(
     Guid PartnerId,
