@@ -31,9 +31,9 @@ public class Devices : PartnerPage
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<OxPage>(0);
-        __builder.AddComponentParameter(1, "Title", (object?)"Devices");
-        __builder.AddComponentParameter(2, "Icon", (object?)"lock");
-        __builder.AddComponentParameter(3, "SubTitle", (object?)"Where your firm's sales decks are kept");
+        __builder.AddComponentParameter(1, "Title", "Devices");
+        __builder.AddComponentParameter(2, "Icon", "lock");
+        __builder.AddComponentParameter(3, "SubTitle", "Where your firm's sales decks are kept");
         __builder.AddAttribute(4, "ChildContent", (RenderFragment)(__builder2 =>
         {
             __builder2.OpenComponent<Components.Notices>(5);
@@ -51,8 +51,8 @@ public class Devices : PartnerPage
                 if (this.rows.Count == 0)
                 {
                     __builder3.OpenComponent<EmptyState>(14);
-                    __builder3.AddComponentParameter(15, "Text", (object?)"No devices yet.");
-                    __builder3.AddComponentParameter(16, "Icon", (object?)"lock");
+                    __builder3.AddComponentParameter(15, "Text", "No devices yet.");
+                    __builder3.AddComponentParameter(16, "Icon", "lock");
                     __builder3.CloseComponent();
                 }
                 else
@@ -103,9 +103,9 @@ public class Devices : PartnerPage
                         if (d.RevokedAtUtc is null)
                         {
                             __builder3.OpenComponent<OxButton>(42);
-                            __builder3.AddComponentParameter(43, "Text", (object?)"Remove");
-                            __builder3.AddComponentParameter(44, "Size", (object?)ButtonSize.Small);
-                            __builder3.AddComponentParameter(45, "Variant", (object?)ButtonVariant.Quiet);
+                            __builder3.AddComponentParameter(43, "Text", "Remove");
+                            __builder3.AddComponentParameter(44, "Size", ButtonSize.Small);
+                            __builder3.AddComponentParameter(45, "Variant", ButtonVariant.Quiet);
                             __builder3.AddComponentParameter(46, "Disabled", this.Working);
                             // The foreach variable is fresh on each pass, so each button revokes
                             // the device of its own row.

@@ -127,8 +127,8 @@ public class LogInteraction : PartnerPage
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<OxCard>(0);
-        __builder.AddComponentParameter(1, "Title", (object?)"Log what happened");
-        __builder.AddComponentParameter(2, "Icon", (object?)"edit");
+        __builder.AddComponentParameter(1, "Title", "Log what happened");
+        __builder.AddComponentParameter(2, "Icon", "edit");
         __builder.AddAttribute(3, "ChildContent", (RenderFragment)(__builder2 =>
         {
             __builder2.OpenElement(4, "div");
@@ -168,9 +168,9 @@ public class LogInteraction : PartnerPage
             __builder2.CloseElement();
             __builder2.AddMarkupContent(27, "\n    ");
             __builder2.OpenComponent<PText>(28);
-            __builder2.AddComponentParameter(29, "Label", (object?)"What was discussed");
-            __builder2.AddComponentParameter(30, "Multiline", (object?)true);
-            __builder2.AddComponentParameter(31, "MaxLength", (object?)2000);
+            __builder2.AddComponentParameter(29, "Label", "What was discussed");
+            __builder2.AddComponentParameter(30, "Multiline", true);
+            __builder2.AddComponentParameter(31, "MaxLength", 2000);
             __builder2.AddComponentParameter(32, "Value", this.notes);
             __builder2.AddComponentParameter(33, "ValueChanged", EventCallback.Factory.Create<string?>(this, (string? __value) => this.notes = __value));
             __builder2.CloseComponent();
@@ -198,9 +198,9 @@ public class LogInteraction : PartnerPage
             __builder2.CloseElement();
             __builder2.AddMarkupContent(48, "\n        ");
             __builder2.OpenComponent<PText>(49);
-            __builder2.AddComponentParameter(50, "Label", (object?)"Next step");
-            __builder2.AddComponentParameter(51, "Placeholder", (object?)"Call back with prices");
-            __builder2.AddComponentParameter(52, "MaxLength", (object?)200);
+            __builder2.AddComponentParameter(50, "Label", "Next step");
+            __builder2.AddComponentParameter(51, "Placeholder", "Call back with prices");
+            __builder2.AddComponentParameter(52, "MaxLength", 200);
             __builder2.AddComponentParameter(53, "Value", this.nextText);
             __builder2.AddComponentParameter(54, "ValueChanged", EventCallback.Factory.Create<string?>(this, (string? __value) => this.nextText = __value));
             __builder2.CloseComponent();
@@ -241,17 +241,17 @@ public class LogInteraction : PartnerPage
         __builder.AddAttribute(68, "Footer", (RenderFragment)(__builder2 =>
         {
             __builder2.OpenComponent<OxButton>(69);
-            __builder2.AddComponentParameter(70, "Icon", (object?)"camera");
-            __builder2.AddComponentParameter(71, "Text", (object?)"Photo");
-            __builder2.AddComponentParameter(72, "Size", (object?)ButtonSize.Small);
+            __builder2.AddComponentParameter(70, "Icon", "camera");
+            __builder2.AddComponentParameter(71, "Text", "Photo");
+            __builder2.AddComponentParameter(72, "Size", ButtonSize.Small);
             __builder2.AddComponentParameter(73, "Disabled", this.Working);
             __builder2.AddComponentParameter(74, "onclick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, this.PhotoAsync));
             __builder2.CloseComponent();
             __builder2.AddMarkupContent(75, "\n        ");
             __builder2.OpenComponent<OxButton>(76);
-            __builder2.AddComponentParameter(77, "Text", (object?)"Save");
-            __builder2.AddComponentParameter(78, "Icon", (object?)"save");
-            __builder2.AddComponentParameter(79, "Variant", (object?)ButtonVariant.Primary);
+            __builder2.AddComponentParameter(77, "Text", "Save");
+            __builder2.AddComponentParameter(78, "Icon", "save");
+            __builder2.AddComponentParameter(79, "Variant", ButtonVariant.Primary);
             // Both footer buttons are disabled while Working is set, and Save also while the
             // location is read, so a save or photo cannot be started twice from here.
             __builder2.AddComponentParameter(80, "Disabled", this.Working || this.saving);

@@ -18,8 +18,8 @@ public class MyId : PartnerPage
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<OxPage>(0);
-        __builder.AddComponentParameter(1, "Title", (object?)"My ID card");
-        __builder.AddComponentParameter(2, "Icon", (object?)"id-card");
+        __builder.AddComponentParameter(1, "Title", "My ID card");
+        __builder.AddComponentParameter(2, "Icon", "id-card");
         __builder.AddAttribute(3, "ChildContent", (RenderFragment)(__builder2 =>
         {
             __builder2.OpenElement(4, "div");
@@ -62,15 +62,15 @@ public class MyId : PartnerPage
                     __builder2.AddAttribute(27, "class", "pa-qr");
                     // The view box adds two modules of border on each side. A Size of 25 gives "-2
                     // -2 29 29", with modules drawn at 0 to 24.
-                    __builder2.AddAttribute(28, "viewBox", (string?)$"-2 -2 {qr.Size + 4} {qr.Size + 4}");
+                    __builder2.AddAttribute(28, "viewBox", $"-2 -2 {qr.Size + 4} {qr.Size + 4}");
                     __builder2.AddAttribute(29, "role", "img");
                     __builder2.AddAttribute(30, "aria-label", "Check this representative");
                     // A white quiet zone so the code scans off any background.
                     __builder2.OpenElement(31, "rect");
                     __builder2.AddAttribute(32, "x", "-2");
                     __builder2.AddAttribute(33, "y", "-2");
-                    __builder2.AddAttribute(34, "width", (object?)(qr.Size + 4));
-                    __builder2.AddAttribute(35, "height", (object?)(qr.Size + 4));
+                    __builder2.AddAttribute(34, "width", qr.Size + 4);
+                    __builder2.AddAttribute(35, "height", qr.Size + 4);
                     __builder2.AddAttribute(36, "fill", "#fff");
                     __builder2.CloseElement();
                     for (int y = 0; y < qr.Size; y += 1)
@@ -83,8 +83,8 @@ public class MyId : PartnerPage
                             if (qr[x, y])
                             {
                                 __builder2.OpenElement(37, "rect");
-                                __builder2.AddAttribute(38, "x", (object?)x);
-                                __builder2.AddAttribute(39, "y", (object?)y);
+                                __builder2.AddAttribute(38, "x", x);
+                                __builder2.AddAttribute(39, "y", y);
                                 __builder2.AddAttribute(40, "width", "1");
                                 __builder2.AddAttribute(41, "height", "1");
                                 __builder2.AddAttribute(42, "fill", "#0B1A33");

@@ -187,21 +187,21 @@ public class Onboarding : PartnerPage
             __builder4.OpenComponent<PText>(38);
             __builder4.AddComponentParameter(39, "Label", "Firm's legal name");
             __builder4.AddComponentParameter(40, "Required", true);
-            __builder4.AddComponentParameter(41, "MaxLength", (int?)200);
+            __builder4.AddComponentParameter(41, "MaxLength", 200);
             __builder4.AddComponentParameter(42, "Value", details.FirmName);
             __builder4.AddComponentParameter(43, "ValueChanged", EventCallback.Factory.Create<string>(this, v => details.FirmName = v));
             __builder4.CloseComponent();
 
             __builder4.OpenComponent<PText>(45);
             __builder4.AddComponentParameter(46, "Label", "Trade name (if different)");
-            __builder4.AddComponentParameter(47, "MaxLength", (int?)200);
+            __builder4.AddComponentParameter(47, "MaxLength", 200);
             __builder4.AddComponentParameter(48, "Value", details.TradeName);
             __builder4.AddComponentParameter(49, "ValueChanged", EventCallback.Factory.Create<string>(this, v => details.TradeName = v));
             __builder4.CloseComponent();
 
             __builder4.OpenComponent<PText>(51);
             __builder4.AddComponentParameter(52, "Label", "PAN of the firm or proprietor");
-            __builder4.AddComponentParameter(53, "MaxLength", (int?)10);
+            __builder4.AddComponentParameter(53, "MaxLength", 10);
             __builder4.AddComponentParameter(54, "Placeholder", "ABCDE1234F");
             __builder4.AddComponentParameter(55, "Required", true);
             __builder4.AddComponentParameter(56, "Value", details.Pan);
@@ -210,14 +210,14 @@ public class Onboarding : PartnerPage
 
             __builder4.OpenComponent<PText>(59);
             __builder4.AddComponentParameter(60, "Label", "GSTIN (if registered)");
-            __builder4.AddComponentParameter(61, "MaxLength", (int?)15);
+            __builder4.AddComponentParameter(61, "MaxLength", 15);
             __builder4.AddComponentParameter(62, "Value", details.Gstin);
             __builder4.AddComponentParameter(63, "ValueChanged", EventCallback.Factory.Create<string>(this, v => details.Gstin = v));
             __builder4.CloseComponent();
 
             __builder4.OpenComponent<PText>(65);
             __builder4.AddComponentParameter(66, "Label", "Contact person");
-            __builder4.AddComponentParameter(67, "MaxLength", (int?)120);
+            __builder4.AddComponentParameter(67, "MaxLength", 120);
             __builder4.AddComponentParameter(68, "Required", true);
             __builder4.AddComponentParameter(69, "Value", details.ContactName);
             __builder4.AddComponentParameter(70, "ValueChanged", EventCallback.Factory.Create<string>(this, v => details.ContactName = v));
@@ -226,7 +226,7 @@ public class Onboarding : PartnerPage
             __builder4.OpenComponent<PText>(72);
             __builder4.AddComponentParameter(73, "Label", "Email");
             __builder4.AddComponentParameter(74, "Type", "email");
-            __builder4.AddComponentParameter(75, "MaxLength", (int?)200);
+            __builder4.AddComponentParameter(75, "MaxLength", 200);
             __builder4.AddComponentParameter(76, "Required", true);
             __builder4.AddComponentParameter(77, "Value", details.Email);
             __builder4.AddComponentParameter(78, "ValueChanged", EventCallback.Factory.Create<string>(this, v => details.Email = v));
@@ -250,7 +250,7 @@ public class Onboarding : PartnerPage
         // The count is the documents that still need the partner: never uploaded (null status) or
         // rejected. With 5 documents (2 verified, 1 awaiting check, 1 rejected, 1 not sent), it
         // shows 2.
-        __builder3.AddComponentParameter(89, "Count", (int?)state.Documents.Count(d => d.Status is null or PartnerDocumentStatus.Rejected));
+        __builder3.AddComponentParameter(89, "Count", state.Documents.Count(d => d.Status is null or PartnerDocumentStatus.Rejected));
         __builder3.AddAttribute(90, "ChildContent", (RenderFragment)(__builder4 =>
         {
             __builder4.OpenElement(91, "ul");
@@ -286,7 +286,7 @@ public class Onboarding : PartnerPage
                     // back to d.Number.
                     __builder4.AddComponentParameter(107, "Value", numbers.GetValueOrDefault(d.Type) ?? d.Number);
                     __builder4.AddComponentParameter(108, "ValueChanged", EventCallback.Factory.Create<string>(this, v => numbers[d.Type] = v));
-                    __builder4.AddComponentParameter(109, "MaxLength", (int?)20);
+                    __builder4.AddComponentParameter(109, "MaxLength", 20);
                     __builder4.CloseComponent();
                 }
                 __builder4.CloseElement();
@@ -333,7 +333,7 @@ public class Onboarding : PartnerPage
 
             __builder4.OpenComponent<PText>(135);
             __builder4.AddComponentParameter(136, "Label", "Account holder's name");
-            __builder4.AddComponentParameter(137, "MaxLength", (int?)120);
+            __builder4.AddComponentParameter(137, "MaxLength", 120);
             __builder4.AddComponentParameter(138, "Value", holder);
             __builder4.AddComponentParameter(139, "ValueChanged", EventCallback.Factory.Create<string>(this, v => holder = v));
             __builder4.CloseComponent();
@@ -341,14 +341,14 @@ public class Onboarding : PartnerPage
             __builder4.OpenComponent<PText>(141);
             __builder4.AddComponentParameter(142, "Label", "Account number");
             __builder4.AddComponentParameter(143, "InputMode", "numeric");
-            __builder4.AddComponentParameter(144, "MaxLength", (int?)20);
+            __builder4.AddComponentParameter(144, "MaxLength", 20);
             __builder4.AddComponentParameter(145, "Value", account);
             __builder4.AddComponentParameter(146, "ValueChanged", EventCallback.Factory.Create<string>(this, v => account = v));
             __builder4.CloseComponent();
 
             __builder4.OpenComponent<PText>(148);
             __builder4.AddComponentParameter(149, "Label", "IFSC");
-            __builder4.AddComponentParameter(150, "MaxLength", (int?)11);
+            __builder4.AddComponentParameter(150, "MaxLength", 11);
             __builder4.AddComponentParameter(151, "Placeholder", "SBIN0001234");
             __builder4.AddComponentParameter(152, "Value", ifsc);
             __builder4.AddComponentParameter(153, "ValueChanged", EventCallback.Factory.Create<string>(this, v => ifsc = v));

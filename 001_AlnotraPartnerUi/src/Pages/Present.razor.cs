@@ -105,7 +105,7 @@ public class Present : PartnerPage, IAsyncDisposable
                 {
                     card.OpenComponent<PText>(32);
                     card.AddComponentParameter(33, "Label", "Customer's name (shown on the page)");
-                    card.AddComponentParameter(34, "MaxLength", (int?)120);
+                    card.AddComponentParameter(34, "MaxLength", 120);
                     card.AddComponentParameter(35, "Value", customer);
                     card.AddComponentParameter(36, "ValueChanged", EventCallback.Factory.Create<string>(this, value => customer = value));
                     card.CloseComponent();

@@ -77,7 +77,7 @@ public class Team : PartnerPage
                     form.OpenComponent<PText>(21);
                     form.AddComponentParameter(22, "Label", "Full name");
                     form.AddComponentParameter(23, "Required", true);
-                    form.AddComponentParameter(24, "MaxLength", (int?)120);
+                    form.AddComponentParameter(24, "MaxLength", 120);
                     form.AddComponentParameter(25, "Value", name);
                     form.AddComponentParameter(26, "ValueChanged", EventCallback.Factory.Create<string>(this, (string v) => { name = v; }));
                     form.CloseComponent();
@@ -96,7 +96,7 @@ public class Team : PartnerPage
                     form.OpenComponent<PText>(36);
                     form.AddComponentParameter(37, "Label", "Email");
                     form.AddComponentParameter(38, "Type", "email");
-                    form.AddComponentParameter(39, "MaxLength", (int?)200);
+                    form.AddComponentParameter(39, "MaxLength", 200);
                     form.AddComponentParameter(40, "Value", email);
                     form.AddComponentParameter(41, "ValueChanged", EventCallback.Factory.Create<string>(this, (string v) => { email = v; }));
                     form.CloseComponent();
@@ -247,7 +247,7 @@ public class Team : PartnerPage
                 list.OpenComponent<OxSection>(117);
                 list.AddComponentParameter(118, "Title", $"Check-ins on {day:d MMM}");
                 list.AddComponentParameter(119, "Icon", "pin");
-                list.AddComponentParameter(120, "Count", (int?)checkins.Count);
+                list.AddComponentParameter(120, "Count", checkins.Count);
                 list.AddAttribute(121, "ChildContent", (RenderFragment)(section =>
                 {
                     section.OpenElement(122, "div");
