@@ -16,7 +16,7 @@ public static class AlnotraTitleBar
     /// Navy does not change them.
     /// </summary>
     public static readonly Color Navy = Color.FromArgb("#0B2E2A");
-    public static readonly Color Teal = Color.FromArgb("#F2C76B");
+    public static readonly Color Accent = Color.FromArgb("#F2C76B");
 
     /// <summary>
     /// The space lives in the first span, so Create("Partner") reads "Alnotra Partner".
@@ -48,7 +48,7 @@ public static class AlnotraTitleBar
                 Spans =
                 {
                     new Span { Text = "Alnotra ", TextColor = Colors.White },
-                    new Span { Text = side, TextColor = Teal },
+                    new Span { Text = side, TextColor = Accent },
                 },
             },
         };
@@ -79,18 +79,18 @@ public static class AlnotraTitleBar
         var clear = Microsoft.UI.Colors.Transparent;
         titleBar.ButtonBackgroundColor = clear;
         titleBar.ButtonInactiveBackgroundColor = clear;
-        titleBar.ButtonForegroundColor = Ax(0xFF, 0xFF, 0xFF);
-        titleBar.ButtonInactiveForegroundColor = Ax(0x9F, 0xC2, 0xB9);
-        titleBar.ButtonHoverBackgroundColor = Ax(0x17, 0x4A, 0x42);
-        titleBar.ButtonHoverForegroundColor = Ax(0xFF, 0xFF, 0xFF);
-        titleBar.ButtonPressedBackgroundColor = Ax(0x1E, 0x5C, 0x52);
-        titleBar.ButtonPressedForegroundColor = Ax(0xFF, 0xFF, 0xFF);
+        titleBar.ButtonForegroundColor = Rgb(0xFF, 0xFF, 0xFF);
+        titleBar.ButtonInactiveForegroundColor = Rgb(0x9F, 0xC2, 0xB9);
+        titleBar.ButtonHoverBackgroundColor = Rgb(0x17, 0x4A, 0x42);
+        titleBar.ButtonHoverForegroundColor = Rgb(0xFF, 0xFF, 0xFF);
+        titleBar.ButtonPressedBackgroundColor = Rgb(0x1E, 0x5C, 0x52);
+        titleBar.ButtonPressedForegroundColor = Rgb(0xFF, 0xFF, 0xFF);
     }
 
     /// <summary>
     /// Takes red, green, blue and then an optional alpha, reordered into FromArgb's alpha-first
     /// order; omitting alpha gives an opaque colour.
     /// </summary>
-    internal static WColor Ax(byte r, byte g, byte b, byte a = 255)
+    internal static WColor Rgb(byte r, byte g, byte b, byte a = 255)
         => Microsoft.UI.ColorHelper.FromArgb(a, r, g, b);
 }
