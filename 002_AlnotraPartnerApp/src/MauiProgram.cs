@@ -50,7 +50,7 @@ public static class MauiProgram
         builder.Services.AddSingleton(sp =>
         {
             var server = sp.GetRequiredService<OpsServer>();
-            var client = new HttpClient(new HttpClientHandler
+            return new HttpClient(new HttpClientHandler
             {
                 ServerCertificateCustomValidationCallback = (request, _, _, errors) =>
                 {
@@ -65,7 +65,6 @@ public static class MauiProgram
                 // Equals HttpClient's default of 100 seconds.
                 Timeout = TimeSpan.FromSeconds(100),
             };
-            return client;
         });
 
         // The file HTTP client never follows a redirect; it trusts the development

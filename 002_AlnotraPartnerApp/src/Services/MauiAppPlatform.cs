@@ -96,11 +96,10 @@ public sealed class MauiAppPlatform : IAppPlatform
         Directory.CreateDirectory(folder);
         var path = UniquePath(folder, clean);
         await File.WriteAllBytesAsync(path, file.Content);
-        var savedTo = path;
         // The file is already written by this point. If opening it throws, the file stays on disk
         // and the exception reaches the caller.
         await Launcher.Default.OpenAsync(new OpenFileRequest(file.FileName, new ReadOnlyFile(path, file.ContentType)));
-        return savedTo;
+        return path;
     }
 
     private static string UniquePath(string folder, string name)
