@@ -18,7 +18,7 @@ public sealed class OpsGatewayClient : IOpsGateway
 
     public OpsGatewayClient(HttpClient http, OpsServer server, OpsAuth auth, OpsSession session)
     {
-        Http = http;
+        _http = http;
         _server = server;
         _auth = auth;
         _session = session;
@@ -38,7 +38,7 @@ public sealed class OpsGatewayClient : IOpsGateway
     /// <summary>Fires when reachability changes, not every call, so the banner repaints only on transition.</summary>
     public event Action? ReachabilityChanged;
 
-    private readonly HttpClient Http;
+    private readonly HttpClient _http;
     private readonly OpsServer _server;
     private readonly OpsAuth _auth;
     private readonly OpsSession _session;
@@ -187,7 +187,7 @@ public sealed class OpsGatewayClient : IOpsGateway
         {
             // ResponseHeadersRead returns once headers arrive, and the body is read later by the
             // caller.
-            var response = await Http.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, ct);
+            var response = await _http.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, ct);
             SetReachable(true);
             return response;
         }
