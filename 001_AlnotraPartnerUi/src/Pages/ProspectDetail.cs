@@ -144,28 +144,28 @@ public class ProspectDetail : PartnerPage
             __builder2.AddComponentParameter(2, "Loading", Loading);
             __builder2.AddComponentParameter(3, "Error", LoadError);
             __builder2.AddComponentParameter(4, "OnRetry", EventCallback.Factory.Create(this, ReloadAsync));
-            __builder2.AddAttribute(5, "ChildContent", (RenderFragment)(hold =>
+            __builder2.AddAttribute(5, "ChildContent", (RenderFragment)(body =>
             {
                 // With no row, only the empty state renders, and the return skips the claim,
                 // actions and history.
                 if (row == null)
                 {
-                    hold.OpenComponent<Alnotra.Ui.Components.EmptyState>(0);
-                    hold.AddComponentParameter(1, "Text", "This prospect is not yours, or no longer open to you.");
-                    hold.AddComponentParameter(2, "Icon", "lock");
-                    hold.CloseComponent();
+                    body.OpenComponent<Alnotra.Ui.Components.EmptyState>(0);
+                    body.AddComponentParameter(1, "Text", "This prospect is not yours, or no longer open to you.");
+                    body.AddComponentParameter(2, "Icon", "lock");
+                    body.CloseComponent();
                     return;
                 }
 
                 // The claim line shows only when the prospect has an end date.
                 if (row.ClaimUntilUtc.HasValue)
                 {
-                    hold.OpenElement(0, "p");
-                    hold.AddAttribute(1, "class", "small muted");
-                    hold.AddContent(2, "Yours until ");
-                    hold.AddContent(3, Ist(row.ClaimUntilUtc, "d MMM yyyy"));
-                    hold.AddContent(4, ". Log a visit or call to keep the claim.");
-                    hold.CloseElement();
+                    body.OpenElement(0, "p");
+                    body.AddAttribute(1, "class", "small muted");
+                    body.AddContent(2, "Yours until ");
+                    body.AddContent(3, Ist(row.ClaimUntilUtc, "d MMM yyyy"));
+                    body.AddContent(4, ". Log a visit or call to keep the claim.");
+                    body.CloseElement();
                 }
 
                 // All actions, including logging a visit or call, are hidden from partners who
@@ -173,52 +173,52 @@ public class ProspectDetail : PartnerPage
                 // shows for them.
                 if (Me.CanSell && row.Stage is not (CaseStatus.Won or CaseStatus.Lost))
                 {
-                    hold.OpenElement(0, "div");
-                    hold.AddAttribute(1, "class", "pa-bar");
-                    hold.OpenComponent<OxButton>(2);
-                    hold.AddComponentParameter(3, "Text", "Present");
-                    hold.AddComponentParameter(4, "Icon", "tv");
-                    hold.AddComponentParameter(5, "Href", $"/decks?lead={LeadId}");
-                    hold.CloseComponent();
-                    hold.OpenComponent<OxButton>(6);
-                    hold.AddComponentParameter(7, "Text", "Demo");
-                    hold.AddComponentParameter(8, "Icon", "sparkle");
-                    hold.AddComponentParameter(9, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => panel = panel == 1 ? 0 : 1));
-                    hold.CloseComponent();
-                    hold.OpenComponent<OxButton>(10);
-                    hold.AddComponentParameter(11, "Text", "Start trial");
-                    hold.AddComponentParameter(12, "Icon", "arrow-right");
-                    hold.AddComponentParameter(13, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => panel = panel == 2 ? 0 : 2));
-                    hold.CloseComponent();
-                    hold.OpenComponent<OxButton>(14);
-                    hold.AddComponentParameter(15, "Text", "Mark lost");
-                    hold.AddComponentParameter(16, "Icon", "close");
-                    hold.AddComponentParameter(17, "Variant", ButtonVariant.Secondary);
-                    hold.AddComponentParameter(18, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => panel = panel == 3 ? 0 : 3));
-                    hold.CloseComponent();
+                    body.OpenElement(0, "div");
+                    body.AddAttribute(1, "class", "pa-bar");
+                    body.OpenComponent<OxButton>(2);
+                    body.AddComponentParameter(3, "Text", "Present");
+                    body.AddComponentParameter(4, "Icon", "tv");
+                    body.AddComponentParameter(5, "Href", $"/decks?lead={LeadId}");
+                    body.CloseComponent();
+                    body.OpenComponent<OxButton>(6);
+                    body.AddComponentParameter(7, "Text", "Demo");
+                    body.AddComponentParameter(8, "Icon", "sparkle");
+                    body.AddComponentParameter(9, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => panel = panel == 1 ? 0 : 1));
+                    body.CloseComponent();
+                    body.OpenComponent<OxButton>(10);
+                    body.AddComponentParameter(11, "Text", "Start trial");
+                    body.AddComponentParameter(12, "Icon", "arrow-right");
+                    body.AddComponentParameter(13, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => panel = panel == 2 ? 0 : 2));
+                    body.CloseComponent();
+                    body.OpenComponent<OxButton>(14);
+                    body.AddComponentParameter(15, "Text", "Mark lost");
+                    body.AddComponentParameter(16, "Icon", "close");
+                    body.AddComponentParameter(17, "Variant", ButtonVariant.Secondary);
+                    body.AddComponentParameter(18, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => panel = panel == 3 ? 0 : 3));
+                    body.CloseComponent();
                     // Only partners who run a team can hand a prospect to a teammate.
                     if (Me.RunsTeam)
                     {
-                        hold.OpenComponent<OxButton>(19);
-                        hold.AddComponentParameter(20, "Text", "Give to…");
-                        hold.AddComponentParameter(21, "Icon", "users");
-                        hold.AddComponentParameter(22, "Variant", ButtonVariant.Secondary);
-                        hold.AddComponentParameter(23, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, OpenAssignAsync));
-                        hold.CloseComponent();
+                        body.OpenComponent<OxButton>(19);
+                        body.AddComponentParameter(20, "Text", "Give to…");
+                        body.AddComponentParameter(21, "Icon", "users");
+                        body.AddComponentParameter(22, "Variant", ButtonVariant.Secondary);
+                        body.AddComponentParameter(23, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, OpenAssignAsync));
+                        body.CloseComponent();
                     }
-                    hold.CloseElement();
+                    body.CloseElement();
 
                     // Demo and trial share one card and one product choice. Switching between them
                     // keeps the chosen product, and only the trial asks for a plan.
                     if (panel is 1 or 2)
                     {
-                        hold.OpenComponent<OxCard>(24);
-                        hold.AddComponentParameter(25, "Title", panel == 1 ? "A demo business for them" : "Their own business, on a trial");
-                        hold.AddComponentParameter(26, "Icon", panel == 1 ? "sparkle" : "arrow-right");
-                        hold.AddComponentParameter(27, "SubTitle", panel == 1
+                        body.OpenComponent<OxCard>(24);
+                        body.AddComponentParameter(25, "Title", panel == 1 ? "A demo business for them" : "Their own business, on a trial");
+                        body.AddComponentParameter(26, "Icon", panel == 1 ? "sparkle" : "arrow-right");
+                        body.AddComponentParameter(27, "SubTitle", panel == 1
                             ? "Filled with sample data; it closes by itself."
                             : "Credited to you. They sign in with their own mobile.");
-                        hold.AddAttribute(28, "ChildContent", (RenderFragment)(__builder3 =>
+                        body.AddAttribute(28, "ChildContent", (RenderFragment)(__builder3 =>
                         {
                             __builder3.OpenComponent<PSelect<string>>(0);
                             __builder3.AddComponentParameter(1, "Label", "Product");
@@ -237,7 +237,7 @@ public class ProspectDetail : PartnerPage
                                 __builder3.CloseComponent();
                             }
                         }));
-                        hold.AddAttribute(29, "Footer", (RenderFragment)(foot =>
+                        body.AddAttribute(29, "Footer", (RenderFragment)(foot =>
                         {
                             foot.OpenComponent<OxButton>(0);
                             foot.AddComponentParameter(1, "Text", panel == 1 ? "Make the demo" : "Start the trial");
@@ -250,15 +250,15 @@ public class ProspectDetail : PartnerPage
                             foot.AddComponentParameter(4, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, panel == 1 ? (Func<Task>)DemoAsync : TrialAsync));
                             foot.CloseComponent();
                         }));
-                        hold.CloseComponent();
+                        body.CloseComponent();
                     }
 
                     if (panel == 3)
                     {
-                        hold.OpenComponent<OxCard>(30);
-                        hold.AddComponentParameter(31, "Title", "Mark as lost");
-                        hold.AddComponentParameter(32, "Icon", "close");
-                        hold.AddAttribute(33, "ChildContent", (RenderFragment)(__builder3 =>
+                        body.OpenComponent<OxCard>(30);
+                        body.AddComponentParameter(31, "Title", "Mark as lost");
+                        body.AddComponentParameter(32, "Icon", "close");
+                        body.AddAttribute(33, "ChildContent", (RenderFragment)(__builder3 =>
                         {
                             __builder3.OpenComponent<PText>(0);
                             __builder3.AddComponentParameter(1, "Label", "Why");
@@ -268,7 +268,7 @@ public class ProspectDetail : PartnerPage
                             __builder3.AddComponentParameter(5, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>(this, __value => lostNote = __value));
                             __builder3.CloseComponent();
                         }));
-                        hold.AddAttribute(34, "Footer", (RenderFragment)(foot =>
+                        body.AddAttribute(34, "Footer", (RenderFragment)(foot =>
                         {
                             foot.OpenComponent<OxButton>(0);
                             foot.AddComponentParameter(1, "Text", "Mark lost");
@@ -277,15 +277,15 @@ public class ProspectDetail : PartnerPage
                             foot.AddComponentParameter(4, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, LostAsync));
                             foot.CloseComponent();
                         }));
-                        hold.CloseComponent();
+                        body.CloseComponent();
                     }
 
                     if (panel == 4)
                     {
-                        hold.OpenComponent<OxCard>(35);
-                        hold.AddComponentParameter(36, "Title", "Give this prospect to");
-                        hold.AddComponentParameter(37, "Icon", "users");
-                        hold.AddAttribute(38, "ChildContent", (RenderFragment)(__builder3 =>
+                        body.OpenComponent<OxCard>(35);
+                        body.AddComponentParameter(36, "Title", "Give this prospect to");
+                        body.AddComponentParameter(37, "Icon", "users");
+                        body.AddAttribute(38, "ChildContent", (RenderFragment)(__builder3 =>
                         {
                             __builder3.OpenComponent<PSelect<Guid>>(0);
                             __builder3.AddComponentParameter(1, "Label", "Salesperson");
@@ -295,7 +295,7 @@ public class ProspectDetail : PartnerPage
                             __builder3.AddComponentParameter(5, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Guid>(this, __value => assignTo = __value));
                             __builder3.CloseComponent();
                         }));
-                        hold.AddAttribute(39, "Footer", (RenderFragment)(foot =>
+                        body.AddAttribute(39, "Footer", (RenderFragment)(foot =>
                         {
                             foot.OpenComponent<OxButton>(0);
                             foot.AddComponentParameter(1, "Text", "Give");
@@ -305,28 +305,28 @@ public class ProspectDetail : PartnerPage
                             foot.AddComponentParameter(4, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, AssignAsync));
                             foot.CloseComponent();
                         }));
-                        hold.CloseComponent();
+                        body.CloseComponent();
                     }
 
-                    hold.OpenComponent<LogInteraction>(40);
-                    hold.AddComponentParameter(41, "LeadId", LeadId);
+                    body.OpenComponent<LogInteraction>(40);
+                    body.AddComponentParameter(41, "LeadId", LeadId);
                     // Saving a visit or call reloads the whole page, so the claim date and history
                     // pick up the new entry.
-                    hold.AddComponentParameter(42, "OnSaved", EventCallback.Factory.Create(this, ReloadAsync));
-                    hold.CloseComponent();
+                    body.AddComponentParameter(42, "OnSaved", EventCallback.Factory.Create(this, ReloadAsync));
+                    body.CloseComponent();
                 }
 
-                hold.OpenComponent<OxSection>(43);
-                hold.AddComponentParameter(44, "Title", "History");
-                hold.AddComponentParameter(45, "Icon", "clock");
-                hold.AddComponentParameter(46, "Count", timeline.Count);
-                hold.AddAttribute(47, "ChildContent", (RenderFragment)(__builder3 =>
+                body.OpenComponent<OxSection>(43);
+                body.AddComponentParameter(44, "Title", "History");
+                body.AddComponentParameter(45, "Icon", "clock");
+                body.AddComponentParameter(46, "Count", timeline.Count);
+                body.AddAttribute(47, "ChildContent", (RenderFragment)(__builder3 =>
                 {
                     __builder3.OpenComponent<Timeline>(0);
                     __builder3.AddComponentParameter(1, "Rows", timeline);
                     __builder3.CloseComponent();
                 }));
-                hold.CloseComponent();
+                body.CloseComponent();
             }));
             __builder2.CloseComponent();
         }));
