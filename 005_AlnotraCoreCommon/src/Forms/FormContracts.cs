@@ -7,7 +7,7 @@ namespace Alnotra.Core.Common.Forms;
 /// OTP-Versand anstoßen: prüft Challenge-Regeln, liefert die maskierte Anzeige.
 /// Session filtert rate_limits. Stamp/Honeypot kommen von der Eingabe-Element-
 /// Aufnahme (main.js) — der Lite-Host setzt Spam-Scoring ein; die Native
-/// Referenz-API ignoriert sie heute (v2-Slicing, FORM_MODULE.md §10).
+/// Referenz-API ignoriert sie heute.
 /// CaptchaToken ist vom Host beim reCAPTCHA-Retry durchgereicht; React-POST
 /// setzt ihn heute nicht, Host steuert per NeedsCaptcha.
 public sealed record OtpStartRequest(
@@ -23,7 +23,7 @@ public sealed record OtpStartRequest(
     string? Session,
     // Optionaler Positionsabdruck; der Lite-Host scored Proof-of-Work daraus.
     string? Stamp,
-    // Optionaler Honeypot-Inhalt aus der Eingabe-Element-Aufnahme (FORM_MODULE.md §9.1).
+    // Optionaler Honeypot-Inhalt aus der Eingabe-Element-Aufnahme.
     string? Honeypot);
 
 /// Versand-Ergebnis: die maskierte Anzeige für den Code-Schritt. Ok=false trägt
@@ -58,5 +58,5 @@ public sealed record OtpVerifyResult(
     int? TriesLeft,
     string? Message);
 
-/// Datei-Upload: Bytes base64-kodiert im JSON-Envelope (FORM_MODULE.md §8.5/§8.9 — Bytes überqueren die Harness).
+/// Datei-Upload: Bytes base64-kodiert im JSON-Envelope (Bytes überqueren die Harness).
 public sealed record FormFile(string? FileName, string? ContentType, string? ContentBase64);
