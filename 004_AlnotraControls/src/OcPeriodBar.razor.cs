@@ -22,11 +22,11 @@ public partial class OcPeriodBar : ComponentBase
 {
     private static readonly IReadOnlyList<PeriodOption> DefaultOptions =
     [
-        new PeriodOption("TODAY", "Today"),
-        new PeriodOption("THIS_MONTH", "This month"),
-        new PeriodOption("THIS_FY", "This financial year"),
-        new PeriodOption("PREV_FY", "Last financial year"),
-        new PeriodOption("CUSTOM", "Custom"),
+        new PeriodOption(PeriodCodes.Today, "Today"),
+        new PeriodOption(PeriodCodes.ThisMonth, "This month"),
+        new PeriodOption(PeriodCodes.ThisFinancialYear, "This financial year"),
+        new PeriodOption(PeriodCodes.PreviousFinancialYear, "Last financial year"),
+        new PeriodOption(PeriodCodes.Custom, "Custom"),
     ];
 
     [Inject] private IPeriodResolver? RegisteredResolver { get; set; }
@@ -60,7 +60,7 @@ public partial class OcPeriodBar : ComponentBase
     [Parameter] public bool Disabled { get; set; }
 
     /// <summary>The code a blank field starts from.</summary>
-    [Parameter] public string DefaultCode { get; set; } = "THIS_MONTH";
+    [Parameter] public string DefaultCode { get; set; } = PeriodCodes.ThisMonth;
 
     [Parameter] public string? CssClass { get; set; }
 
@@ -72,13 +72,13 @@ public partial class OcPeriodBar : ComponentBase
     [Parameter] public string BackwardsText { get; set; } = "The From date is after the To date.";
     [Parameter] public string MissingDateText { get; set; } = "Fill in both dates.";
 
-    private string _code = "THIS_MONTH";
+    private string _code = PeriodCodes.ThisMonth;
     private DateOnly? _from;
     private DateOnly? _to;
     private string? _problem;
     private PeriodSelection? _applied;
 
-    private bool IsCustom => _code == "CUSTOM";
+    private bool IsCustom => _code == PeriodCodes.Custom;
 
     /// <summary>
     /// Equal dates pass, which gives a one-day period.
