@@ -139,8 +139,8 @@ public class OcGallery : ComponentBase
         {
             field.OpenComponent<OcNumberBox>(53);
             field.AddComponentParameter(54, "Id", "gallery-pct");
-            field.AddComponentParameter(55, "Min", (decimal?)0m);
-            field.AddComponentParameter(56, "Max", (decimal?)100m);
+            field.AddComponentParameter(55, "Min", 0m);
+            field.AddComponentParameter(56, "Max", 100m);
             field.AddComponentParameter(57, "Value", _pct);
             field.AddComponentParameter(58, "ValueChanged", EventCallback.Factory.Create<decimal?>(this, value => _pct = value));
             field.CloseComponent();
@@ -207,7 +207,7 @@ public class OcGallery : ComponentBase
         builder.AddMarkupContent(98, "<p>Enter moves forward and adds a line from the last cell; Esc goes back; Up and Down move along a column; Ctrl+D on a blank line copies the line above; Ctrl+Delete removes. Narrow the window to see cards. F2 jumps to the first item.</p>\n        ");
         builder.AddMarkupContent(99, "<p>Every line needs an item and a quantity above nought; leave a cell empty to see its rule, or press Check.</p>\n\n        ");
         builder.OpenComponent<OcEntryGrid<SampleLine>>(100);
-        builder.AddComponentParameter(101, "Items", (IList<SampleLine>)_lines);
+        builder.AddComponentParameter(101, "Items", _lines);
         // No new list comes back here. Re-rendering the page is enough to recompute Totals from
         // _lines.
         builder.AddComponentParameter(102, "ItemsChanged", EventCallback.Factory.Create(this, StateHasChanged));
