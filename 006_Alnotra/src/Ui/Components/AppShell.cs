@@ -171,7 +171,7 @@ public class AppShell : ComponentBase, IDisposable
         {
             __builder.OpenElement(6, "a");
             __builder.AddAttribute(7, "class", "op-brand");
-            __builder.AddAttribute(8, "href", (string?)this.HomeHref);
+            __builder.AddAttribute(8, "href", this.HomeHref);
             __builder.AddMarkupContent(9, "<img src=\"_content/Alnotra.Ui/brand/alnotra-logo-reverse.svg\" alt=\"Alnotra Services\">");
             __builder.CloseElement();
         }
@@ -258,7 +258,7 @@ public class AppShell : ComponentBase, IDisposable
             __builder.AddAttribute(54, "class", "op-search oui-search");
             __builder.AddAttribute(55, "role", "search");
             __builder.AddAttribute(56, "method", "get");
-            __builder.AddAttribute(57, "action", (string?)this.SearchAction);
+            __builder.AddAttribute(57, "action", this.SearchAction);
             // The label's for must match the input id "oui-search-q".
             __builder.AddMarkupContent(58, "<label class=\"oui-sr\" for=\"oui-search-q\">Search</label>\n                    ");
             __builder.OpenComponent<Icon>(59);

@@ -255,7 +255,7 @@ public class PartnerStatementView : ComponentBase
     private static void Day(RenderTreeBuilder builder, int sequence, DateTime utc)
     {
         builder.OpenComponent<When>(sequence);
-        builder.AddComponentParameter(sequence + 1, "Utc", (DateTime?)utc);
+        builder.AddComponentParameter(sequence + 1, "Utc", utc);
         builder.AddComponentParameter(sequence + 2, "DateOnly", true);
         builder.CloseComponent();
     }

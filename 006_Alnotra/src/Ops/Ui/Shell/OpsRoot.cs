@@ -113,7 +113,7 @@ public class OpsRoot : ComponentBase, IDisposable
                     frame.AddComponentParameter(25, "Icon", "settings");
                     // This only sets the flag. The EventCallback targets this component, so it
                     // re-renders after the click and the settings panel appears.
-                    frame.AddComponentParameter(26, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)(() => showSettings = true)));
+                    frame.AddComponentParameter(26, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => showSettings = true));
                     frame.CloseComponent();
                     frame.OpenComponent<Ox.OxButton>(27);
                     frame.AddComponentParameter(28, "Text", "Sign out");
@@ -179,7 +179,7 @@ public class OpsRoot : ComponentBase, IDisposable
                     // side is non-null here because state becomes Ready only after StartAsync has
                     // assigned it.
                     router.AddComponentParameter(55, "AppAssembly", side!.Pages);
-                    router.AddComponentParameter(56, "AdditionalAssemblies", (IEnumerable<Assembly>)additional);
+                    router.AddComponentParameter(56, "AdditionalAssemblies", additional);
                     router.AddAttribute(57, "Found", (RenderFragment<RouteData>)(routeData => found =>
                     {
                         found.OpenComponent<AuthorizeRouteView>(58);

@@ -10,10 +10,10 @@ namespace Alnotra.Ui.Components.Kit;
 public class OxDialog : ComponentBase
 {
     [Parameter, EditorRequired]
-    public string Id { get; set; } = ""!;
+    public string Id { get; set; } = "";
 
     [Parameter, EditorRequired]
-    public string Title { get; set; } = ""!;
+    public string Title { get; set; } = "";
 
     [Parameter]
     public string? SubTitle { get; set; }

@@ -49,7 +49,7 @@ public class OxOtp : OxInputBase
         builder.AddAttribute(17, "autocomplete", "one-time-code");
         // Length 6 gives "[0-9]{6}": exactly six digits. A shorter entry fails native validation.
         builder.AddAttribute(18, "pattern", "[0-9]{" + length + "}");
-        builder.AddAttribute(19, "maxlength", (object)Length);
+        builder.AddAttribute(19, "maxlength", Length);
         // Boolean attributes are emitted only when true, so false omits required, disabled and
         // autofocus.
         builder.AddAttribute(20, "required", Required);

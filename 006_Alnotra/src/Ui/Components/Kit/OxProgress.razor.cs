@@ -65,7 +65,7 @@ public class OxProgress : ComponentBase
         builder.AddAttribute(2, "style", "--size:" + SizePx + "px");
         builder.AddAttribute(3, "role", "progressbar");
         // Math.Round rounds half to even, so 62.5 reports 62 and 63.5 reports 64.
-        builder.AddAttribute(4, "aria-valuenow", (object)Math.Round(percent));
+        builder.AddAttribute(4, "aria-valuenow", Math.Round(percent));
         builder.AddAttribute(5, "aria-valuemin", "0");
         builder.AddAttribute(6, "aria-valuemax", "100");
         builder.AddAttribute(7, "aria-label", Label);
@@ -81,7 +81,7 @@ public class OxProgress : ComponentBase
         builder.AddAttribute(13, "cx", "50");
         builder.AddAttribute(14, "cy", "50");
         builder.AddAttribute(15, "r", "42");
-        builder.AddAttribute(16, "stroke-width", (object)Thickness);
+        builder.AddAttribute(16, "stroke-width", Thickness);
         builder.CloseElement();
         builder.AddMarkupContent(17, "\n            ");
 
@@ -90,7 +90,7 @@ public class OxProgress : ComponentBase
         builder.AddAttribute(20, "cx", "50");
         builder.AddAttribute(21, "cy", "50");
         builder.AddAttribute(22, "r", "42");
-        builder.AddAttribute(23, "stroke-width", (object)Thickness);
+        builder.AddAttribute(23, "stroke-width", Thickness);
         builder.AddAttribute(24, "stroke-dasharray", circumference.ToString("0.##", CultureInfo.InvariantCulture));
         builder.AddAttribute(25, "stroke-dashoffset", offset.ToString("0.##", CultureInfo.InvariantCulture));
         builder.CloseElement();
@@ -140,7 +140,7 @@ public class OxProgress : ComponentBase
         builder.AddAttribute(41, "class", "oxpb-track");
         builder.AddAttribute(42, "style", "height:" + Height + "px");
         builder.AddAttribute(43, "role", "progressbar");
-        builder.AddAttribute(44, "aria-valuenow", (object)Math.Round(percent));
+        builder.AddAttribute(44, "aria-valuenow", Math.Round(percent));
         builder.AddAttribute(45, "aria-valuemin", "0");
         builder.AddAttribute(46, "aria-valuemax", "100");
         builder.AddAttribute(47, "aria-label", Label);
