@@ -908,13 +908,13 @@ public class SignInScreen : ComponentBase
                 break;
             case "workspace_required":
                 // One tenant and nothing to choose: do not make the person press a button.
-                var one = next.Workspaces;
-                if (one is { Count: 1 } && one[0].CanEnter)
+                var workspaces = next.Workspaces;
+                if (workspaces is { Count: 1 } && workspaces[0].CanEnter)
                 {
                     // With a single business that can be entered, the choice is made at once and
                     // the stage is left to whatever that answer sets. A lone business that cannot
                     // be entered still goes to the list, where its button is disabled.
-                    await RunAsync(() => Auth.ChooseWorkspaceAsync(next.Transaction!, one[0].TenantId));
+                    await RunAsync(() => Auth.ChooseWorkspaceAsync(next.Transaction!, workspaces[0].TenantId));
                     break;
                 }
                 stage = Stage.Workspace;
