@@ -747,10 +747,9 @@ public class SignInScreen : ComponentBase
             return;
         }
 
-        string? trustValue = F("trust");
         // "on" is what a browser posts for a checked box with no value. An unchecked box posts
         // nothing, which reads as false.
-        bool trust = trustValue is "true" or "on";
+        bool trust = F("trust") is "true" or "on";
 
         await RunAsync(() => useRecovery
             ? Auth.VerifyRecoveryCodeAsync(step!.Transaction, code, trust)
