@@ -17,7 +17,7 @@ public sealed record EndUserPurposeRow(
 
 /// <summary>One day of one consumer's consumption — a row of <c>mart.daily_consumer_summary</c>.</summary>
 /// <remarks>
-/// The counters are the consumption families (E-025): cascade OTP and push of both
+/// The counters are the consumption families: cascade OTP and push of both
 /// kinds. A PWA verification is a <b>flow step</b>, not a consumption, so it is not here.
 /// </remarks>
 /// <param name="Day">The day.</param>

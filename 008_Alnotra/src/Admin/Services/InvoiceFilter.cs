@@ -5,23 +5,23 @@ namespace Alnotra.Admin.Services;
 /// <summary>The restriction set the operator applied — every field optional.</summary>
 /// <remarks>
 /// Using this in two places — the page and the export — is exactly what keeps an export
-/// consistent with the view (D-INV-4, D-INV-6). The list and the CSV cannot disagree, because
+/// consistent with the view. The list and the CSV cannot disagree, because
 /// the CSV re-issues the page's own query.
 /// </remarks>
 public sealed record InvoiceFilter(
     /// <summary>The FY window. Null = the operator's configured current FY.</summary>
     string? FinancialYear = null,
 
-    /// <summary>The invoice status to restrict to (D-INV-3).</summary>
+    /// <summary>The invoice status to restrict to.</summary>
     InvoiceStatus? Status = null,
 
-    /// <summary>One product's slice (D-INV-6).</summary>
+    /// <summary>One product's slice.</summary>
     short? ProductId = null,
 
-    /// <summary>One state's slice (D-INV-11).</summary>
+    /// <summary>One state's slice.</summary>
     short? StateId = null,
 
-    /// <summary>Invoice number or GSTIN fragment (D-INV-7).</summary>
+    /// <summary>Invoice number or GSTIN fragment.</summary>
     string? Q = null,
 
     /// <summary>1-based page number.</summary>

@@ -4,17 +4,17 @@ using Alnotra.Ops.Contracts;
 namespace Alnotra.Admin.Services;
 
 /// <summary>
-/// The operator surface over the customer lifecycle (Phase 214 / the spec's §22) —
-/// the offboarding queue, a health review's approval, the policy Decision 35 leaves
+/// The operator surface over the customer lifecycle —
+/// the offboarding queue, a health review's approval, the policy left
 /// to the operator, and the two entrance paths (an activation sent link; paid
 /// proof). None of it decides anything. It queues, it records, it tells an
 /// operator what to do; a customer stops and restores through exactly one gate and
-/// no single action (Decisions 28/29/30) — and the admin surface reaches the
+/// no single action — and the admin surface reaches the
 /// restore through the very processor the customer's own self-serve gets.
 /// <para>
 /// Every action here carries who did it and, on the destructive one, is refused
-/// without a typed name (Phases 134/141) — the nationwide ID purge most of all
-/// (Decision 19): its dry run is the only place the place-wide scope is shown by
+/// without a typed name — the nationwide ID purge most of all:
+/// its dry run is the only place the place-wide scope is shown by
 /// name, and it cannot be an element of anything, it runs only when an operator
 /// pressed it alone.
 /// </para>
@@ -163,7 +163,7 @@ public sealed class LifecycleAdmin
 
     /// <summary>
     /// The start gate's rule, shared with the page: a loaded role only.
-    /// writes_lifecycle (005)'s list is superadmin and support (Decision 26) —
+    /// writes_lifecycle (005)'s list is superadmin and support —
     /// reading is deliberately a wider circle, and a sales rep who can read can
     /// never start one here.
     /// </summary>

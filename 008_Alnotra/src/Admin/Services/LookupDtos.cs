@@ -16,7 +16,7 @@ public sealed record OrgRow(
     DateTime CreatedAtUtc);
 
 /// <summary>
-/// 一行工作区,带「谁的工作区/开通得怎样」上下文(运营视角)。UAT v3：<see cref="ActivationScore"/> 完成度上收运营；
+/// 一行工作区,带「谁的工作区/开通得怎样」上下文(运营视角)。<see cref="ActivationScore"/> 完成度上收运营；
 /// <see cref="OrganisationLegalName"/>/<see cref="Health"/>/<see cref="HealthScore"/> Level-2 高级视图(可空,老 Blazor 不填)；
 /// <see cref="Partner"/> 归属代理商(可空,暂无数据源)。
 /// </summary>

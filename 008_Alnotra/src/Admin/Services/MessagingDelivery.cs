@@ -6,7 +6,7 @@ namespace Alnotra.Admin.Services;
 /// <summary>
 /// Availability, delivery and message operations for a workspace. Reads stay
 /// dependent on the selected tenant; actions stamp the acting admin before the
-/// API writes an audited, idempotent intent (Phases 323-333).
+/// API writes an audited, idempotent intent.
 /// </summary>
 public sealed class MessagingDelivery
 {
@@ -107,7 +107,7 @@ public sealed class MessagingDelivery
     /// <summary>
     /// Delivery problems: what the log shows arriving back as failed, grouped by
     /// the class that failed it and counted by address. A read of the session —
-    /// shapes only, never a body or an address (Decision 20, Phase 303).
+    /// shapes only, never a body or an address.
     /// </summary>
     public Task<DeliveryProblemsView> ProblemsAsync(
         short? productId, int hours, CancellationToken ct = default)

@@ -30,7 +30,7 @@ public sealed record OnlineStorePanel(
 
 /// <summary>The admin form behind create/edit. One record, not the row and a DTO in parallel:
 /// on-prem there is no API DTO, and Core's import service accepts
-/// <see cref="Alnotra.Core.Data.Entities.OnPremDeployment"/> as-is (README §130).</summary>
+/// <see cref="Alnotra.Core.Data.Entities.OnPremDeployment"/> as-is.</summary>
 public sealed record DeploymentInput(
     Guid? Id,
     string Code,

@@ -8,9 +8,9 @@ namespace Alnotra.Admin.Services;
 
 /// <summary>
 /// Revenue-completeness admin, served by the Ops process and called over the
-/// internal gateway (ADR-0007): per-billing-currency prices on plans and
-/// add-ons (COM-08), subscription discounts (PLN-10), the exempt-customer
-/// TDS-certificate queue (COM-11) and churn reasons (SAS-09).
+/// internal gateway: per-billing-currency prices on plans and
+/// add-ons, subscription discounts, the exempt-customer
+/// TDS-certificate queue and churn reasons.
 /// </summary>
 public sealed class RevenueCompletenessAdmin(IOpsGateway gw)
 {
@@ -18,7 +18,7 @@ public sealed class RevenueCompletenessAdmin(IOpsGateway gw)
     public Task<IReadOnlyList<string>> CurrenciesAsync(CancellationToken ct) =>
         gw.CallAsync<IReadOnlyList<string>>("RevenueCompletenessAdmin." + nameof(CurrenciesAsync), false, [], ct);
 
-    // ----- per-currency prices (COM-08) --------------------------------
+    // ----- per-currency prices -----------------------------------------
 
     /// <summary>A plan's per-currency prices, for the catalogue editor.</summary>
     public Task<IReadOnlyList<CurrencyPriceRow>> PlanPricesAsync(int planId, CancellationToken ct) =>
@@ -51,13 +51,13 @@ public sealed class RevenueCompletenessAdmin(IOpsGateway gw)
     public Task<IReadOnlyList<CurrencyTarget>> AddOnTargetsAsync(int addOnId, DateOnly today, CancellationToken ct) =>
         gw.CallAsync<IReadOnlyList<CurrencyTarget>>("RevenueCompletenessAdmin." + nameof(AddOnTargetsAsync), true, [addOnId, today], ct);
 
-    // ----- discounts (PLN-10) -------------------------------------------
+    // ----- discounts ----------------------------------------------------
 
     /// <summary>A subscription's discounts (newest first).</summary>
     public Task<IReadOnlyList<SubscriptionDiscountRow>> DiscountsAsync(Guid tenantId, CancellationToken ct) =>
         gw.CallAsync<IReadOnlyList<SubscriptionDiscountRow>>("RevenueCompletenessAdmin." + nameof(DiscountsAsync), false, [tenantId], ct);
 
-    /// <summary>Add a discount, audited and activity-entry'd (SAS-10).</summary>
+    /// <summary>Add a discount, audited and activity-entry'd.</summary>
     public Task<ActionResult> AddDiscountAsync(
         StaffActor actor, Guid tenantId, string kind, string value, string from, string to, string reason, CancellationToken ct) =>
         gw.CallAsync<ActionResult>("RevenueCompletenessAdmin." + nameof(AddDiscountAsync), true, [tenantId, kind, value, from, to, reason], ct);
@@ -66,14 +66,14 @@ public sealed class RevenueCompletenessAdmin(IOpsGateway gw)
     public Task<ActionResult> RemoveDiscountAsync(StaffActor actor, Guid tenantId, Guid id, CancellationToken ct) =>
         gw.CallAsync<ActionResult>("RevenueCompletenessAdmin." + nameof(RemoveDiscountAsync), true, [tenantId, id], ct);
 
-    // ----- the exempt-customer certificate queue (COM-11) ---------------
+    // ----- the exempt-customer certificate queue ------------------------
 
     /// <summary>The certificates, optionally narrowed to one status.</summary>
     public Task<IReadOnlyList<TdsCertificateRow>> CertificatesAsync(TdsCertificateStatus? status, CancellationToken ct) =>
         gw.CallAsync<IReadOnlyList<TdsCertificateRow>>("RevenueCompletenessAdmin." + nameof(CertificatesAsync), false, [status], ct);
 
     /// <summary>
-    /// Verify a certificate (COM-11); when <paramref name="record"/> is set,
+    /// Verify a certificate; when <paramref name="record"/> is set,
     /// the credit is also recorded against the invoice it matches.
     /// </summary>
     public Task<ActionResult> VerifyCertificateAsync(
@@ -88,13 +88,13 @@ public sealed class RevenueCompletenessAdmin(IOpsGateway gw)
     public Task<TdsCertificateMatch> MatchAsync(Guid id, CancellationToken ct) =>
         gw.CallAsync<TdsCertificateMatch>("RevenueCompletenessAdmin." + nameof(MatchAsync), false, [id], ct);
 
-    // ----- write-off (PLN-30) -------------------------------------------
+    // ----- write-off ----------------------------------------------------
 
     /// <summary>The accounting view of a write-off for the confirmation screen and its receipt.</summary>
     public Task<WriteOffView> WriteOffAsync(Invoice inv, CancellationToken ct) =>
         gw.CallAsync<WriteOffView>("RevenueCompletenessAdmin." + nameof(WriteOffAsync), true, [inv], ct);
 
-    /// <summary>Write an invoice off (PLN-30), audited and activity-entry'd (SAS-10).</summary>
+    /// <summary>Write an invoice off, audited and activity-entry'd.</summary>
     public Task<ActionResult> RequestWriteOffAsync(
         StaffActor actor, Guid invoiceId, string code, string reason, CancellationToken ct, bool reverseGst = false, string? confirm = null) =>
         gw.CallAsync<ActionResult>("RevenueCompletenessAdmin." + nameof(RequestWriteOffAsync), true, [invoiceId, code, reason, reverseGst, confirm], ct);
@@ -102,7 +102,7 @@ public sealed class RevenueCompletenessAdmin(IOpsGateway gw)
     /// <summary>Only roles that can edit tax settings may write an invoice off.</summary>
     public static bool CanWriteOff(string? role) => TaxAdmin.CanEdit(role);
 
-    // ----- churn reasons (SAS-09: Settings-configurable) -----------------
+    // ----- churn reasons (Settings-configurable) -------------------------
 
     /// <summary>All churn reasons, for the settings editor.</summary>
     public Task<IReadOnlyList<ChurnReasonRow>> ChurnReasonsAsync(CancellationToken ct) =>

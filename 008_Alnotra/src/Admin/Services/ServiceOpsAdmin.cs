@@ -8,7 +8,7 @@ namespace Alnotra.Admin.Services;
 
 /// <summary>
 /// Service-operations writes (status, incidents, jobs, sites), over the
-/// internal gateway (ADR-0007).
+/// internal gateway.
 /// </summary>
 public sealed class ServiceOpsAdmin(IOpsGateway gw)
 {
@@ -21,17 +21,17 @@ public sealed class ServiceOpsAdmin(IOpsGateway gw)
     public Task<(ActionResult Result, int? SiteId)> SaveSiteAsync(StaffActor actor, SiteInput input, CancellationToken ct = default) =>
         gw.CallAsync<(ActionResult Result, int? SiteId)>("ServiceOpsAdmin." + nameof(SaveSiteAsync), true, [input], ct);
 
-    /// <summary>A site's own setting overrides (SAS-13).</summary>
+    /// <summary>A site's own setting overrides.</summary>
     public Task<ActionResult> SaveSiteSettingsAsync(
         StaffActor actor, int? siteId, IReadOnlyDictionary<string, string?> values, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServiceOpsAdmin." + nameof(SaveSiteSettingsAsync), true, [siteId, values], ct);
 
-    /// <summary>A change to a sub-processor's DPA cover (COM-17).</summary>
+    /// <summary>A change to a sub-processor's DPA cover.</summary>
     public Task<ActionResult> SaveSubProcessorDetailsAsync(
         StaffActor actor, int id, string category, bool hasDpa, DateOnly? signedOn, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServiceOpsAdmin." + nameof(SaveSubProcessorDetailsAsync), true, [id, category, hasDpa, signedOn], ct);
 
-    /// <summary>Open a recorded continuity drill (WKS-18).</summary>
+    /// <summary>Open a recorded continuity drill.</summary>
     public Task<(ActionResult Result, long? ExerciseId)> OpenDrillAsync(StaffActor actor, DrillOpenInput input, CancellationToken ct = default) =>
         gw.CallAsync<(ActionResult Result, long? ExerciseId)>("ServiceOpsAdmin." + nameof(OpenDrillAsync), true, [input], ct);
 
@@ -54,7 +54,7 @@ public sealed class ServiceOpsAdmin(IOpsGateway gw)
     public Task<ActionResult> ExportAnchorsAsync(StaffActor actor, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServiceOpsAdmin." + nameof(ExportAnchorsAsync), true, [], ct);
 
-    /// <summary>Stop remembering a product job (AUD-26).</summary>
+    /// <summary>Stop remembering a product job.</summary>
     public Task<ActionResult> ForgetProductJobAsync(StaffActor actor, short productId, string jobName, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServiceOpsAdmin." + nameof(ForgetProductJobAsync), false, [productId, jobName], ct);
 
@@ -75,16 +75,16 @@ public sealed class ServiceOpsAdmin(IOpsGateway gw)
     public Task<(ActionResult Result, long? BrokenAt)> VerifyRangeAsync(StaffActor actor, long fromId, long toId, CancellationToken ct = default) =>
         gw.CallAsync<(ActionResult Result, long? BrokenAt)>("ServiceOpsAdmin." + nameof(VerifyRangeAsync), true, [fromId, toId], ct);
 
-    /// <summary>Record whether an incident counts against the SLA (SAS-14).</summary>
+    /// <summary>Record whether an incident counts against the SLA.</summary>
     public Task<ActionResult> SetAffectsSlaAsync(StaffActor actor, int incidentId, bool? affectsSla, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServiceOpsAdmin." + nameof(SetAffectsSlaAsync), true, [incidentId, affectsSla], ct);
 
-    /// <summary>Set the per-tenant outcome (record count, notification note, notified flag) of an incident (SAS-15).</summary>
+    /// <summary>Set the per-tenant outcome (record count, notification note, notified flag) of an incident.</summary>
     public Task<ActionResult> SetAffectedAsync(
         StaffActor actor, int incidentId, string orgCode, int? recordCount, string? note, bool notified, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServiceOpsAdmin." + nameof(SetAffectedAsync), true, [incidentId, orgCode, recordCount, note, notified], ct);
 
-    /// <summary>Recompute one month's uptime figure, month named (AVL-18).</summary>
+    /// <summary>Recompute one month's uptime figure, month named.</summary>
     public Task<(ActionResult Result, SlaRunResult? Figures)> PreviewSlaAsync(
         StaffActor actor, string month, CancellationToken ct = default) =>
         gw.CallAsync<(ActionResult Result, SlaRunResult? Figures)>("ServiceOpsAdmin." + nameof(PreviewSlaAsync), false, [month], ct);

@@ -6,19 +6,19 @@ using Alnotra.Ops.Contracts;
 namespace Alnotra.Admin.Services;
 
 // Add-ons and tenant settings, served by the Ops process and called over the
-// internal gateway (ADR-0007): the add-on catalogue, the add-on attach /
-// raise with its quote, change requests, and the tenant OVERRIDES (SAS-13)
+// internal gateway: the add-on catalogue, the add-on attach /
+// raise with its quote, change requests, and the tenant OVERRIDES
 // of the settings catalogue.
-/// <summary>Admin add-ons and tenant-settings service, over the internal gateway (ADR-0007).</summary>
+/// <summary>Admin add-ons and tenant-settings service, over the internal gateway.</summary>
 public sealed class ServicesAdmin(IOpsGateway gw)
 {
-    /// <summary>Who may edit the catalogue (offer add-ons, set defaults). SAS-13.</summary>
+    /// <summary>Who may edit the catalogue (offer add-ons, set defaults).</summary>
     public static bool CanEditCatalogue(string? role) => PlansAdmin.CanEditCatalogue(role);
 
-    /// <summary>Who may attach or detach a workspace's add-ons (the commercial override, COM-03). SAS-13.</summary>
+    /// <summary>Who may attach or detach a workspace's add-ons (the commercial override).</summary>
     public static bool CanManageTenantAddOns(string? role) => PlansAdmin.CanManageTenantPlan(role);
 
-    /// <summary>Who may write a workspace's settings overrides (SAS-13).</summary>
+    /// <summary>Who may write a workspace's settings overrides.</summary>
     public static bool CanEditTenantSettings(string? role) =>
         role is "superadmin" or "support" or "sales";
 
@@ -36,11 +36,11 @@ public sealed class ServicesAdmin(IOpsGateway gw)
     public Task<ActionResult> ChangeAddOnAsync(StaffActor actor, Guid tenantId, int addOnId, int quantity, bool immediate, string? note, CancellationToken ct = default) =>
         gw.CallAsync<ActionResult>("ServicesAdmin." + nameof(ChangeAddOnAsync), true, [tenantId, addOnId, quantity, immediate, note], ct);
 
-    /// <summary>The charge a service change is shown before it is confirmed (PLN-22).</summary>
+    /// <summary>The charge a service change is shown before it is confirmed.</summary>
     public Task<(AddOnQuote? Quote, string Error)> QuoteAsync(Guid tenantId, int addOnId, int quantity, bool immediate, CancellationToken ct) =>
         gw.CallAsync<(AddOnQuote? Quote, string Error)>("ServicesAdmin." + nameof(QuoteAsync), false, [tenantId, addOnId, quantity, immediate], ct);
 
-    // ===== change requests (COM-07) =====
+    // ===== change requests =====
 
     /// <summary>Approve or decline a tenant's change request.</summary>
     public Task<ActionResult> DecideRequestAsync(StaffActor actor, Guid requestId, bool approve, string? note, CancellationToken ct = default) =>

@@ -5,12 +5,12 @@ using Alnotra.Ops.Contracts;
 namespace Alnotra.Admin.Services;
 
 // Entity types the public signup can offer, served by the Ops process and
-// called over the internal gateway (ADR-0007): the catalogue (SAS-17), the
+// called over the internal gateway: the catalogue, the
 // products a type may be served by and the wizard's offered set.
-/// <summary>Signup entity types, over the internal gateway (ADR-0007).</summary>
+/// <summary>Signup entity types, over the internal gateway.</summary>
 public sealed class SignupTypesAdmin(IOpsGateway gw)
 {
-    /// <summary>The catalogue (SAS-17).</summary>
+    /// <summary>The catalogue.</summary>
     public Task<IReadOnlyList<SignupEntityTypeRow>> ListAsync(CancellationToken ct) =>
         gw.CallAsync<IReadOnlyList<SignupEntityTypeRow>>("SignupTypesAdmin." + nameof(ListAsync), false, [], ct);
 
@@ -22,11 +22,11 @@ public sealed class SignupTypesAdmin(IOpsGateway gw)
     public Task<IReadOnlyList<ProductOption>> ProductsAsync(CancellationToken ct) =>
         gw.CallAsync<IReadOnlyList<ProductOption>>("SignupTypesAdmin." + nameof(ProductsAsync), false, [], ct);
 
-    /// <summary>Turn a type on or off (SAS-17).</summary>
+    /// <summary>Turn a type on or off.</summary>
     public Task<ActionResult> SetActiveAsync(StaffActor actor, int id, bool active, CancellationToken ct) =>
         gw.CallAsync<ActionResult>("SignupTypesAdmin." + nameof(SetActiveAsync), true, [id, active], ct);
 
-    /// <summary>Add or change a type (SAS-17).</summary>
+    /// <summary>Add or change a type.</summary>
     public Task<ActionResult> SaveAsync(StaffActor actor, SignupEntityTypeInput input, CancellationToken ct) =>
         gw.CallAsync<ActionResult>("SignupTypesAdmin." + nameof(SaveAsync), true, [input], ct);
 

@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Http;
 using Alnotra.Admin.Security;
 
 namespace Alnotra.Admin.Services;
-/// <summary>The 360 panels of TenantDetail (R3.10): documents, entitlement, billing, data, tickets.</summary>
+/// <summary>The 360 panels of TenantDetail: documents, entitlement, billing, data, tickets.</summary>
 public sealed class TenantPanels
 {
   /// <summary>
