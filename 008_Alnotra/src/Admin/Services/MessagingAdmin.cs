@@ -42,7 +42,7 @@ public sealed class MessagingAdmin
         => _gw.CallAsync<TemplateDetail?>("MessagingAdmin.TemplateAsync", false, [id], ct);
 
     /// <summary>Add a language to a template; the result comes back with the new template's id.</summary>
-    public Task<(ActionResult rs, int? newId)> AddTemplateLanguageAsync(StaffActor actor, int id, string languageCode,
+    public Task<(ActionResult result, int? newId)> AddTemplateLanguageAsync(StaffActor actor, int id, string languageCode,
         CancellationToken ct = default)
         => _gw.CallAsync<(ActionResult, int?)>("MessagingAdmin.AddTemplateLanguageAsync", true, [id, languageCode], ct);
 
@@ -50,7 +50,7 @@ public sealed class MessagingAdmin
     /// The language code comes after the token and defaults to null, so callers must name it. It is
     /// also last in the argument array.
     /// </summary>
-    public Task<(ActionResult rs, int? newId)> CreateTemplateAsync(StaffActor actor, short? productId, string code, string channel,
+    public Task<(ActionResult result, int? newId)> CreateTemplateAsync(StaffActor actor, short? productId, string code, string channel,
         string? subject, string body, string? category, bool isActive, CancellationToken ct = default, string? languageCode = null)
         => _gw.CallAsync<(ActionResult, int?)>("MessagingAdmin.CreateTemplateAsync", true,
             [productId, code, channel, subject, body, category, isActive, languageCode], ct);
