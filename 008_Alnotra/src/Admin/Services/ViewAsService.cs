@@ -1,7 +1,6 @@
 using Alnotra.Ops.Contracts;
 
 namespace Alnotra.Admin.Services;
-using Console = Alnotra.Admin.Services.ConsoleSnapshot;
 
 /// <summary>The operator's session-scoped support impersonation — DATA-ONLY.</summary>
 public sealed class ViewAsService(IOpsGateway gw)
@@ -22,7 +21,7 @@ public sealed class ViewAsService(IOpsGateway gw)
     public Task PageViewedAsync(StaffActor actor, Alnotra.Core.Data.Entities.ImpersonationSession session, string section, CancellationToken ct = default) => gw.RunAsync(nameof(ViewAsService) + "." + nameof(PageViewedAsync), false, [session, section], ct);
 
     /// <summary>The reconstructed view.</summary>
-    public Task<Console> SnapshotAsync(Guid tenantId, CancellationToken ct = default) => gw.CallAsync<Console>(nameof(ViewAsService) + "." + nameof(SnapshotAsync), false, [tenantId], ct);
+    public Task<ConsoleSnapshot> SnapshotAsync(Guid tenantId, CancellationToken ct = default) => gw.CallAsync<ConsoleSnapshot>(nameof(ViewAsService) + "." + nameof(SnapshotAsync), false, [tenantId], ct);
 
     /// <summary>Starts a session for a tenant, with a reason and an optional case token.</summary>
     public Task<(ActionResult Result, Alnotra.Core.Data.Entities.ImpersonationSession? Session)> StartAsync(StaffActor actor, Guid tenantId, string reason, string? caseToken, CancellationToken ct = default) => gw.CallAsync<(ActionResult,Alnotra.Core.Data.Entities.ImpersonationSession?)>(nameof(ViewAsService) + "." + nameof(StartAsync), true, [tenantId, reason, caseToken], ct);
