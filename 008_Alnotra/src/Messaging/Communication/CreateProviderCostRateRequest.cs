@@ -1,7 +1,7 @@
 namespace Alnotra.Messaging.Communication;
 
 /// <summary>
-/// Add a new provider-cost rate (D-0074). NEVER overwrites: callers always
+/// Add a new provider-cost rate. NEVER overwrites: callers always
 /// insert a new row with a fresh <c>EffectiveFromUtc</c>; prior rows stay
 /// closed at effective_to_utc.
 /// </summary>

@@ -1,7 +1,7 @@
 namespace Alnotra.Messaging.Communication;
 
 /// <summary>
-/// A rate-card row for the provider COST view (D-0059 / D-0057). Renewals
+/// A rate-card row for the provider COST view. Renewals
 /// only produce cost prices where <c>Channel = 'WhatsApp'</c>. Amounts are
 /// INTERNAL provider-cost data — never expose to workspace users.
 /// </summary>
@@ -18,8 +18,8 @@ public sealed record ProviderCostRateDto(
     DateTime EffectiveFromUtc,
     DateTime? EffectiveToUtc,
     string? Note,
-    // D-0074: IsOpen is open-ended — EffectiveToUtc == null — NOT MAX(EffectiveFromUtc), matching the
-    // CONSTRAINED_DIMENSIONS.md ¶3b SQL exactly and the now-identical API-side resolve subquery.
+    // IsOpen is open-ended — EffectiveToUtc == null — NOT MAX(EffectiveFromUtc), matching the
+    // cost SQL exactly and the now-identical API-side resolve subquery.
     // (MAX(EffectiveFromUtc) == EffectiveFromUtc is equivalent only while no back-dated rate exists;
-    // the API resolve arm's correction was the outlier.) Eliminates the divergence cost-SQL-vs-#164.
+    // the API resolve arm's correction was the outlier.) Eliminates the divergence.
     bool IsOpen);

@@ -4,12 +4,12 @@ namespace Alnotra.Messaging.Communication;
 /// Per-(channel, provider_code) rollup for the provider COST screen.
 /// Renewals only produce cost prices where <c>Channel = 'WhatsApp'</c>;
 /// other channels may surface with zero messages until their engines ship.
-/// Channel is the master <c>channel.code</c> (D-0100 seam), not an enum.
+/// Channel is the master <c>channel.code</c>, not an enum.
 ///
 /// Counts:
 ///   Messages         — outbox messages on this channel attributed to this provider
-///   Units            — denormalized unit count (post-#120a: total segments across all messages;
-///                      pre-#120a: recount via send_segment.segment_count)
+///   Units            — denormalized unit count (now: total segments across all messages;
+///                      formerly: recount via send_segment.segment_count)
 ///   Cost             — SUM(segment.unit_cost * segment.unit_count) on priced WhatsApp rows
 ///   Unpriced         — outbox rows on WhatsApp that never stamped a unit_cost
 ///   Reported         — outbox rows with end_user_bill_ind = 1

@@ -1,7 +1,7 @@
 namespace Alnotra.Messaging.Communication;
 
 /// <summary>
-/// Pure template-shape extraction result (DESIGN.md "Template-shape extraction").
+/// Pure template-shape extraction result.
 /// Derived from unit=1's approved template graph as PURE FUNCTIONS of
 /// <c>(HeaderFormat, BodyText, ButtonParameterCount)</c> — computed ONLY from those
 /// three inputs, never a conversion-derived field, never template identity.
@@ -16,5 +16,5 @@ public sealed record TemplateShape(
     int    ButtonParameterCount,
     // The parameter-stripped fixed body enters the hash — the only anti-collision
     // guard; BodyVariableCount alone cannot distinguish two templates that differ
-    // only in fixed text (DESIGN.md).
+    // only in fixed text.
     string BodyText);

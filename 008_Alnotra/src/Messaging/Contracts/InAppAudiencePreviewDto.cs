@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Alnotra.Messaging.Contracts;
 
 /// <summary>
-/// In-app test send audience preview — the SAFETY surface for the E1211→E1212 authoring
+/// In-app test send audience preview — the SAFETY surface for the authoring
 /// cutover. Lets the authoring admin page resolve the SAME staff audience a test broadcast
 /// WOULD reach and show a hard-stop count before any send can be wired from the page.
 ///

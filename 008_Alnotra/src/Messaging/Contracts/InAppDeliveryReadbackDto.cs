@@ -5,7 +5,7 @@ namespace Alnotra.Messaging.Contracts;
 
 /// <summary>
 /// In-app test send DELIVERY READBACK — the per-case delivery-confirmed surface for the
-/// E1211→E1212 authoring cutover. Once a controlled in-app test send has run, the admin
+/// authoring cutover. Once a controlled in-app test send has run, the admin
 /// must be able to SEE per-recipient DELIVERY and READ state, not merely that a queue job
 /// was issued.
 ///

@@ -20,7 +20,7 @@ public class NotificationTemplateDto
     public List<string> Tokens       { get; set; } = new();
     public string? LanguageCode      { get; set; }
     /// <summary>
-    /// Classifies the template's business scope (DR-080 sub). Code is
+    /// Classifies the template's business scope. Code is
     /// the stable identity; Category is filterable UI grouping.
     /// Examples: "License", "Messaging", "Lifecycle", "Operator".
     /// </summary>
@@ -67,7 +67,7 @@ public class UpdateNotificationTemplateRequest
 }
 
 /// <summary>
-/// One row of the operator notification log (DR-040 / DR-075).
+/// One row of the operator notification log.
 /// The body is intentionally not surfaced here — operators see enough
 /// to triage (recipient, status, error detail) without the log
 /// becoming a place to read customer content.
@@ -136,7 +136,7 @@ public sealed record NotificationAttachmentInput(
 
 /// <summary>
 /// Wire envelope for a message sent via Alnotra transactional messaging.
-/// Per DR-206 the recipient is transient — never persisted — and the
+/// The recipient is transient — never persisted — and the
 /// per-channel address map lives here on the queue row only, used at
 /// retry time.
 /// </summary>
@@ -195,7 +195,7 @@ public class NotificationQueueHealthDto
 }
 
 // ---------------------------------------------------------------------------
-// In-app notifications (NOTIF-V2). Contract records are the API ↔ Web wire
+// In-app notifications. Contract records are the API ↔ Web wire
 // shape.
 // ---------------------------------------------------------------------------
 

@@ -3,6 +3,6 @@ namespace Alnotra.Messaging.Contracts;
 /// <summary>
 /// Request to re-enable a previously suppressed address. The
 /// reason is captured on a NotificationSenderSuppression.ResumeAddress
-/// AdminAction audit row (DR-091).
+/// AdminAction audit row.
 /// </summary>
 public sealed record ResumeAddressRequest(long SuppressedAddressId, string Reason);

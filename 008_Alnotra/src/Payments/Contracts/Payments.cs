@@ -9,7 +9,7 @@ public sealed record RefundView(
     string? Reason, string? FailureReason,
     DateTime CreatedAtUtc, DateTime? CompletedAtUtc);
 
-/// <summary>Tri-state webhook processing verdict (§8 step 5). Distinct from a
+/// <summary>Tri-state webhook processing verdict. Distinct from a
 /// POS-tolerance HTTP-200: unverified gets a 401, ignored is an inert 200.</summary>
 public sealed record WebhookOutcome(WebhookReply Reply, string Detail, long? LogId = null);
 
