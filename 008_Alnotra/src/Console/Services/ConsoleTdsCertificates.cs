@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Alnotra.Core.Common.Time;
 using Alnotra.Ops.Contracts;
-using Inv = Alnotra.Core.Data.Billing.TdsCertificateRow;
+using CertificateRow = Alnotra.Core.Data.Billing.TdsCertificateRow;
 
 namespace Alnotra.Console.Services;
 
@@ -19,8 +19,8 @@ public sealed class ConsoleTdsCertificates(IOpsGateway gw)
         => gw.CallAsync<IReadOnlyList<(Guid Id, string Number)>>("ConsoleTdsCertificates.InvoicesAsync", false, [], ct);
 
     /// <summary>The recorded certificates.</summary>
-    public Task<IReadOnlyList<Inv>> ListAsync(Guid organisationId, CancellationToken ct)
-        => gw.CallAsync<IReadOnlyList<Inv>>("ConsoleTdsCertificates.ListAsync", false, [], ct);
+    public Task<IReadOnlyList<CertificateRow>> ListAsync(Guid organisationId, CancellationToken ct)
+        => gw.CallAsync<IReadOnlyList<CertificateRow>>("ConsoleTdsCertificates.ListAsync", false, [], ct);
 
     /// <summary>Records one certificate — the file together with its figures.</summary>
     public Task<ActionResult> UploadAsync(ConsoleActor actor, IFormFile? file, Guid? invoiceId, string number, string tan, string year,

@@ -15,7 +15,7 @@ public sealed class MemberActions(IOpsGateway gw)
     /// Delegates to MemberSecurity.Words. The result may be null, so callers must handle a missing
     /// description.
     /// </summary>
-    public static string? Words(MfaRequirement l) => MemberSecurity.Words(l);
+    public static string? Words(MfaRequirement level) => MemberSecurity.Words(level);
 
     private readonly IOpsGateway _gw = gw;
 
