@@ -45,19 +45,19 @@ public static class MessagingScope
     /// </summary>
     public static Expression<Func<NotificationTemplate, bool>> Templates(Guid? tenantId, short? productId) =>
         t => tenantId != null && t.TenantId == tenantId
-             || t.TenantId == null && (t.ProductId == null || (int?)t.ProductId == productId);
+             || t.TenantId == null && (t.ProductId == null || t.ProductId == productId);
 
     /// <summary>
     /// Same filter as Templates; keep the three in step.
     /// </summary>
     public static Expression<Func<ProviderAccount, bool>> Accounts(Guid? tenantId, short? productId) =>
         a => tenantId != null && a.TenantId == tenantId
-             || a.TenantId == null && (a.ProductId == null || (int?)a.ProductId == productId);
+             || a.TenantId == null && (a.ProductId == null || a.ProductId == productId);
 
     /// <summary>
     /// Same filter as Templates; keep the three in step.
     /// </summary>
     public static Expression<Func<EventTemplateMapping, bool>> Mappings(Guid? tenantId, short? productId) =>
         m => tenantId != null && m.TenantId == tenantId
-             || m.TenantId == null && (m.ProductId == null || (int?)m.ProductId == productId);
+             || m.TenantId == null && (m.ProductId == null || m.ProductId == productId);
 }
