@@ -1,21 +1,21 @@
 namespace Alnotra.Core.Data.Billing;
 
-/// <summary>One row of GSTR-3B Table 3.1 (Outward Supplies and Inward RCM). Spec §4.3.3.</summary>
-public sealed record Gstr3bLine(
-    string Section,   // e.g. "3.1(a) Outward Taxable"
-    string Nature,    // Taxable / Zero-Rated / Exempt / Nil
-    decimal Taxable,
-    decimal Igst,
-    decimal Cgst,
-    decimal Sgst,
-    decimal Cess = 0m)
+public sealed record Gstr3b(
+      DateOnly From
+    , DateOnly To
+    , Gstr3bLine Outward
+    , Gstr3bLine ZeroRated
+    , Gstr3bLine NilExempt
+    , Gstr3bLine NonGst
+    , Gstr3bLine CreditNotes
+    , IReadOnlyList<Gstr3bInterState> InterStateUnregistered
+    , int Invoices
+    , int Notes)
 {
     /// <summary>
-    /// Cess defaults to 0, so a row without it sums three heads, e.g. IGST 0 + CGST 9 + SGST 9 =
-    /// 18.
+    /// Totals draw only on Outward and ZeroRated; NilExempt, NonGst and CreditNotes never add tax.
     /// </summary>
-    public decimal Tax => Igst + Cgst + Sgst + Cess;
+    public decimal Igst => Outward.Igst + ZeroRated.Igst;
+    public decimal Cgst => Outward.Cgst;
+    public decimal Sgst => Outward.Sgst;
 }
-
-/// <summary>One row of GSTR-3B Table 3.2 (inter-state supplies by place of supply).</summary>
-public sealed record Gstr3bInterState(string PlaceOfSupply, decimal Taxable, decimal Igst);
