@@ -209,7 +209,7 @@ public static class InvoicePdf
     private static void Logo(StringBuilder p, float x, float y, float height)
     {
         // The image is 360 by 205, wider than tall, drawn at its own ratio.
-        float width = height * 360f / 205f;
+        float width = height * ImageData.Width / ImageData.Height;
         // The cm matrix scales the unit-square image to width × height at (x, y). q and Q keep
         // that scaling from affecting later drawing.
         p.Append(CultureInfo.InvariantCulture, $"q {width:0.##} 0 0 {height:0.##} {x:0.##} {y:0.##} cm /Im1 Do Q\n");
