@@ -1,7 +1,7 @@
 namespace Alnotra.Core.Data.Billing;
 
 /// <summary>
-/// GSTR-1 Part B — Outward Supplies. Spec §4.3.2.
+/// GSTR-1 Part B — Outward Supplies.
 /// </summary>
 public sealed record Gstr1(
     DateOnly From,

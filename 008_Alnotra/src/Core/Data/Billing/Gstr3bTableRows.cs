@@ -1,6 +1,6 @@
 namespace Alnotra.Core.Data.Billing;
 
-/// <summary>One row of GSTR-3B Table 3.1 (Outward Supplies and Inward RCM). Spec §4.3.3.</summary>
+/// <summary>One row of GSTR-3B Table 3.1 (Outward Supplies and Inward RCM).</summary>
 public sealed record Gstr3bLine(
     string Section,   // e.g. "3.1(a) Outward Taxable"
     string Nature,    // Taxable / Zero-Rated / Exempt / Nil
