@@ -4,7 +4,7 @@ namespace Alnotra.Core.Data.Entities;
 
 // A MODULE is not unlocked by an AddOn — it's a feature flag the host app reads by
 // code (ModuleCodes.X) and decides what to do with. This is how Alnotra.Assist becomes a
-// paid ₹100/tenant module in Slice 6.2 WITHOUT colonising EsModule.ModuleRegistry: the
+// paid ₹100/tenant module WITHOUT colonising EsModule.ModuleRegistry: the
 // row lives on pricing surfaces (AddOns), the flag lives on entitlements
 // (Features) and the enforcement layer (ModuleRegistry), and this entity is the bridge.
 //
@@ -59,8 +59,8 @@ public class AddOn
     public short SortOrder { get; set; }
 
     /// <summary>
-    /// The noun a subscriber sees next to the quantity. ADR 0022 §1 makes this the
-    /// publishable description of what having this AddOn grants; D45 makes a
+    /// The noun a subscriber sees next to the quantity: the
+    /// publishable description of what having this AddOn grants, and a
     /// customer-facing label load-bearing wherever an ROI or payback figure is
     /// attributed to an AddOn that cannot be exposed. Null only on pre-backfill
     /// rows: a catalogue AddOn authors it at creation and the CHECK enforces NOT
@@ -72,15 +72,15 @@ public class AddOn
 
     /// <summary>
     /// Holds every activation behind a live PendingApproval carrying the
-    /// Subscription.AddOnActivation kind (ADR 0022 §5) — approve adds, reject
+    /// Subscription.AddOnActivation kind — approve adds, reject
     /// discards. Default false: activation stays immediate with the invoice
     /// left to the next billing run.
     /// </summary>
     public bool RequiresApproval { get; set; }
 
     /// <summary>
-    /// The total a single subscription may hold, CAPACITY included (ADR 0022
-    /// §6) — the one place an add-on carries a ceiling of its own. Until now
+    /// The total a single subscription may hold, CAPACITY included
+    /// — the one place an add-on carries a ceiling of its own. Until now
     /// nothing held that line: the registry took any quantity and NextBillingRun
     /// billed it. Enforced at activation and quantity-change against the SUMMED held
     /// quantity, not the request — if two activation PendingApprovals race
@@ -93,17 +93,17 @@ public class AddOn
     public int? MaxQuantity { get; set; }
 
     /// <summary>
-    /// What this pricing unit optionally ADDS to a subscription (ADR 0033 §2) —
+    /// What this pricing unit optionally ADDS to a subscription —
     /// a Cost at <see cref="Cost"/>, at the parent term. Charge-only: activates
     /// at the subscription's current feature level. Null on every Feature-kind
-    /// row, where ADR 0022 §4's PendingActivation path owns the mechanism; the
+    /// row, where the PendingActivation path owns the mechanism; the
     /// mechanism belongs to the KIND, not to whether the one shipping row uses it.
     /// </summary>
     public decimal? SetupFee { get; set; }
 
     /// <summary>
     /// Null for every row — a setup fee rides the parent cycle and a CHECK makes
-    /// Cost price on the parent's cycle (ADR 0033 §2.b). OwnTerm is reserved for a
+    /// Cost price on the parent's cycle. OwnTerm is reserved for a
     /// future Cost that genuinely times differently from its subscription; with
     /// today's catalogue it hangs off nothing, and its enforcing CHECK punctures
     /// precisely nothing. It exists so that a future charge-only AddOn — one that
@@ -114,22 +114,22 @@ public class AddOn
 
     /// <summary>
     /// Which activation EXECUTOR applies when an AddOnActivation approval reaches
-    /// Approved (ADR 0034 §3) — not what the add-on is. PerUnit is the default;
-    /// the others are the reserved seats of the target D75 unified, including I1's
+    /// Approved — not what the add-on is. PerUnit is the default;
+    /// the others are reserved seats, including a
     /// Cost-with-mechanism, an add-on that both charges and applies a change. Open at the
-    /// registry — see "0034 B1, Decision 2" — so adding a fifth is one new enum
+    /// registry, so adding a fifth is one new enum
     /// value and its executor, not a table change.
     /// </summary>
     public PricingModel PricingModel { get; set; } = PricingModel.PerUnit;
 
     /// <summary>
-    /// Which enforcement surface consumes the AddOn's granted Limits (ADR 0038 §2;
-    /// generalised from Feature/Assist). Feature = runtime enforcement via
+    /// Which enforcement surface consumes the AddOn's granted Limits (generalised
+    /// from Feature/Assist). Feature = runtime enforcement via
     /// IModuleRegistry; Assist = ingress horizontal scale; DrMode = standby pricing.
     /// Pre-Migration 13 the product-scope guard was a hard-coded
     /// <c>IdentityProductId</c> referenced only by the identity modules
     /// (<c>ManagerEntitlementEnforcer</c>, <c>ModuleRegistry</c>). FinTrack is now
-    /// priceable too (ADR 0038 §3.c), so that constant could no longer scope them
+    /// priceable too, so that constant could no longer scope them
     /// correctly — it capped FinTrack's own add-ons; relaxing it alone would have left
     /// FinTrack enforced by PortalEntitlementEnforcer against groups that FinTrack's
     /// own surfaces never read. Either change alone breaks FinTrack, so they are one
@@ -143,7 +143,7 @@ public class AddOn
     public Guid? UpdatedBy { get; set; }
     public byte[]? RowVer { get; set; }
 
-    // ADR 0034 §2 — D67 re-adjudicated. Four columns the ADR never listed:
+    // Four further columns:
     // AllowedPlanCodes opens the attach list ManageSubscriptionAmendmentCommand
     // hard-codes to THREE add-ons, making "add WhatsApp" a CATALOGUE entry rather
     // than a schema change; TargetProduct*/TargetPlan* are what "open a product"

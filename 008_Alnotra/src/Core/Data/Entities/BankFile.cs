@@ -1,8 +1,8 @@
 namespace Alnotra.Core.Data.Entities;
 
 /// <summary>
-/// One generated blank-cheque upload file for a payout batch — the admin path "(a)" artifact handed to our own
-/// bank's back office for manual upload to the partner's bank portal (D16). The recipe
+/// One generated blank-cheque upload file for a payout batch — the admin path artifact handed to our own
+/// bank's back office for manual upload to the partner's bank portal. The recipe
 /// is fixed by schema 0245: <c>Rows</c> rows plus the → · [n] footer in <c>Rows.Track</c>,
 /// the user's chosen <c>PaymentMode</c> verbatim, payment date 3 weekdays ahead,
 /// name&lt;=35, credit a/c&lt;=26 (passport widening stacked on 0246), debit the bank
@@ -10,10 +10,10 @@ namespace Alnotra.Core.Data.Entities;
 /// INV- wraps, Information-3 the partner's partner code zero-filled to four digits.
 /// Only the file bytes themselves are envelope-encrypted (<see cref="ContentEnc"/>,
 /// same wrapping as <see cref="PartnerDocument"/>); the small fixed headline columns
-/// (BatchId / FormatCode / FileName / GeneratedBy / Sha256, D16(d)-(e)) stay plaintext
-/// so listings and the tamper-check hash don't need a decrypt. Phase 25's
+/// (BatchId / FormatCode / FileName / GeneratedBy / Sha256) stay plaintext
+/// so listings and the tamper-check hash don't need a decrypt. A later
 /// payment-status reconciliation (UTR drop-back) will hang off this row — the
-/// <see cref="PurgedAtUtc"/> TTL is what Phase 25 will land against.
+/// <see cref="PurgedAtUtc"/> TTL is what it will land against.
 /// </summary>
 public class BankFile
 {

@@ -33,7 +33,7 @@ public class BountyRule
     ///  * <c>PerUnit=true</c>: marginal — amount × event quantity,
     ///    where the event reports its quantity via
     ///    <see cref="BountyOutbox.Quantity"/>. UPLOAD_12M_VOLUME_VOUCHERS
-    ///    events of 80 vouchers → Amount × 80. (D62)
+    ///    events of 80 vouchers → Amount × 80.
     /// </summary>
     public decimal Amount { get; set; }
     /// <summary>
@@ -42,7 +42,7 @@ public class BountyRule
     /// </summary>
     public bool PerUnit { get; set; }
     /// <summary>
-    /// Payout hold window (D56). NULL/0 = post straight to ledger as today. &gt;0 = a bounty
+    /// Payout hold window. NULL/0 = post straight to ledger as today. &gt;0 = a bounty
     /// earned by a breach event (matching SLA_BREACH_COMPENSATION_MAJOR / _MINOR) posts to
     /// <c>partner_bounties_hold</c> until ReleaseDue catches it up the next day, applying
     /// any DISPUTE_RAISED / REVERSAL_RAISED row in the window first. Per-row, so the set

@@ -1,10 +1,10 @@
 namespace Alnotra.Core.Data.Entities;
 
-// ADR 0036 — widening decoupled from cleanup. The record half of D70's Limit
+// Widening decoupled from cleanup. The record half of the Limit
 // INTERPRETATION primitive: a held tenant keeps its data and ceases writing
 // past the cap, so upgrading can never delete anything — the delete-first trap
 // that blocked widening is unreachable, not avoided. NULL UntilUtc is a
-// LIFETIME hold (the pre-0036 downgrade shape, no expiry job); a set UntilUtc
+// LIFETIME hold (the earlier downgrade shape, no expiry job); a set UntilUtc
 // is a TRIAL hold (distinct HoldCode, e.g. trial_hold, its own accounting with
 // no orphans — schema Migration 4).
 public class CapabilityHold
@@ -17,11 +17,11 @@ public class CapabilityHold
 
     /// <summary>
     /// The existing file_limited value is the downgrade hold; new codes ship
-    /// with their consumers (trial_hold with the trial slice, ADR 0036 §3).
+    /// with their consumers (trial_hold with the trial slice).
     /// </summary>
     public string HoldCode { get; set; } = null!;
 
-    /// <summary>Free-form breadcrumb — the downgrade hold carries the target Plan.Code (ADR 0023 §4).</summary>
+    /// <summary>Free-form breadcrumb — the downgrade hold carries the target Plan.Code.</summary>
     public string? Reason { get; set; }
 
     public DateTime HeldAtUtc { get; set; }
@@ -46,8 +46,7 @@ public class CapabilityHold
     /// (over-cap check passed). The sweep audits only these: a failed attempt
     /// rolls back, so its upsert breadcrumbs would otherwise satisfy the
     /// sweep's repeat-miss guard and permanently fail a release that became
-    /// NOT_ELIGIBLE once the tenant deleted below the cap (data-safety review
-    /// B2 finding 5, 107-item sweep).
+    /// NOT_ELIGIBLE once the tenant deleted below the cap.
     /// </summary>
     public bool AutoReleased { get; set; }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Alnotra.Core.Data.Entities;
 
 /// <summary>
-/// The single help-desk case record. <b>Spec 042</b> (plan r1) added the
+/// The single help-desk case record, with the
 /// parent-child lead model: every case keeps <see cref="CaseLevel"/>;
 /// <see cref="TokenNumber"/> stays the customer's one reference. Kind-specific
 /// KYC fields (business/PAN/GSTIN/sites/education/sales/assignee) live in
@@ -25,7 +25,7 @@ public class CaseItem
     /// <summary>
     /// A new row is a plain case unless the level is set otherwise.
     /// </summary>
-    public Alnotra.Core.Common.Enums.CaseLevel CaseLevel { get; set; } = Alnotra.Core.Common.Enums.CaseLevel.Case; // spec 042
+    public Alnotra.Core.Common.Enums.CaseLevel CaseLevel { get; set; } = Alnotra.Core.Common.Enums.CaseLevel.Case;
     public Alnotra.Core.Common.Enums.CasePriority Priority { get; set; } = Alnotra.Core.Common.Enums.CasePriority.Normal;
     public Alnotra.Core.Common.Enums.CaseStatus Status { get; set; } = Alnotra.Core.Common.Enums.CaseStatus.New;
     public Alnotra.Core.Common.Enums.CaseChannel Channel { get; set; } = Alnotra.Core.Common.Enums.CaseChannel.Portal;
@@ -122,7 +122,7 @@ public class CaseItem
     public DateTime? DeletedAtUtc { get; set; }
     public Guid? DeletedBy { get; set; }
 
-    // ----- spec 029 enquiry-form hardening -----
+    // ----- enquiry-form hardening -----
 
     /// <summary>Which lead kind this enquiry was, as captured at the DB (byte-stable).</summary>
     public byte? LeadKind { get; set; }

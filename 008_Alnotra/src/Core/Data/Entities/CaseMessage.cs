@@ -16,7 +16,7 @@ namespace Alnotra.Core.Data.Entities
         /// <summary>
         /// Nullable, so a message may record no channel.
         /// </summary>
-        public Alnotra.Core.Common.Enums.CaseChannel? Channel { get; set; } // spec 019
+        public Alnotra.Core.Common.Enums.CaseChannel? Channel { get; set; }
         public long? OutboundMessageId { get; set; }
         public DateTime CreatedAtUtc { get; set; }
     }

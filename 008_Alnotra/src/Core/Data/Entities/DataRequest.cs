@@ -9,8 +9,8 @@ namespace Alnotra.Core.Data.Entities;
 /// compliance gap, as opposed to being merely an annoyance.
 ///
 /// This is a CASE wearing a statutory hat. The portal already has a help-desk case
-/// lifecycle (New -> Assigned -> InProgress -> AwaitingCustomer -> Resolved -> Closed,
-/// spec 003) with SLAs, assignment and an immutable audit trail, building a second one
+/// lifecycle (New -> Assigned -> InProgress -> AwaitingCustomer -> Resolved -> Closed)
+/// with SLAs, assignment and an immutable audit trail, building a second one
 /// would be the owner's cardinal sin (parallel ports). <b>CaseId</b> links this row to
 /// the underlying case, which carries the who-said-what and the deadline; this row owns
 /// the DPDP-specific facts (type, data scope, outcome, the evidence of having done it)

@@ -3,8 +3,8 @@ using System;
 namespace Alnotra.Core.Data.Entities;
 
 /// <summary>
-/// One spec-029 configurable enquiry/contact form: a public marketing
-/// form-under-builder (DB-012 §1.9) that drops a lead into the spec-496 case
+/// One configurable enquiry/contact form: a public marketing
+/// form-under-builder that drops a lead into the case
 /// queue. The form's <b>Code</b> is the key under which routing and reporting
 /// group its submissions.
 /// </summary>
@@ -49,7 +49,7 @@ public class EnquiryForm
     public Guid? UpdatedBy { get; set; }
     public byte[] RowVer { get; set; } = default!;
 
-    // ----- spec 029 enquiry-form hardening -----
+    // ----- enquiry-form hardening -----
 
     /// <summary>The site this form serves, config-over-fork: one form serves N
     /// sites; the site differences are config rows such as this.</summary>
@@ -65,7 +65,7 @@ public class EnquiryForm
     public string? DefaultKind { get; set; }
 
     /// <summary>Resolved server-side from the full hook URI, never a bare
-    /// token-number (H-16).</summary>
+    /// token-number.</summary>
     public string? NotifyJson { get; set; }
 
     /// <summary>Rendered by <see cref="ConsentWording"/> over a placeholder

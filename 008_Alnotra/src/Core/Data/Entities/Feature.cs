@@ -33,14 +33,14 @@ public class Feature
     /// True when resolving a SubscriptionQuantity (or a PlanFeature add-on) against
     /// this feature implies MODULE entitlements rather than — or as well as — a
     /// hard limit; the mapping is ModuleRegistry.AddOnBundles. Main path: set
-    /// through PUT /plans/{id}/bundles (D64, ADR 0023 §6a), which persists both
+    /// through PUT /plans/{id}/bundles, which persists both
     /// feature columns and applies live; AddOnBundles stays as the deploy-time seed.
     /// </summary>
     public int? ModuleId { get; set; }
     /// <summary>
     /// How long ModuleId stays live once this feature's limit stops resolving —
     /// plan downgrade from Advanced Plus, RenewalGrace end, end-of-term give-back.
-    /// Null = immediate cut (historical behaviour, ADR 0023 §4); set = the
+    /// Null = immediate cut (historical behaviour); set = the
     /// ExpiryEnforcementService sweep cuts the tenant after the window and fires
     /// a recoverable PRODUCT_UNAVAILABLE rather than a silent application failure.
     /// </summary>
@@ -51,7 +51,7 @@ public class Feature
     /// suspension job and cleared ONLY by payment receipt (HandlePaymentReceiptCommand).
     /// This is the hold that keeps a non-renewing tenant's lapse
     /// recorded as VOLUNTARY after the push-to-date consent is refused, instead
-    /// of silently converting to involuntary (ADR 0035 §3.a). Booleans are
+    /// of silently converting to involuntary. Booleans are
     /// default-unset in the plan-builder repos, so a set-once flag needs no
     /// builder change.
     /// </summary>

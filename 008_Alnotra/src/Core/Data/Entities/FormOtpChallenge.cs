@@ -3,11 +3,11 @@ using System;
 namespace Alnotra.Core.Data.Entities;
 
 /// <summary>
-/// A spec-029 one-shot form OTP. <b>code_hash stores an Argon2id OUTPUT
+/// A one-shot form OTP. <b>code_hash stores an Argon2id OUTPUT
 /// (<c>$argon2id$v=19$m=…,t=…,p=…$salt$hash</c>), never a bare hash and never
-/// the code, this deliberately supersedes the wire-022 §Phone OAP salted-hash
-/// choice, which was correct for wire-022's own uncapped, self-paced attempt
-/// loop and is unsound here (spec 029 H-01)</b>. The write path and the verify
+/// the code, this deliberately supersedes the phone flow's salted-hash
+/// choice, which was correct for that flow's own uncapped, self-paced attempt
+/// loop and is unsound here</b>. The write path and the verify
 /// primitive belong with OTP's own redesign slice, not this entity's.
 /// <c>ip_hash</c> is IPv6/v4-neutral text.
 /// </summary>
@@ -15,7 +15,7 @@ public class FormOtpChallenge
 {
     public Guid Id { get; set; }
     public string FormCode { get; set; } = default!;
-    public Guid SessionId { get; set; }        // byte-stable FormChallengeSessionId (spec 029 U1)
+    public Guid SessionId { get; set; }        // byte-stable FormChallengeSessionId
 
     /// <summary>1=phone 2=email, matches <c>IOtpPipeline.cs</c>'s <c>VerifyChannel</c> values.</summary>
     public byte Channel { get; set; }
@@ -32,7 +32,7 @@ public class FormOtpChallenge
     /// </summary>
     public byte Attempts { get; set; }
 
-    /// <summary>Must equal server constant 5 (H-01).</summary>
+    /// <summary>Must equal server constant 5.</summary>
     public byte MaxAttempts { get; set; }
 
     public DateTime ExpiresAtUtc { get; set; }

@@ -2,8 +2,8 @@ using System;
 
 namespace Alnotra.Core.Data.Entities;
 
-/// <summary>Header form-artefact table (spec 029 H-14 relocation). For a REJECT
-/// moderation rejection alongside the initial insert verdicts (H-02 persist
+/// <summary>Header form-artefact table. For a REJECT
+/// moderation rejection alongside the initial insert verdicts (persist
 /// first to have durable contact before a provably-slow upstream can return
 /// UpstreamError).</summary>
 public class FormRejection

@@ -45,9 +45,9 @@ public class Incident
     public string UpdatesJson { get; set; } = "[]";
 
     /// <summary>
-    /// FK-free join toward mobile_m_probe (which lives in the push database,
-    /// DB-008). Declaring a cross-database FK here is a cycle-class trap
-    /// (DB-013 §4.4). Only a machine-opened incident populates it.
+    /// FK-free join toward mobile_m_probe (which lives in the push database).
+    /// Declaring a cross-database FK here is a cycle-class trap.
+    /// Only a machine-opened incident populates it.
     /// </summary>
     public int? ProbeId { get; set; }
 

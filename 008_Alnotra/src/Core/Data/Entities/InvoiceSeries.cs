@@ -106,14 +106,14 @@ public class Invoice
     public DateTime? IssueNoticeSentAtUtc { get; set; }
 
     /// <summary>
-    /// Boundary §10 (ADR-010) snapshot: <c>true</c> when the linked plan's rate cards were
+    /// Snapshot: <c>true</c> when the linked plan's rate cards were
     /// VAT-inclusive at generation, so <see cref="Invoice.TaxableValue"/> is back-calculated behind
     /// the engine boundary and never consumed presentationally. Default <c>false</c>.
     /// </summary>
     public bool PricesIncludeTax { get; set; }
 
     /// <summary>
-    /// Boundary §10 (ADR-010) snapshot: the tax regime code applied to this invoice, nullable, for
+    /// Snapshot: the tax regime code applied to this invoice, nullable, for
     /// future Oman VAT in an additive migration. A typed column rather than a JSON value so the schema
     /// stays portable across SQLite and PostgreSQL.
     /// </summary>

@@ -33,7 +33,7 @@ public class KbArticle
     public int HelpfulNo { get; set; }
 
     /// <summary>
-    /// BCP-47 language tag (locked-decisions: self-serve portal carries a
+    /// BCP-47 language tag (the self-serve portal carries a
     /// language seam). Single-language today; the read path invents nothing.
     /// </summary>
     public string Language { get; set; } = "en";

@@ -29,7 +29,7 @@ public class OnboardingStep
     public bool IsActive { get; set; }
 
     /// <summary>
-    /// Weighted-progress weight (spec 056): native-client-3 definition, 50%
+    /// Weighted-progress weight: 50%
     /// activation-rate target, the target and the weight CO-DESIGNED on the
     /// registry's own label. Default 1.
     /// </summary>

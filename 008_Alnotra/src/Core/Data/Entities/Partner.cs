@@ -52,7 +52,7 @@ public class Partner
     /// </summary>
     public PartnerTier Tier { get; set; } = PartnerTier.Basic;
 
-    // ─── Phase 26a: payout destination ───
+    // ─── Payout destination ───
     // Bank account number is AES-256-GCM encrypted at rest in production (deferred
     // to a presentation/infra wiring commit; v1 stores cleartext-on-bytes for
     // round-trip simplicity). Last4 cached so the UI can render "••••1234"
@@ -68,7 +68,7 @@ public class Partner
     public string? BankAccountName { get; set; }       // beneficiary name as on the account
     public DateTime? BankUpdatedAtUtc { get; set; }    // last bank change (drives the path-B lock)
 
-    // ─── Phase 26b: quarterly tier review ───
+    // ─── Quarterly tier review ───
     // Manual override flag — when set, the scheduled evaluator skips this partner.
     // An explicit promote / demote pins the partner to their chosen tier.
 
@@ -90,7 +90,7 @@ public class Partner
     public Guid? AgreementFileId { get; set; }      // signed-agreement scan (FileRecords.Id)
     public DateOnly? JoinedOn { get; set; }
 
-    // ─── Phase 27a: partner-portal workflow columns ───
+    // ─── Partner-portal workflow columns ───
     // Onboarding/operating status, the legal application between.
     // Default PENDING_APPROVAL is safe for both SelfServe (created through
     // SubmitPartnerPortalApplication) and AdminCreated (CreatePartnerCommand

@@ -7,7 +7,7 @@ namespace Alnotra.Core.Data.Entities;
 // was never going to recover it. This is the table every per-event check already
 // wished it had.
 //
-// Survives legacy-snapshot retirement (D17): referral attribution is not
+// Survives legacy-snapshot retirement: referral attribution is not
 // a snapshot. Its job, once that retires, is to decide which partner *should* be
 // attributed — direct sale, or which partner an agent acts for — until then it
 // isn't even synchronised.
@@ -15,9 +15,9 @@ namespace Alnotra.Core.Data.Entities;
 // Direct: db_alnotra_client.Users.ReferralCode → the partner that code resolves to
 // (Consultant users carry the owning partner's code), anchored to the org's
 // InsertDateTime. Every converted row is a DIRECT partner — the referral-partner
-// concept was removed together with the public referral UI (D59).
+// concept was removed together with the public referral UI.
 //
-// Attribution, partner-assignment D62: EndedAtUtc NULL = current. Switching
+// Attribution, partner-assignment: EndedAtUtc NULL = current. Switching
 // is two-phase — RequestAgencyChange inserts the replacement (auto-superseding
 // the current) and files an approval; only the grant (TransferPartnerAttributionCommand)
 // closes the old row. A new row inserted by a plain event-time handler supersedes

@@ -1,12 +1,12 @@
 namespace Alnotra.Core.Data.Entities;
 
-// ─────────────────────────── PartnerPortfolio (26c) ───────────────────────────
+// ─────────────────────────── PartnerPortfolio ───────────────────────────
 // Append-only history of organisation → partner assignments. The "current"
 // partner for an organisation is the row with EndedAtUtc = NULL. Switching
 // partners closes the current row (stamps EndedAtUtc) and inserts a new one.
 //
 // AgentUserId is nullable so the org can be CLAIMED (direct) without a
-// specific agent ever being tied to it. Phase 26c UI: the "Change" action
+// specific agent ever being tied to it. In the UI, the "Change" action
 // uses this table to record the switch, rather than just reading
 // Users.ReferralCode directly — the commission resolver's per-event join
 // needs to know WHEN each affiliation existed.

@@ -1,8 +1,8 @@
 namespace Alnotra.Core.Data.Entities;
 
 /// <summary>
-/// One organisation's hand on a beta product's shared switch (ADR 0026, Migration 8). The product is every
-/// tenant of one module — a manual 25-tenant group in BeamLog today (D29), a
+/// One organisation's hand on a beta product's shared switch (Migration 8). The product is every
+/// tenant of one module — a manual 25-tenant group in BeamLog today, a
 /// single opted-in organisation anywhere. Not a row here means outside the
 /// group; the path is consulted only while ProductRelease.FlagKey holds.
 /// AddedBy is NULL for the deploy-time seed.

@@ -3,8 +3,6 @@ using Alnotra.Core.Common.Enums;
 namespace Alnotra.Core.Data.Entities;
 
 // ───────────────────────── Referral ─────────────────────────
-// customer-referral-rewards-v1 / B12 (per proposal §3.3 + §5).
-//
 // One row per signup the customer-share tracker attributed to a referrer org.
 // State machine: SignedUp → Qualified → RewardPending → RewardIssued; or branches
 // to Expired (window lapsed) / Rejected (abuse / duplicate / self-referral).

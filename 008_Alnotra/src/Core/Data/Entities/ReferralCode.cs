@@ -1,8 +1,6 @@
 namespace Alnotra.Core.Data.Entities;
 
 // ───────────────────────── ReferralCode ─────────────────────────
-// customer-referral-rewards-v1 / B12 (per proposal §3.2).
-//
 // One row per organisation that shares a programme. PK is OrganisationId
 // rather than a surrogate Id — an existing org either has a code or it doesn't
 // (lazy mint on first share), so PK + uk_organisation guards are redundant. The

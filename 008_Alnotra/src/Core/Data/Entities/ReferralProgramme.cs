@@ -3,8 +3,8 @@ using Alnotra.Core.Common.Enums;
 namespace Alnotra.Core.Data.Entities;
 
 // ───────────────────────── ReferralProgramme ─────────────────────────
-// customer-referral-rewards-v1 / B12. Single-tenant config — exactly one row
-// per database (per proposal §3.1). Toggle `IsActive` off to stop recording new
+// Single-tenant config — exactly one row
+// per database. Toggle `IsActive` off to stop recording new
 // referrals without unlinking already-earned rewards.
 
 public class ReferralProgramme
@@ -33,10 +33,10 @@ public class ReferralProgramme
     /// <summary>
     /// When set, referred orgs may apply this coupon at signup to redeem
     /// the referral. The coupon itself carries the
-    /// discount via the standard coupons machinery in B7; this column is
+    /// discount via the standard coupons machinery; this column is
     /// the FK-less strictly-1:1 link from programme to the coupon code.
     /// Reward-credit triggers may also restrict to invoices the coupon
-    /// actually discounted (per proposal §5).
+    /// actually discounted.
     /// </summary>
     public string? ReferredCouponCode { get; set; }
     public string? Terms { get; set; }

@@ -36,7 +36,7 @@ public class RetentionPolicy
     public bool IsActive { get; set; }
 
     /// <summary>
-    /// The product whose run this policy belongs to (spec 022 cross-cutting-15).
+    /// The product whose run this policy belongs to.
     /// Null = a script-managed orphan: no workspace lists it, no run event from
     /// any product resolves it, and the guarded sweep keeps the pre-claim
     /// behaviour. A grid / UI edit seeds it from the REQUEST ROUTE only, never
@@ -52,7 +52,7 @@ public class RetentionPolicy
     /// Platform floor (days): the sweep never actions data younger than this,
     /// whatever RetentionDays says. Null = no floor. Operative only once a
     /// grid / UI edit seeds it from the commercially agreed guarantee (the
-    /// P-ONE-OB behavioral-export window): until then the sweep keeps the
+    /// behavioral-export window): until then the sweep keeps the
     /// pre-claim global-floor behaviour, so no product is overstated by a
     /// V-N+2 release.
     /// </summary>

@@ -3,8 +3,8 @@ using System;
 namespace Alnotra.Core.Data.Entities;
 
 /// <summary>
-/// A saved partner report (spec 025 §7): a filter combination, an optional
-/// cron schedule, and recipients. The run logic depends on spec 024's
+/// A saved partner report: a filter combination, an optional
+/// cron schedule, and recipients. The run logic depends on the
 /// report_run_log (last_run_at dedupe); in this portal the row lives here so
 /// the UI + delivery worker share one source of truth.
 /// </summary>
@@ -28,7 +28,7 @@ public class SavedReport
     public string? RecipientsJson { get; set; }
 
     /// <summary>
-    /// Row-level instance guard for the 023 §cron-evaluation path: an evaluation
+    /// Row-level instance guard for the cron-evaluation path: an evaluation
     /// is due iff next-occurrence &lt;= now AND COALESCE(last_run_at, created_at)
     /// &lt; next-occurrence, and last_run_at is stamped BEFORE generation so
     /// concurrent instances / late runs coalesce to exactly one run per window.

@@ -31,8 +31,7 @@ public class SubscriptionAddOn
     /// own term. NULL until the FIRST renewal stamps it, which is the whole
     /// point: a row never billed (activated after the last run) still carries
     /// the ACTIVATION term here, so the next run prices at that term, not at
-    /// the renewal date picked at 0033 merge. See ADR 0034 §8 — D8 attributes
-    /// this to the ADR when no shipping code ever read it.
+    /// the renewal date picked at merge.
     /// </summary>
     public DateOnly? TermEndsOn { get; set; }
 

@@ -5,7 +5,7 @@ namespace Alnotra.Core.Data.Entities;
 /// <summary>
 /// Per-tenant, per-step completion record. Completion is recorded once and
 /// never recomputed - if a tenant later deletes their last customer, an
-/// already-completed step stays complete (synthesis section 7).
+/// already-completed step stays complete.
 /// </summary>
 public class TenantOnboardingProgress
 {
@@ -22,8 +22,8 @@ public class TenantOnboardingProgress
     public Guid? CompletedBy { get; set; }
 
     /// <summary>
-    /// Measurable value toward a FIRST_TIME step's target (spec 056
-    /// ETA-NTH-CUSTOMER n/5). Distinct progress data from the completion
+    /// Measurable value toward a FIRST_TIME step's target
+    /// (ETA-NTH-CUSTOMER n/5). Distinct progress data from the completion
     /// record above, which remains completed-once-at/by exactly-once.
     /// </summary>
     public int? Current { get; set; }

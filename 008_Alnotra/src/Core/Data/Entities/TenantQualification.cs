@@ -9,7 +9,7 @@ namespace Alnotra.Core.Data.Entities;
 // qualification itself. Finance is wholly separate — no money is computed,
 // owed, or paid here, and this table has no payout foreign key.
 //
-// A portal widget counts these rows by (partner, unit) and Phase 17 Plans
+// A portal widget counts these rows by (partner, unit) and Plans
 // supplies the unit as the partner's authoritative Tier — tenants promoted
 // under a retired tier simply no longer count, the tier being their CURRENT
 // one. Idempotent: at most one row per (tenant, product, milestone, unit).

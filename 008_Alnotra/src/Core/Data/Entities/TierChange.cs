@@ -8,7 +8,7 @@ namespace Alnotra.Core.Data.Entities;
 // partner attributes in force at the time — a partner whose city was deleted still
 // renders fully.
 //
-// Survives legacy-snapshot retirement (D17). Append on transition; never updated.
+// Survives legacy-snapshot retirement. Append on transition; never updated.
 public class TierChange
 {
     /// <summary>
@@ -31,7 +31,7 @@ public class TierChange
 
     /// <summary>
     /// The captured PartnerEligibilityMetrics as JSON — whichever metric shape is in
-    /// force at the time. Proposal §3.5.
+    /// force at the time.
     /// </summary>
     public string? MetricsJson { get; set; }
 
