@@ -34,7 +34,7 @@ public sealed class DunningQueueService
 	/// </summary>
 	private static DateOnly Later(DateOnly due, DateOnly? pausedUntil, DateOnly today)
 	{
-		var smallest = due < today ? today : due;
-		return pausedUntil is { } p && p > smallest ? p : smallest;
+		var earliest = due < today ? today : due;
+		return pausedUntil is { } p && p > earliest ? p : earliest;
 	}
 }
