@@ -4,7 +4,7 @@ namespace Alnotra.Core.Data.Lifecycle;
 /// <param name="Trials">The trial phases (start / remind / expire / restore).</param>
 /// <param name="CheckoutsActivated">PendingInvoices settled by the sweep.</param>
 /// <param name="Packages">The package phases (build CMSTransfer / assemble zip).</param>
-/// <param name="ActivationRefreshed">PendingInvoices whose Tenant.Notes block the Phase-0 PII sweep rewrote — counted
+/// <param name="ActivationRefreshed">PendingInvoices whose Tenant.Notes block the PII sweep rewrote — counted
 /// off the <see cref="TenantActivationDetails.Erase"/> rows it returned, not a before/after diff of the column: a
 /// scrub that didn't land (retention can't order two erasures' <c>CompletedAt</c>s apart) is not a refresh.</param>
 public sealed record LifecycleRunResult(TrialRunResult Trials, int CheckoutsActivated,
