@@ -17,12 +17,12 @@ public static class ChannelReports
 
     private static string MedianDays(IEnumerable<double> xs)
     {
-        var xs2 = xs.Order().ToList();
+        var sorted = xs.Order().ToList();
         // An empty input shows a dash instead of failing on the index below.
-        if (xs2.Count == 0) return "—";
+        if (sorted.Count == 0) return "—";
         // An even count averages the two middle values: [1, 4, 6, 9] gives (4 + 6) / 2 = 5, while
         // [2, 3, 10] gives 3.
-        var m = xs2.Count % 2 == 1 ? xs2[xs2.Count / 2] : (xs2[xs2.Count / 2 - 1] + xs2[xs2.Count / 2]) / 2;
+        var m = sorted.Count % 2 == 1 ? sorted[sorted.Count / 2] : (sorted[sorted.Count / 2 - 1] + sorted[sorted.Count / 2]) / 2;
         // Invariant culture keeps the dot separator whatever the server locale; 3.0 prints as "3".
         return m.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture);
     }

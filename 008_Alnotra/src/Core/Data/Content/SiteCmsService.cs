@@ -402,12 +402,12 @@ public sealed partial class SiteCmsService
             // That keeps three fields, so the link splits off again on reparse.
             var items = string.Join("", c.Items.Select(f => "+ " + (f.Icon == null ? "" : "[" + f.Icon + "] ") +
                 f.Title + (f.Url != null ? " | " + f.Text + " | " + f.Url : f.Text.Length == 0 ? "" : " | " + f.Text) + "\n"));
-            var art = c.ImageUrl == null ? "" : "@ " + c.ImageUrl + "\n";
-            var art2 = c.Illustration == null ? "" : "@ " + c.Illustration + "\n";
+            var picture = c.ImageUrl == null ? "" : "@ " + c.ImageUrl + "\n";
+            var drawing = c.Illustration == null ? "" : "@ " + c.Illustration + "\n";
             // The trailing newline is dropped so the "\n---\n" join leaves no blank line before
             // the separator.
             return ((c.Icon == null ? c.Title : c.Icon + " | " + c.Title) + "\n" +
-                (c.Label == null ? "" : "# " + c.Label + "\n") + art2 + art + (c.Text == null ? "" : c.Text + "\n") +
+                (c.Label == null ? "" : "# " + c.Label + "\n") + drawing + picture + (c.Text == null ? "" : c.Text + "\n") +
                 string.Join("", c.Bullets.Select(b => "- " + b + "\n")) + items +
                 (c.LinkText == null ? "" : "> " + c.LinkText + " | " + c.LinkUrl + "\n")).TrimEnd('\n');
         }));
