@@ -48,5 +48,5 @@ public sealed class ActivityLogService
     /// </summary>
     public static DateOnly? Day(string? v) =>
         DateOnly.TryParseExact(v, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture,
-                               System.Globalization.DateTimeStyles.None, out var d) ? d : (DateOnly?)null;
+                               System.Globalization.DateTimeStyles.None, out var d) ? d : null;
 }
