@@ -5,7 +5,7 @@ using Alnotra.Core.Common.Enums;
 namespace Alnotra.Core.Data.Partners
 {
     /// <summary>One product line in a partner's customer book with a Partner - what it is
-    /// and where commissioning stands (Go-Live Gate). v3.6 C.2(c). A customer may be
+    /// and where commissioning stands (Go-Live Gate). A customer may be
     /// commissioning on one product and active on another.</summary>
     /// <param name="Product">Odareson | RPOS.</param>
     /// <param name="Name">The organisation's name on that product.</param>
@@ -15,11 +15,10 @@ namespace Alnotra.Core.Data.Partners
         string Name,
         TenantStatus Status);
 
-    /// <summary>One row in a partner's customer book. Renewal inference + payment status.
-    /// v3.6 C.2(c).</summary>
+    /// <summary>One row in a partner's customer book. Renewal inference + payment status.</summary>
     /// <param name="Code">The customer's org code (client-visible).</param>
     /// <param name="Name">The organisation's name.</param>
-    /// <param name="Workspaces">Every workspace this customer holds. v3.6 C.2(c).</param>
+    /// <param name="Workspaces">Every workspace this customer holds.</param>
     /// <param name="LastPaid">UpdatedAt of the most recent Paid invoice; absent if none.</param>
     /// <param name="RenewsOn">LastPaid + 12 months; absent when LastPaid is absent.</param>
     public sealed record PartnerCustomerRow(
@@ -30,8 +29,8 @@ namespace Alnotra.Core.Data.Partners
         DateOnly? RenewsOn,
         Guid OrganisationId = default);
 
-    /// <summary>A per-org wire shape for the servicing batch. v3.6 S3 Phase 5 alpha
-    /// (OE-S3.2). Hosted builds map the ops-ledger projection to this before calling
+    /// <summary>A per-org wire shape for the servicing batch.
+    /// Hosted builds map the ops-ledger projection to this before calling
     /// <see cref="Alnotra.Core.Data.Partners.PartnerRenewalQuery"/>.</summary>
     /// <param name="OrganisationId">The org's id - also used for the <c>WorthACallRow</c>.</param>
     /// <param name="Plan">The tenant's plan (client-visible).</param>
@@ -54,7 +53,7 @@ namespace Alnotra.Core.Data.Partners
         bool StillActive);
 
     /// <summary>A single renewal-risk row. Carries just enough for the partner's capacity
-    /// and a failing check-up. v3.6 S3 Phase 5 alpha (OE-S3.2).</summary>
+    /// and a failing check-up.</summary>
     /// <param name="OrganisationId">Never reaches the WIRE shape; hosted users see <c>Code</c>.</param>
     /// <param name="Code">The org's code (5-digit, client-visible).</param>
     /// <param name="Name">Not currently projected in the table.</param>
@@ -69,7 +68,7 @@ namespace Alnotra.Core.Data.Partners
         decimal AmountOverdue,
         IReadOnlyList<string> OutstandingSteps);
 
-    /// <summary>Tunable TDS/GST rates + thresholds. v3.6 C.6, OE-C.6.</summary>
+    /// <summary>Tunable TDS/GST rates + thresholds.</summary>
     public sealed class PartnerOptions
     {
         /// <summary>

@@ -5,7 +5,7 @@ using Alnotra.Core.Data.Entities;
 namespace Alnotra.Core.Data.Partners;
 
 // The partner-facing support service: consent-gated, time-boxed support for a linked
-// organisation's data (#197).
+// organisation's data.
 public sealed class PartnerSupportService
 {
     public const string AssistSubject = "PartnerAssist";
@@ -68,7 +68,7 @@ public sealed class PartnerSupportService
         CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<AccessRefusalRow>>("PartnerSupportService.RefusalsAsync", false, [partnerId, take], ct);
 
-    // ---- Partner client support tickets (#278) ----
+    // ---- Partner client support tickets ----
 
     // The client tickets (cases) of the partner's clients in scope.
     public Task<IReadOnlyList<PartnerTicketRow>> QueueAsync(Guid partnerId, Guid userId, string role,
@@ -91,7 +91,7 @@ public sealed class PartnerSupportService
         CancellationToken ct = default)
         => _gw.CallAsync<PartnerTicketDetail>("PartnerSupportService.TicketAsync", true, [partnerId, role, caseId], ct);
 
-    // The partner's pending write-access requests on consents they hold (#194).
+    // The partner's pending write-access requests on consents they hold.
     public Task<IReadOnlyList<(ApprovalRow Row, Guid OrganisationId, string Summary)>> WriteRequestsAsync(
         Guid partnerId, Guid userId, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<(ApprovalRow Row, Guid OrganisationId, string Summary)>>("PartnerSupportService.WriteRequestsAsync", true, [partnerId], ct);
