@@ -7,7 +7,7 @@ public sealed record LimitExcess(string Feature, string Name, string? Unit, deci
     public decimal Over => Math.Max(0, Used - NewLimit);
 }
 
-/// <summary>Per-workspace Units view (avp_billing §5.2): active units (adapter-defined count)
+/// <summary>Per-workspace Units view: active units (adapter-defined count)
 /// against the plan quantity. <see cref="Over"/> is informational.</summary>
 public sealed record UnitsView(
     string Feature, string FeatureName, int ActiveUnits, int? Quantity, string? UnitLabel,

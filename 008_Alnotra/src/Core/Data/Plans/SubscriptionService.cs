@@ -5,7 +5,7 @@ using Alnotra.Ops.Contracts;
 
 namespace Alnotra.Core.Data.Plans;
 
-/// <summary>The browser-side subscription operations on HQ (Consolidation I §4.4) — a gateway family.
+/// <summary>The browser-side subscription operations on HQ — a gateway family.
 /// <see cref="ChangeQuantityAsync"/> changes a tenant's seat count; <see cref="PeriodBreakdownAsync"/>
 /// itemises a subscription's NEXT period for the review UI.</summary>
 public sealed class SubscriptionService(IOpsGateway gw)
@@ -28,7 +28,7 @@ public sealed class SubscriptionService(IOpsGateway gw)
     /// <summary>GST rate the contract charges — India GST 18% on the platform fee.</summary>
     public const decimal GstRate = 0.18m;
 
-    /// <summary>The period-anchor day in a given month (avp_tpm worked example): the anchor day
+    /// <summary>The period-anchor day in a given month: the anchor day
     /// clamped to the month's length — the 29th doesn't exist in February.</summary>
     public static DateOnly OnAnchor(int year, int month, int anchorDay)
     {
@@ -39,7 +39,7 @@ public sealed class SubscriptionService(IOpsGateway gw)
     }
 
     /// <summary>Where the period starting <paramref name="start"/> may NEXT start, given cycle length
-    /// M (1/3/6/12): the first anchored date at least M months after it (avp_tpm §2.2).</summary>
+    /// M (1/3/6/12): the first anchored date at least M months after it.</summary>
     public static DateOnly NextStart(DateOnly start, int anchorDay, BillingCycle cycle)
     {
         // The cycle's enum value is its month count, and anything below one is treated as a single
@@ -52,11 +52,11 @@ public sealed class SubscriptionService(IOpsGateway gw)
     }
 
     /// <summary>The period's last day: the day before its window's next start — inclusive bounds,
-    /// so a quarter from the 10th is Dec 10 – Mar 9 (avp_tpm §2.2 worked 3-monthly).</summary>
+    /// so a quarter from the 10th is Dec 10 – Mar 9.</summary>
     public static DateOnly PeriodEnd(DateOnly start, int anchorDay, BillingCycle cycle) =>
         NextStart(start, anchorDay, cycle).AddDays(-1);
 
-    /// <summary>Only the four cycles of avp_tpm §2.2 are shapes — the stored TINYINT is always one
+    /// <summary>Only the four cycles are shapes — the stored TINYINT is always one
     /// of these, never an arbitrary month count.</summary>
     public static bool IsCycle(BillingCycle c) => c is BillingCycle.Monthly or BillingCycle.Quarterly
         or BillingCycle.HalfYearly or BillingCycle.Annual;
