@@ -2,13 +2,13 @@ namespace Alnotra.Core.Data.Practices;
 
 /// <summary>
 /// Reason codes, grace period and event name for a change of who pays for a
-/// workspace (PRAC.md §8.4).
+/// workspace.
 /// </summary>
 public sealed class PracticePayerService
 {
     /// <summary>
     /// How long a workspace with nobody linked keeps running after its payer
-    /// goes away (PRAC.md §8.5).
+    /// goes away.
     /// </summary>
     public const int DefaultGraceDays = 15;
 
@@ -31,7 +31,7 @@ public sealed class PracticePayerService
     public const string WorkspaceClosed = "workspace_closed";
 
     /// <summary>
-    /// The practice's own charge failed past grace (PRAC.md §8.5).
+    /// The practice's own charge failed past grace.
     /// </summary>
     public const string PracticeUnpaid = "practice_unpaid";
 
@@ -39,6 +39,6 @@ public sealed class PracticePayerService
 
     public const string SetUp = "set_up";
 
-    /// <summary>PRAC.md §8.4 — raised when a workspace's payer changes.</summary>
+    /// <summary>Raised when a workspace's payer changes.</summary>
     public const string PayerChangedEvent = "workspace.payer_changed";
 }
