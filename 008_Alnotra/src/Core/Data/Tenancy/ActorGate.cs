@@ -3,9 +3,9 @@ using System.Security.Claims;
 namespace Alnotra.Core.Data.Tenancy;
 
 /// <summary>
-/// Who is acting inside a workspace — the ONE place this is decided (02 line 88). The role
-/// ladder comes from the team-management slice (owner &gt; admin &gt; finance &gt; member — 02
-/// line 86), never a boolean the UI invented. `Roles` is every role held here (the catalogue
+/// Who is acting inside a workspace — the ONE place this is decided. The role
+/// ladder comes from the team-management slice (owner &gt; admin &gt; finance &gt; member),
+/// never a boolean the UI invented. `Roles` is every role held here (the catalogue
 /// lets a member hold more than one); `Permissions` is that set resolved to their atoms.
 /// </summary>
 public sealed record WorkspaceActor(
@@ -24,8 +24,8 @@ public sealed record WorkspaceActor(
 }
 
 /// <summary>
-/// Which slice of the workspace someone may act on — owner, admin, finance, any member (02
-/// line 66) — so every action that needs more than membership asks the SAME question instead
+/// Which slice of the workspace someone may act on — owner, admin, finance, any member —
+/// so every action that needs more than membership asks the SAME question instead
 /// of inventing a boolean of its own.
 /// </summary>
 public sealed record ActorGateRule(IReadOnlyList<string> Roles, string? Permission, string Message);
@@ -56,7 +56,7 @@ public static class WorkspaceActors
 
     /// <summary>
     /// The workspace permissions the owner can allow people — only these CORE permission domains
-    /// are switchable (02 line 87).
+    /// are switchable.
     /// </summary>
     public static readonly IReadOnlyList<string> CorePermissions =
     [
@@ -74,7 +74,7 @@ public static class WorkspaceActors
 
     /// <summary>
     /// Team management asks "is this person allowed to change who else is here". The owner or an
-    /// admin may, as may anyone holding the members permission (05 line 58; 02 line 86).
+    /// admin may, as may anyone holding the members permission.
     /// </summary>
     public static readonly ActorGateRule People
         = new([Owner, Admin], MembersManage,
@@ -89,7 +89,7 @@ public static class WorkspaceActors
             "Only the owner or finance can change plans and pay for them.");
 
     /// <summary>
-    /// The engagement request is the privacy control (01). The owner decides it, or someone the
+    /// The engagement request is the privacy control. The owner decides it, or someone the
     /// owner granted the engagements permission.
     /// </summary>
     public static readonly ActorGateRule Engagements

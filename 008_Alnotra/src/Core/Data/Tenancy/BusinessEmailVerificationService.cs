@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 
 namespace Alnotra.Core.Data.Tenancy;
 
-// What "It's my email — send me a code" returns — NEVER the code (01-02 line)
+// What "It's my email — send me a code" returns — NEVER the code
 public sealed record EmailCodeSent(Guid ChallengeId, string MaskedEmail, int ExpiryMinutes);
 
 public sealed class BusinessEmailVerificationService

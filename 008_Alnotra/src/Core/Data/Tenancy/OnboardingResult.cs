@@ -5,14 +5,14 @@ using Alnotra.Core.Data.Entities;
 namespace Alnotra.Core.Data.Tenancy;
 
 /// <summary>
-/// The new-user plan of a successful onboarding (reference §3.3, §6.6).
+/// The new-user plan of a successful onboarding.
 /// Slug and organisation code are returned so the caller can show the
 /// tenant its sign-in address and the organisation without a second
 /// lookup.
 /// </summary>
 /// <param name="Gstin">
-/// The provisioning instruction's GSTIN when one was supplied at onboarding
-/// (reference §3.3, §14.10). Null for a sign-in-led tenant or one the
+/// The provisioning instruction's GSTIN when one was supplied at onboarding.
+/// Null for a sign-in-led tenant or one the
 /// instruction left out, so a caller showing the organisation's tax identity
 /// without a second lookup can fall back to the organisation's own source of
 /// truth.

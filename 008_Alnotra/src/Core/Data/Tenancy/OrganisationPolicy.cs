@@ -3,7 +3,7 @@ using Alnotra.Core.Data.Entities;
 namespace Alnotra.Core.Data.Tenancy;
 
 /// <summary>
-/// One row of the said-vs-did ledger (reference §7.6, §19.2): a member of the
+/// One row of the said-vs-did ledger: a member of the
 /// organisation and what holding their role does to them under the policy now
 /// in force.
 /// </summary>
@@ -11,7 +11,7 @@ namespace Alnotra.Core.Data.Tenancy;
 /// one authenticator and so already satisfies the organisation's policy.</param>
 /// <param name="HoldsPower">
 /// True when the member's role currently carries a permission from the
-/// power-admin set (reference §19.2) — a member the policy is about to put
+/// power-admin set — a member the policy is about to put
 /// out of reach is a standing risk the administrator should see before
 /// lowering it, so the ledger carries it as data rather than leaving the
 /// administrator to name roles correctly from memory.
@@ -34,12 +34,12 @@ public sealed record MfaImpactRow(
 
 /// <summary>
 /// The organisation-wide second-factor policy plus its ledger, as the control
-/// plane reports it (reference §7.6).
+/// plane reports it.
 /// </summary>
 public sealed record MfaPolicyView(MfaRequirement Current, IReadOnlyList<MfaImpactRow> People);
 
 /// <summary>
-/// What saving a changed policy did (reference §7.6) — a security control
+/// What saving a changed policy did — a security control
 /// must be traceable, so the audit gets the same account as the caller: which
 /// way the policy moved, who that left behind, and who will be asked at next
 /// sign-in.
