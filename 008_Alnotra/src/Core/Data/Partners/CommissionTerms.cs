@@ -61,8 +61,8 @@ public sealed record CommissionTerms(CommissionType Type, decimal Rate, short? D
         short? first = this.FirstMonths;
 
         // Any 12-month duration reads "the first year", not just a revenue share.
-        string head = first is short second
-            ? $"{Rate:0.##} % for {(second == 12 ? "the first year" : second.ToString(CultureInfo.InvariantCulture) + " months")}"
+        string head = first is short months
+            ? $"{Rate:0.##} % for {(months == 12 ? "the first year" : months.ToString(CultureInfo.InvariantCulture) + " months")}"
             : $"{Rate:0.##} % recurring";
 
         decimal? then = this.ThenRate;
@@ -74,7 +74,7 @@ public sealed record CommissionTerms(CommissionType Type, decimal Rate, short? D
             return head;
         }
 
-        string tail = ThenDurationMonths is short third ? $" for {third} months" : " recurring";
+        string tail = ThenDurationMonths is short thenMonths ? $" for {thenMonths} months" : " recurring";
 
         return head + $", then {then:0.##} %" + tail;
     }
