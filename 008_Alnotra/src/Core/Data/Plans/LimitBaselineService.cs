@@ -15,5 +15,5 @@ public sealed class LimitBaselineService
     /// Forwarded under this literal operation name with the tenant id as its only argument;
     /// renaming the method leaves the name unchanged.
     /// </summary>
-    public Task<IReadOnlyList<BaselineRow>> ListAsync(Guid tenantId, CancellationToken ct = default) => _gw.CallAsync<IReadOnlyList<BaselineRow>>("LimitBaselineService.ListAsync", false, [(object)tenantId], ct);
+    public Task<IReadOnlyList<BaselineRow>> ListAsync(Guid tenantId, CancellationToken ct = default) => _gw.CallAsync<IReadOnlyList<BaselineRow>>("LimitBaselineService.ListAsync", false, [tenantId], ct);
 }

@@ -19,5 +19,5 @@ public sealed class ModuleService
     /// (Name, category, product-index).
     /// </summary>
     public Task<IReadOnlyDictionary<int, (string Name, string Category, short ProductIndex)>>
-        FeatureModulesAsync(short productId, CancellationToken ct = default) => _gw.CallAsync<IReadOnlyDictionary<int, (string Name, string Category, short ProductIndex)>>("ModuleService.FeatureModulesAsync", false, [(object)productId], ct);
+        FeatureModulesAsync(short productId, CancellationToken ct = default) => _gw.CallAsync<IReadOnlyDictionary<int, (string Name, string Category, short ProductIndex)>>("ModuleService.FeatureModulesAsync", false, [productId], ct);
 }

@@ -14,7 +14,7 @@ public sealed class PlanChangeRequestService
     /// <summary>
     /// Null status or tenant is forwarded as null, not dropped; take defaults to 200.
     /// </summary>
-    public Task<IReadOnlyList<PlanChangeRow>> ListAsync(PlanChangeStatus? status, Guid? tenantId = null, int take = 200, CancellationToken ct = default) => _gw.CallAsync<IReadOnlyList<PlanChangeRow>>("PlanChangeRequestService.ListAsync", false, [(object)status, (object)tenantId, (object)take], ct);
+    public Task<IReadOnlyList<PlanChangeRow>> ListAsync(PlanChangeStatus? status, Guid? tenantId = null, int take = 200, CancellationToken ct = default) => _gw.CallAsync<IReadOnlyList<PlanChangeRow>>("PlanChangeRequestService.ListAsync", false, [status, tenantId, take], ct);
     /// <summary>
     /// Takes no arguments, so it sends an empty array rather than null.
     /// </summary>
