@@ -13,7 +13,7 @@ public sealed record BundleQuote(string Bundle, BillingCycle Cycle,
 
     /// <summary>GST at 18% on the net total, rounded to two decimals with
     /// midpoints away from zero.</summary>
-    public decimal Gst => Math.Round(Total * 0.18m, 2, MidpointRounding.AwayFromZero);
+    public decimal Gst => Math.Round(Total * SubscriptionService.GstRate, 2, MidpointRounding.AwayFromZero);
 }
 
 /// <summary>The result of subscribing to a bundle — one Workspace entry per
