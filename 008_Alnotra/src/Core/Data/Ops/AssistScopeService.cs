@@ -70,13 +70,13 @@ public sealed class AssistScopeService
     {
         // Blank entries are dropped and duplicates removed case-sensitively; the rest stay as
         // given, so ["a", "", "a", "b"] joins to "a b".
-        List<string> a = codes
+        List<string> kept = codes
             .Where(c => !string.IsNullOrWhiteSpace(c))
             .Distinct(StringComparer.Ordinal)
             .ToList();
         // No codes store as null rather than an empty string, and Split reads null back as an
         // empty list.
-        return a.Count == 0 ? null : string.Join(' ', a);
+        return kept.Count == 0 ? null : string.Join(' ', kept);
     }
 
     /// <summary>The permissions an assist carries: the scope's own names, then the owner's extras (deduplicated).</summary>
