@@ -1,5 +1,5 @@
 // A stand-in for the MAUI window, for development only; not the product. BlazorWebView for MAUI
-// cannot run here, so this ASP.NET Core host does its part: it registers what 002's
+// cannot run here, so this ASP.NET Core host does its part: it registers what the MAUI shell's
 // MauiProgram.CreateMauiApp registers, through the project's own AddOpsClient, AddOpsUi and
 // AddPartnerApp, with stand-ins only for what the device gives (the stores, IAppPlatform,
 // IPartnerDevice), and renders OpsRoot over interactive server rendering. /gallery renders the
