@@ -343,7 +343,7 @@ public sealed class AlnotraNativeSignInClient
                 catch (JsonException) { }
                 throw new AlnotraSignInException(problem?.Error ?? "invalid_grant", problem?.ErrorDescription);
             }
-            throw new HttpRequestException($"Alnotra sign-in answered {(int)response.StatusCode}.", null, response.StatusCode);
+            throw new HttpRequestException($"Alnotra sign-in answered {status}.", null, response.StatusCode);
         }
 
         // A JSON null body deserializes to null and is reported as invalid_response.
@@ -441,7 +441,7 @@ public sealed class AlnotraNativeSignInClient
                 Errors = problem?.Errors,
             };
         }
-        return new HttpRequestException($"Alnotra sign-in answered {(int)response.StatusCode}.", null, response.StatusCode);
+        return new HttpRequestException($"Alnotra sign-in answered {status}.", null, response.StatusCode);
     }
 
     /// <summary>
