@@ -147,7 +147,7 @@ public static class InvoicePdf
             const float qrSize = 118;
             // The stamp needs 118 points plus a 50-point floor, which keeps it clear of the footer
             // at 36.
-            if (y - qrSize < 50) { p = NewPage(pages); y = 794; }   // keep the stamp on one page
+            Room(qrSize);                                            // keep the stamp on one page
             // The signed QR payload is preferred, and the bare IRN is the fallback. If encoding
             // yields null, the text is still printed without a code.
             var qr = QrCode.Encode(ei.SignedQr ?? ei.Irn);
