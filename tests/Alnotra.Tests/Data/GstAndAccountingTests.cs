@@ -33,9 +33,9 @@ public class GstAndAccountingTests
         Assert.Contains("Exports (6A)\r\nInvoice number,Invoice date,Buyer,Export type,Currency,Foreign value,Rate %,Taxable value,IGST,Invoice value\r\nEXP-1,04-05-2026,Acme Inc,WOPAY,USD,,0.00,200.00,0.00,200.00\r\n", withExports);
         Assert.Equal(1000m + 500m + 200m - 100m, Return([new ExportRow("EXP-1", Day, "A", "WOPAY", "USD", 2.5m, 0m, 200m, 0m, 200m)]).TotalTaxable);
 
-        // Unlike the accounting export, a negative amount stays a number in the register.
-        var register = GstReports.SalesRegisterCsv([new SalesRegisterRow(Day, "Credit note", "CN-1", "@home", null!, "07", -100m, -18m, 0m, 0m, -118m)]);
-        Assert.Equal("Date,Document,Number,Buyer,Buyer GSTIN,Place of supply,Taxable value,IGST,CGST,SGST,Total\r\n04-05-2026,Credit note,CN-1,'@home,,07,-100.00,-18.00,0.00,0.00,-118.00\r\n", register);
+        // Unlike the accounting export, a negative amount stays a number in the register; a name starting with a minus does not.
+        var register = GstReports.SalesRegisterCsv([new SalesRegisterRow(Day, "Credit note", "CN-1", "-home", null!, "07", -100m, -18m, 0m, 0m, -118m)]);
+        Assert.Equal("Date,Document,Number,Buyer,Buyer GSTIN,Place of supply,Taxable value,IGST,CGST,SGST,Total\r\n04-05-2026,Credit note,CN-1,'-home,,07,-100.00,-18.00,0.00,0.00,-118.00\r\n", register);
 
         var line = new Gstr3bLine("3.1(a)", "Taxable", 1000m, 100m, 40m, 40m);
         var zero = new Gstr3bLine("3.1(b)", "Zero-Rated", 300m, 30m, 0m, 0m);

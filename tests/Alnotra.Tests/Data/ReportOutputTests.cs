@@ -28,6 +28,8 @@ public class ReportOutputTests
             "\r\nKey figures\r\nTotal,1238.50\r\nCustomers,3,2 new\r\n" +
             "\r\nBy city\r\nCity,Paid\r\nPune,4\r\n" +
             "\r\nBy city\r\nCity\r\n", csv);
+        // A minus that starts no number, a tab or a carriage return opens a formula too.
+        Assert.Equal("'-2+3,-1.5,'\t=1,\"'\r=1\"\r\n", ReportService.Csv(new ReportTable("t", ["-2+3", "-1.5", "\t=1", "\r=1"], [])));
 
         var text = ReportService.Text(Sample() with { Rows = Enumerable.Range(1, 45).Select(i => (IReadOnlyList<string>)[$"m{i}", "1", new string('x', 45)]).ToList() });
         var lines = text.Split("\r\n");

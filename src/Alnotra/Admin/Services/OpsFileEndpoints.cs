@@ -5,12 +5,12 @@ namespace Alnotra.Admin.Services;
 public static class OpsFileEndpoints
 {
     /// <summary>
-    /// A leading =, +, - or @ gets an apostrophe so spreadsheet apps read the cell as text, not a
-    /// formula. For example, -5 becomes "'-5". Inner quotes are doubled.
+    /// A leading =, +, -, @, tab or carriage return gets an apostrophe so spreadsheet apps read the
+    /// cell as text, not a formula. For example, -5 becomes "'-5". Inner quotes are doubled.
     /// </summary>
     private static string Csv(string v)
     {
-        var safe = v.Length > 0 && v[0] is '=' or '+' or '-' or '@' ? "'" + v : v;
+        var safe = v.Length > 0 && v[0] is '=' or '+' or '-' or '@' or '\t' or '\r' ? "'" + v : v;
         return "\"" + safe.Replace("\"", "\"\"", StringComparison.Ordinal) + "\"";
     }
 

@@ -34,11 +34,11 @@ public sealed class ActivityLogService
     /// </summary>
     public const int PageSize = 50, MaxRows = 5000;
 
-    // CSV formula-injection guard: spreadsheet apps execute =,+,-,@ cells and
+    // CSV formula-injection guard: spreadsheet apps execute =,+,-,@,tab,CR cells and
     // have been served RCE via logs imports — neutralize rows Excel download
     // would otherwise turn into formulas.
     public static string Csv(string v) =>
-        "\"" + (v.Length > 0 && "=+-@".Contains(v[0], StringComparison.Ordinal) ? "'" + v : v)
+        "\"" + (v.Length > 0 && "=+-@\t\r".Contains(v[0], StringComparison.Ordinal) ? "'" + v : v)
                .Replace("\"", "\"\"", StringComparison.Ordinal) + "\"";
 
     /// <summary>

@@ -101,9 +101,9 @@ public sealed class AccountingExportService
 
 	private static string Cell(string s)
 	{
-		// A cell that starts with = + - or @ gets an apostrophe so spreadsheets read it as text:
+		// A cell that starts with = + - @, tab or carriage return gets an apostrophe so spreadsheets read it as text:
 		// "-5" becomes "'-5".
-		if (s.Length > 0 && "=+-@".Contains(s[0], StringComparison.Ordinal)) s = "'" + s;
+		if (s.Length > 0 && "=+-@\t\r".Contains(s[0], StringComparison.Ordinal)) s = "'" + s;
 		// A cell holding a comma, quote or line break is wrapped in quotes, with inner quotes
 		// doubled.
 		return s.IndexOfAny([',', '"', '\n', '\r']) < 0 ? s : "\"" + s.Replace("\"", "\"\"", StringComparison.Ordinal) + "\"";

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using Alnotra.Core.Common.Enums;
 using Alnotra.Core.Data;
@@ -71,9 +72,10 @@ public static class GstReports
 
 	private static string Cell(string s)
 	{
-		// Unlike the accounting export, a leading '-' is left alone here, so a negative amount
-		// such as -12.50 stays a number.
-		if (s.Length > 0 && "=+@".Contains(s[0], StringComparison.Ordinal)) s = "'" + s;
+		// Unlike the accounting export, a leading '-' is left alone on a number here, so a negative
+		// amount such as -12.50 stays a number.
+		if (s.Length > 0 && ("=+@\t\r".Contains(s[0], StringComparison.Ordinal)
+			|| s[0] == '-' && !decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out _))) s = "'" + s;
 		return s.IndexOfAny([',', '"', '\n', '\r']) < 0 ? s : "\"" + s.Replace("\"", "\"\"", StringComparison.Ordinal) + "\"";
 	}
 

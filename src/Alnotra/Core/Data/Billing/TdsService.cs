@@ -40,7 +40,7 @@ public sealed class TdsService
     {
         // A leading apostrophe makes the spreadsheet read the cell as text. It is added before
         // quoting, so it ends up inside the quotes.
-        if (s.Length > 0 && "=+-@".Contains(s[0], StringComparison.Ordinal)) s = "'" + s;
+        if (s.Length > 0 && "=+-@\t\r".Contains(s[0], StringComparison.Ordinal)) s = "'" + s;
         // A cell holding a comma, quote or line break is wrapped in quotes, with any inner quotes
         // doubled.
         return s.IndexOfAny([',', '"', '\n', '\r']) >= 0 ? "\"" + s.Replace("\"", "\"\"", StringComparison.Ordinal) + "\"" : s;

@@ -126,8 +126,8 @@ namespace Alnotra.Core.Data.Content
         ];
 
         /// <summary>The CSV form, in the sheet's output order, with a labelled section per extra table. A CSV
-        /// cell is prefixed with an apostrophe when it begins with <c>= + @</c> so it cannot act as a
-        /// spreadsheet formula.</summary>
+        /// cell is prefixed with an apostrophe when it begins with <c>= + - @</c>, tab or carriage return (a
+        /// negative number aside) so it cannot act as a spreadsheet formula.</summary>
         public static string Csv(ReportTable t)
         {
             var sb = new StringBuilder();
@@ -219,12 +219,14 @@ namespace Alnotra.Core.Data.Content
         }
 
         /// <summary>A cell prefixed with an apostrophe when it begins with a spreadsheet formula signal
-        /// — <c>= +  @</c> — so the export is not a formula-injection vector when the CSV is opened in Excel.</summary>
+        /// — <c>= + - @</c>, tab or carriage return — so the export is not a formula-injection vector when
+        /// the CSV is opened in Excel. A negative number such as -12 stays a number.</summary>
         private static string Cell(string s)
         {
             // The apostrophe is added before quoting, so "=1,2" is written as "'=1,2" in quotes.
             // Only the first character is checked.
-            if (s.Length > 0 && "=+@".Contains(s[0], StringComparison.Ordinal)) s = "'" + s;
+            if (s.Length > 0 && ("=+@\t\r".Contains(s[0], StringComparison.Ordinal)
+                || s[0] == '-' && !decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out _))) s = "'" + s;
             // A cell is quoted only when it holds a comma, quote or line break, and inner quotes
             // are doubled: a"b becomes "a""b".
             return s.IndexOfAny([',', '"', '\n', '\r']) < 0 ? s : "\"" + s.Replace("\"", "\"\"", StringComparison.Ordinal) + "\"";

@@ -103,7 +103,7 @@ public sealed class PartnerTdsService
     }
     private static string Cell(string s)
     {
-        if (s.Length > 0 && "=+@-".Contains(s[0])) s = "'" + s;                        // a deductee name is anyone's: no formula injection
+        if (s.Length > 0 && "=+@-\t\r".Contains(s[0])) s = "'" + s;                        // a deductee name is anyone's: no formula injection
         return s.IndexOfAny(new[] { ',', '"', '\n', '\r' }) < 0 ? s : "\"" + s.Replace("\"", "\"\"") + "\"";
     }
     /// <summary>
