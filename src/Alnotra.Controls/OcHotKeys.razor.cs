@@ -92,10 +92,9 @@ public class OcHotKeys : ComponentBase, IAsyncDisposable
         // A chord no longer in the map is ignored.
         if (_map.TryGetValue(combo, out var key))
         {
-            await key.Action();
-
-            // The handler made the call; the host is where the new state is known.
-            StateHasChanged();
+            // Run as an event of the component that wrote the action, so the host, where the new
+            // state is known, renders again afterwards.
+            await EventCallback.Factory.Create(this, key.Action).InvokeAsync();
         }
     });
 

@@ -3,6 +3,8 @@ using Alnotra.Controls;
 using Alnotra.Controls.Periods;
 using Alnotra.Controls.Services;
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -106,6 +108,24 @@ public class ComponentTests : ControlsContext
 
         await DisposeComponentsAsync();
         Assert.Equal(attach.Arguments[0], Module.VerifyInvoke("detachHotkeys").Arguments[0]);
+
+        // The host whose action changed its state shows the change.
+        var host = Render<HotKeyHost>();
+        await host.FindComponent<OcHotKeys>().Instance.OnHotKey("ctrl+s");
+        Assert.Equal("Saved 1", host.Markup);
+    }
+
+    private sealed class HotKeyHost : ComponentBase
+    {
+        private int _saves;
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<OcHotKeys>(0);
+            builder.AddComponentParameter(1, nameof(OcHotKeys.Keys), new HotKey[] { new("ctrl+s", () => { _saves++; return Task.CompletedTask; }) });
+            builder.CloseComponent();
+            builder.AddContent(2, $"Saved {_saves}");
+        }
     }
 
     [Fact]
