@@ -1,4 +1,5 @@
 using System.Text.Json;
+using Alnotra.Core.Data.Ops;
 using Alnotra.Messaging.Communication;
 using Alnotra.Messaging.Contracts;
 using Alnotra.Ops.Contracts;
@@ -38,5 +39,11 @@ public class GatewayProxyTests
 
         Assert.Equal(42, id);
         Assert.Equal(("CommunicationConsoleService.ResumeAddressAsync", true, """[{"suppressedAddressId":9,"reason":"Asked again"}]"""), resume.Calls.Single());
+
+        // One organisation's SLA months name the organisation they are for.
+        var organisationId = Guid.Parse("0c000000-0000-4000-8000-000000000001");
+        var months = new RecordingGateway("[]");
+        await new TenantSlaService(months).MonthsAsync(organisationId, onlyMonth: "2025-01");
+        Assert.Equal(("TenantSlaService.MonthsAsync", false, $"""["{organisationId}",12,null,"2025-01"]"""), months.Calls.Single());
     }
 }

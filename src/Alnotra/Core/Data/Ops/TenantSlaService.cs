@@ -21,9 +21,9 @@ public sealed class TenantSlaService
     public Task<IReadOnlyList<SlaCreditRow>> BreachedAsync(int months = 12, CancellationToken ct = default)
         => _gw.CallAsync<IReadOnlyList<SlaCreditRow>>("TenantSlaService.BreachedAsync", false, new object?[] { months }, ct);
     /// <summary>
-    /// months, productId and onlyMonth go to the gateway in that order. Unset filters are sent as
-    /// null, not dropped, so the array always has three positions.
+    /// organisationId, months, productId and onlyMonth go to the gateway in that order. Unset filters
+    /// are sent as null, not dropped, so the array always has four positions.
     /// </summary>
     public Task<IReadOnlyList<SlaMonthRow>> MonthsAsync(Guid organisationId, int months = 12, short? productId = null, string? onlyMonth = null, CancellationToken ct = default)
-        => _gw.CallAsync<IReadOnlyList<SlaMonthRow>>("TenantSlaService.MonthsAsync", false, new object?[] { months, productId, onlyMonth }, ct);
+        => _gw.CallAsync<IReadOnlyList<SlaMonthRow>>("TenantSlaService.MonthsAsync", false, new object?[] { organisationId, months, productId, onlyMonth }, ct);
 }
